@@ -1,0 +1,27 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Test helper that shows the time since the last call as minutes, seconds and milliseconds.
+/// </summary>
+public class TestManager : MonoBehaviour {
+
+    public RectTransform pos;
+
+    public Text t;
+    private float time;
+
+	void Start () {
+        Debug.Log("P > " + pos.offsetMin +" / "+ pos.offsetMax);
+        time = Time.time;
+    }
+
+    public void OnTimer () {
+        float c = Time.time;
+        float p = c - time;
+        System.TimeSpan t0 = System.TimeSpan.FromMilliseconds(p * 1000);
+        t.text = string.Format("Current : {0}, Play : {1}\r\n{2:00} : {3:00}.{4:00}",c,p, t0.Minutes, t0.Seconds, t0.Milliseconds);
+        // Resets the baseline, so each call measures the interval since the previous call.
+        time = c;
+    }
+}
