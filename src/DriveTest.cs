@@ -27,5 +27,6 @@ public class DriveTest : MonoBehaviour {
     }
 
 	void Update () {
+        setCamFocus();
     }
 }

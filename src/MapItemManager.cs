@@ -73,8 +73,7 @@ public class MapItemManager : MonoBehaviour {
 
     void ADProc()
     {
-        // Adds a new handler on every ad request and never removes it, so repeated requests stack
-        // handlers.
+        // Adds a new handler on every ad request; RewardADManager drops its handlers once the ad answers.
         RewardADManager.Instance.OnAdResultEvent += new RewardADManager.ADManagerDelegate(Instance_OnAdResultEvent);
         RewardADManager.Instance.ShowRewardedAd(RewardADManager.ADTYPE.RESULT_BONUS);
     }

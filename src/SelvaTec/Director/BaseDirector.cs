@@ -256,15 +256,13 @@ namespace SelvaTec.Director {
         }
 
         protected void SetBackgroundEffectVisible(bool isShow) {
-            // Only hiding is done here. Passing true leaves the renderers as they are.
-            if (!isShow) {
-                for (int i = 0, c = backgroundEffect.Length; i < c; i++) {
-                    backgroundEffect[i].gameObject.SetActive(isShow);
-                }
+            for (int i = 0, c = backgroundEffect.Length; i < c; i++) {
+                backgroundEffect[i].gameObject.SetActive(isShow);
             }
         }
 
         protected void SetBackgroundFadeIn() {
+            StartCoroutine(backgroundFadeInProc());
         }
 
         private IEnumerator backgroundFadeInProc() {
@@ -276,7 +274,7 @@ namespace SelvaTec.Director {
                 backgroundEffect[i].color = new Color(1f, 1f, 1f, 0f);
             }
 
-            // This call does nothing with true, so the effects stay inactive if they were hidden.
+            // The hidden effects show again, still transparent.
             SetBackgroundEffectVisible(true);
 
             float count = 0f;

@@ -13,6 +13,7 @@ using SelvaTec.Player;
 using SelvaTec.Shop;
 namespace SelvaTec.Director
 {
+    using Stage = SelvaTec.Common.Data.Stage;
     public class GameDirector : GameBaseDirector
     {
 

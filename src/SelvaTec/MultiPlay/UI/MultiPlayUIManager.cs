@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using SelvaTec.Common;
-using SelvaTec.Common.CommonData;
 using SelvaTec.Common.Data;
 using SelvaTec.Game.UI;
 using SelvaTec.Player;

@@ -46,9 +46,9 @@ namespace SelvaTec.Shop.UI
         // 얼룩탕 효과 설정
         public void setShadow(bool isShow)
         {
-            // The isShow argument is not read here; the colour follows the isShadow field, which
-            // nothing in this class assigns.
-            if (isShadow)
+            // true: black silhouette, false: the car's own colours
+            isShadow = isShow;
+            if (!isShadow)
             {
                 sprite.color = new Color(1,1,1);
             }

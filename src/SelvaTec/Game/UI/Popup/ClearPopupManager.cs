@@ -4,6 +4,7 @@ using UnityEngine.UI;
 using SelvaTec.Component;
 using SelvaTec.Common;
 using SelvaTec.Player;
+using Spine.Unity;
 
 namespace SelvaTec.Game.UI.Popup
 {

@@ -1,0 +1,149 @@
+// The host's command runner: what the player's finger and the device do, one command a line.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Reflection;
+using System.Text;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+namespace Play
+{
+    public static class Host
+    {
+        public static TextWriter Out = Console.Out;
+
+        /// <summary>Registers the scenes and prefabs, loads the first scene and runs its first frame.</summary>
+        public static void Start(string scene = "Title")
+        {
+            Scenes.Register();
+            SceneManager.LoadScene(scene);
+            FrameLoop.Step();
+        }
+
+        /// <summary>Runs one command line; false once the game asked to quit.</summary>
+        public static bool Run(string line)
+        {
+            string[] a = line.Trim().Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+            if (a.Length == 0 || a[0].StartsWith("#")) return !Application.QuitRequested;
+            float F(int i) => float.Parse(a[i], CultureInfo.InvariantCulture);
+            try
+            {
+                switch (a[0])
+                {
+                    case "tap" when a.Length == 2: Tap(a[1]); break;
+                    case "send" when a.Length >= 3: Send(a[1], a[2], a.Length > 3 ? string.Join(" ", a, 3, a.Length - 3) : null); break;
+                    case "drag" when a.Length == 5: Drag(F(1), F(2), F(3), F(4)); break;
+                    case "back": Input.PressKey(KeyCode.Escape); FrameLoop.Step(); break;
+                    case "wait" when a.Length == 2: FrameLoop.Run(F(1)); break;
+                    case "show": Out.Write(Show()); break;
+                    default: Out.WriteLine("Unknown command: " + line.Trim()); break;
+                }
+            }
+            catch (FormatException) { Out.WriteLine("Bad number in: " + line.Trim()); }
+            return !Application.QuitRequested;
+        }
+
+        static GameObject Find(string name)
+        {
+            GameObject g = GameObject.Find(name);
+            if (g == null) Out.WriteLine("No active object: " + name);
+            return g;
+        }
+
+        // Calls from the host into scripts: an exception is logged and kept, as the frame loop does.
+        static void Call(Action a)
+        {
+            try { a(); }
+            catch (Exception e)
+            {
+                if (e is TargetInvocationException t) e = t.InnerException;
+                FrameLoop.Exceptions.Add(e);
+                Debug.LogException(e);
+            }
+        }
+
+        public static void Tap(string name)
+        {
+            GameObject g = Find(name);
+            if (g == null) return;
+            var e = new PointerEventData { position = Input.mousePosition };
+            var down = g.GetComponents<IPointerDownHandler>();
+            var up = g.GetComponents<IPointerUpHandler>();
+            var click = g.GetComponents<IPointerClickHandler>();
+            if (down.Length + up.Length + click.Length == 0) Out.WriteLine("Nothing to tap on: " + name);
+            foreach (var h in down) Call(() => h.OnPointerDown(e));
+            foreach (var h in up) Call(() => h.OnPointerUp(e));
+            foreach (var h in click) Call(() => h.OnPointerClick(e));
+            FrameLoop.Step();
+        }
+
+        public static void Send(string name, string method, string arg = null)
+        {
+            GameObject g = Find(name);
+            if (g == null) return;
+            bool found = false;
+            foreach (MonoBehaviour c in g.GetComponents<MonoBehaviour>())
+                foreach (MethodInfo m in c.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance))
+                {
+                    ParameterInfo[] p = m.GetParameters();
+                    if (m.Name != method || p.Length != (arg == null ? 0 : 1)) continue;
+                    found = true;
+                    Call(() => m.Invoke(c, arg == null ? null : new[] { Convert(arg, p[0].ParameterType) }));
+                    break;
+                }
+            if (!found) Out.WriteLine("No method " + method + (arg == null ? "()" : "(arg)") + " on " + name);
+            FrameLoop.Step();
+        }
+
+        static object Convert(string s, Type t)
+        {
+            if (t.IsEnum) return Enum.Parse(t, s, true);
+            return System.Convert.ChangeType(s, t, CultureInfo.InvariantCulture);
+        }
+
+        /// <summary>Press at (x1, y1), move to (x2, y2) over half a second, release (screen pixels).</summary>
+        public static void Drag(float x1, float y1, float x2, float y2)
+        {
+            Input.mousePosition = new Vector3(x1, y1, 0);
+            Input.SetMouseButton(0, true);
+            FrameLoop.Step();
+            for (int i = 1; i <= 30; i++)
+            {
+                Input.mousePosition = new Vector3(x1 + (x2 - x1) * i / 30f, y1 + (y2 - y1) * i / 30f, 0);
+                FrameLoop.Step();
+            }
+            Input.SetMouseButton(0, false);
+            FrameLoop.Step();
+        }
+
+        /// <summary>The screen: each active object with a text or a sprite, indented by its depth.</summary>
+        public static string Show()
+        {
+            var sb = new StringBuilder("[" + SceneManager.GetActiveScene().name + "]\n");
+            foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>())
+                if (t.parent == null) Show(t, 0, sb);
+            return sb.ToString();
+        }
+
+        // An object's line: its texts, sprites and "[tap]" when it takes touches; printed when it or an object under it has one.
+        static bool Show(Transform t, int depth, StringBuilder sb)
+        {
+            if (!t.gameObject.activeSelf) return false;
+            var parts = new List<string>();
+            foreach (Text x in t.GetComponents<Text>()) if (!string.IsNullOrEmpty(x.text)) parts.Add("\"" + x.text.Replace("\n", "\\n") + "\"");
+            foreach (Image x in t.GetComponents<Image>()) if (x.sprite != null) parts.Add("<" + x.sprite.name + ">");
+            foreach (SpriteRenderer x in t.GetComponents<SpriteRenderer>()) if (x.sprite != null) parts.Add("<" + x.sprite.name + ">");
+            if (t.GetComponents<IEventSystemHandler>().Length > 0) parts.Add("[tap]");
+            int at = sb.Length;
+            sb.Append(new string(' ', depth * 2)).Append(t.name).Append(parts.Count > 0 ? " " + string.Join(" ", parts) : "").Append('\n');
+            bool any = parts.Count > 0;
+            foreach (Transform c in t) any |= Show(c, depth + 1, sb);
+            if (!any) sb.Length = at;
+            return any;
+        }
+    }
+}

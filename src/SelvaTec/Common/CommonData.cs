@@ -1,0 +1,81 @@
+namespace SelvaTec.Common
+{
+    /// <summary>
+    /// 공통 상수와 열거형
+    /// </summary>
+    public class CommonData
+    {
+        #region 씬
+        public enum SCENE_TYPE { TITLE, STAGE, SHOP, MULTI_ROBBY }
+
+        public static string SceneName(SCENE_TYPE scene)
+        {
+            switch (scene)
+            {
+                case SCENE_TYPE.STAGE: return "Stage";
+                case SCENE_TYPE.SHOP: return "Shop";
+                case SCENE_TYPE.MULTI_ROBBY: return "MultiRobby";
+            }
+            return "Title";
+        }
+        #endregion
+
+        #region 게임
+        public enum GAME { GAME, PRACTICE, MULTI }
+        public enum GAME_STATE { NONE, INTRO, READY, PLAY, COMPLETE, PAUSE, RESULT, RETIRE, BOX, BOX_COMPLETE, CHAPTER, CHAPTER_COMPLETE, REVIEW }
+        public enum STAGE_STYLE { NONE, DESK, KITCHEN, GROUND, BEACH }
+        public enum STAGE_TYPE { TARGET, DISTANCE, ITEM, TIMEATTACK }
+        public enum SCORE { SCORE_0, SCORE_20, SCORE_60, SCORE_80, SCORE_100, SCORE_IN, SCORE_RESTART }
+        public enum Language { ENG, KOR, JPN }
+        // NONE: 테스트 차량 없음
+        public enum CAR_MODEL
+        {
+            NONE, Car1, Car2, Car3, Car4, Car5, Car6, Car7, Car8, Car9, Car10, Car11, Car12, Car13, Car14,
+            Car15, Car16, Car17, Car18, Car19, Car20, Car21, Car22, Car23, Car24, Car25, Car26, Car27, Car28,
+            Car29, Car30, Car31, Car32, Car33, Car34, Car35, Car36, Car37, Car38, Car39, Car40, Car41, Car42,
+            Car43, Car44, Car45, Car46, Car47, Car48, Car49, Car50, Car51, Car52, Car53, Car54, Car55, Car56,
+            Car57, Car58
+        }
+        public enum EMOTION { Emo1, Emo2, Emo3, Emo4, Emo5, Emo6, Emo7, Emo8, Emo9, Emo10, Emo11, Emo12, Emo13, Emo14, Emo15, Emo16, Emo17, Emo18, Emo19, Emo20, Emo21 }
+        #endregion
+
+        #region 상점/보상
+        public enum MINIBOX_TYPE { FREE, PAY, BONUS }
+        public enum BOX_STATE { NONE, TOUCH, COMPLETE }
+        public enum BONUS_TYPE { CAR, COIN }
+        public enum ADRewardType { BOX, COINx2, COINx4 }
+        public enum PurchaseType { GOLD, IN_APP }
+        #endregion
+
+        #region 로그
+        public enum LogADReward { SHOP, RESULT, MAP_ITEM, TIME_REWARD }
+        public enum LogClearResult { STAR1, STAR2, STAR3, PERFECT, RETIRE }
+        #endregion
+
+        #region 게임센터
+        public enum LEADERBOARD { STAR, RANK_POINT }
+        public enum ACHIEVEMENT
+        {
+            NONE, ACHIEVEMENT_01, ACHIEVEMENT_02, ACHIEVEMENT_03, ACHIEVEMENT_04, ACHIEVEMENT_05,
+            ACHIEVEMENT_06, ACHIEVEMENT_07, ACHIEVEMENT_08, ACHIEVEMENT_09, ACHIEVEMENT_10, ACHIEVEMENT_11,
+            ACHIEVEMENT_12, ACHIEVEMENT_13, ACHIEVEMENT_14, ACHIEVEMENT_15, ACHIEVEMENT_16, ACHIEVEMENT_17,
+            ACHIEVEMENT_18, ACHIEVEMENT_19, ACHIEVEMENT_20, ACHIEVEMENT_21, ACHIEVEMENT_22, ACHIEVEMENT_23,
+            ACHIEVEMENT_24, ACHIEVEMENT_25, ACHIEVEMENT_26, ACHIEVEMENT_27, ACHIEVEMENT_28, ACHIEVEMENT_29,
+            ACHIEVEMENT_30, ACHIEVEMENT_31, ACHIEVEMENT_32, ACHIEVEMENT_33, ACHIEVEMENT_34, ACHIEVEMENT_35,
+            ACHIEVEMENT_36, ACHIEVEMENT_37, ACHIEVEMENT_38, ACHIEVEMENT_39, ACHIEVEMENT_40, ACHIEVEMENT_41,
+            ACHIEVEMENT_42, ACHIEVEMENT_43, ACHIEVEMENT_44, ACHIEVEMENT_45, ACHIEVEMENT_46, ACHIEVEMENT_47,
+            ACHIEVEMENT_48, ACHIEVEMENT_49, ACHIEVEMENT_50, ACHIEVEMENT_51, ACHIEVEMENT_52, ACHIEVEMENT_53,
+            ACHIEVEMENT_54, ACHIEVEMENT_55, ACHIEVEMENT_56, ACHIEVEMENT_57, ACHIEVEMENT_58, ACHIEVEMENT_59,
+            ACHIEVEMENT_60, ACHIEVEMENT_61, ACHIEVEMENT_62, ACHIEVEMENT_63, ACHIEVEMENT_64, ACHIEVEMENT_65,
+            ACHIEVEMENT_66, ACHIEVEMENT_67, ACHIEVEMENT_68, ACHIEVEMENT_69, ACHIEVEMENT_70, ACHIEVEMENT_71,
+            ACHIEVEMENT_72, ACHIEVEMENT_73, ACHIEVEMENT_74, ACHIEVEMENT_75, ACHIEVEMENT_76, ACHIEVEMENT_77,
+            ACHIEVEMENT_78, ACHIEVEMENT_79, ACHIEVEMENT_80, ACHIEVEMENT_81, ACHIEVEMENT_82, ACHIEVEMENT_83,
+            ACHIEVEMENT_84, ACHIEVEMENT_85, ACHIEVEMENT_86, ACHIEVEMENT_87, ACHIEVEMENT_88, ACHIEVEMENT_89,
+            ACHIEVEMENT_90, ACHIEVEMENT_91, ACHIEVEMENT_92, ACHIEVEMENT_93, ACHIEVEMENT_94, ACHIEVEMENT_95,
+            ACHIEVEMENT_96, ACHIEVEMENT_97, ACHIEVEMENT_98, ACHIEVEMENT_99, ACHIEVEMENT_100, ACHIEVEMENT_101,
+            ACHIEVEMENT_102, ACHIEVEMENT_103, ACHIEVEMENT_104, ACHIEVEMENT_105, ACHIEVEMENT_106,
+            ACHIEVEMENT_107, ACHIEVEMENT_108, ACHIEVEMENT_109
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,100 @@
+using UnityEngine;
+using SelvaTec.Common;
+
+namespace SelvaTec.Service
+{
+    /// <summary>
+    /// 게임 서비스 매니저: signs the local user in and runs through the iOSService it creates,
+    /// relaying the service's answers as its own events.
+    /// </summary>
+    public class GameServiceManager
+    {
+        static GameServiceManager _instance;
+        public static GameServiceManager Instance {
+            get {
+                if (_instance == null) _instance = new GameServiceManager();
+                return _instance;
+            }
+        }
+
+        public delegate void GameServiceDelegate();
+        public delegate void GameServiceSigninDelegate(bool isSignin);
+        public delegate void GameServiceLoadDelegate(byte[] data);
+        public delegate void GameServiceInviteDelegate(string id1, string id2);
+
+        public event GameServiceInviteDelegate OnInviteNotiEvent;
+        public event GameServiceSigninDelegate OnSigninCompleteEvent;
+        public event GameServiceDelegate OnSaveCompleteEvent;
+        public event GameServiceDelegate OnSaveErrorEvent;
+        public event GameServiceLoadDelegate OnLoadCompleteEvent;
+        public event GameServiceDelegate OnLoadErrorEvent;
+
+        ServiceBase service;
+
+        GameServiceManager()
+        {
+            service = new iOSService();
+            service.OnInviteNotiEvent += (id1, id2) => { if (OnInviteNotiEvent != null) OnInviteNotiEvent(id1, id2); };
+            service.OnSaveCompleteEvent += () => { if (OnSaveCompleteEvent != null) OnSaveCompleteEvent(); };
+            service.OnSaveErrorEvent += () => { if (OnSaveErrorEvent != null) OnSaveErrorEvent(); };
+            service.OnLoadCompleteEvent += (data) => { if (OnLoadCompleteEvent != null) OnLoadCompleteEvent(data); };
+            service.OnLoadErrorEvent += () => { if (OnLoadErrorEvent != null) OnLoadErrorEvent(); };
+        }
+
+        #region 이벤트 해제
+        public void ReleaseInviteNotiEvent()
+        {
+            OnInviteNotiEvent = null;
+        }
+
+        public void ReleaseEvent()
+        {
+            OnSigninCompleteEvent = null;
+            OnSaveCompleteEvent = null;
+            OnSaveErrorEvent = null;
+            OnLoadCompleteEvent = null;
+            OnLoadErrorEvent = null;
+        }
+        #endregion
+
+        #region 서비스
+        public void InitService()
+        {
+            service.InitService();
+            Social.localUser.Authenticate((success) => {
+                if (OnSigninCompleteEvent != null) OnSigninCompleteEvent(success);
+            });
+        }
+
+        public void SaveToCloud(string fileName, string saveData)
+        {
+            service.SaveToCloud(fileName, saveData);
+        }
+
+        public void LoadFromCloud(string fileName)
+        {
+            service.LoadFromCloud(fileName);
+        }
+
+        public void ShowCloudSave()
+        {
+            service.ShowCloudSave();
+        }
+
+        public void UpdateAchievement(CommonData.ACHIEVEMENT achievement)
+        {
+            service.UpdateAchievement(achievement);
+        }
+
+        public void ShowAchievement()
+        {
+            Social.ShowAchievementsUI();
+        }
+
+        public void ShowLeaderBoard()
+        {
+            Social.ShowLeaderboardUI();
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,46 @@
+// Stand-in for Unity's ads service (UnityEngine.Advertisements): always ready; a shown ad reports
+// Finished (watched to the end) on the next frame; the banner keeps whether it is showing.
+using System;
+
+namespace UnityEngine.Advertisements
+{
+    public enum ShowResult { Failed, Skipped, Finished }
+
+    public class ShowOptions
+    {
+        public Action<ShowResult> resultCallback { get; set; }
+    }
+
+    public static class Advertisement
+    {
+        public static bool isInitialized { get; private set; }
+        public static string LastPlacement { get; private set; }
+
+        public static void Initialize(string gameId) { Initialize(gameId, false); }
+        public static void Initialize(string gameId, bool testMode) { isInitialized = true; }
+        public static bool IsReady() { return isInitialized; }
+        public static bool IsReady(string placementId) { return isInitialized; }
+        public static void Show() { Show(null, null); }
+        public static void Show(string placementId) { Show(placementId, null); }
+        public static void Show(ShowOptions showOptions) { Show(null, showOptions); }
+        public static void Show(string placementId, ShowOptions showOptions)
+        {
+            LastPlacement = placementId;
+            Debug.Log("Ad shown: " + placementId);
+            FrameLoop.Later(() =>
+            {
+                if (showOptions != null && showOptions.resultCallback != null) showOptions.resultCallback(ShowResult.Finished);
+            });
+        }
+
+        public static class Banner
+        {
+            public static bool IsShowing { get; private set; }
+            public static void Show(string placementId) { IsShowing = true; }
+            public static void Hide(bool destroy = false) { IsShowing = false; }
+            internal static void Reset() { IsShowing = false; }
+        }
+
+        internal static void Reset() { isInitialized = false; LastPlacement = null; Banner.Reset(); }
+    }
+}

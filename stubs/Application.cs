@@ -1,0 +1,56 @@
+// Stand-in for the Unity engine's Application, Debug (the console) and Social (the platform sign-in:
+// the local user signs in on the next frame; the platform screens show nothing).
+using System;
+
+namespace UnityEngine
+{
+    public enum ThreadPriority { Low = 0, BelowNormal = 1, Normal = 2, High = 4 }
+
+    public enum SystemLanguage { Chinese = 6, English = 10, French = 14, German = 15, Japanese = 22, Korean = 23, Spanish = 34, Unknown = 42 }
+
+    public static class Application
+    {
+        public static bool QuitRequested;
+        public static int targetFrameRate = -1;
+        public static ThreadPriority backgroundLoadingPriority = ThreadPriority.BelowNormal;
+        // The device language; the host may set it.
+        public static SystemLanguage systemLanguage = SystemLanguage.English;
+        public static void Quit() { QuitRequested = true; }
+        public static void OpenURL(string url) { Debug.Log("OpenURL: " + url); }
+    }
+
+    public static class Debug
+    {
+        public static void Log(object message) { Console.WriteLine(message); }
+        public static void LogWarning(object message) { Console.WriteLine("Warning: " + message); }
+        public static void LogError(object message) { Console.WriteLine("Error: " + message); }
+        public static void LogException(Exception exception) { Console.WriteLine("Exception: " + exception); }
+    }
+
+    namespace SocialPlatforms
+    {
+        public interface ILocalUser
+        {
+            bool authenticated { get; }
+            string userName { get; }
+            string id { get; }
+            void Authenticate(Action<bool> callback);
+        }
+    }
+
+    public static class Social
+    {
+        sealed class LocalUser : SocialPlatforms.ILocalUser
+        {
+            public bool authenticated { get; set; }
+            public string userName { get { return authenticated ? "Player" : ""; } }
+            public string id { get { return authenticated ? "local-player" : "0"; } }
+            public void Authenticate(Action<bool> callback) { FrameLoop.Later(() => { authenticated = true; if (callback != null) callback(true); }); }
+        }
+        static LocalUser user = new LocalUser();
+        public static SocialPlatforms.ILocalUser localUser { get { return user; } }
+        public static void ShowAchievementsUI() { Debug.Log("Social: achievements screen"); }
+        public static void ShowLeaderboardUI() { Debug.Log("Social: leaderboard screen"); }
+        internal static void Reset() { user = new LocalUser(); }
+    }
+}

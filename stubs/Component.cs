@@ -1,0 +1,74 @@
+// Stand-in for the Unity engine's Component, Behaviour and MonoBehaviour (scripts: coroutines and the
+// lifecycle methods the frame loop calls by name) and the coroutine yield instructions.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public class Component : Object
+    {
+        internal GameObject go;
+        public GameObject gameObject { get { return go; } }
+        public Transform transform { get { return go == null ? null : go.transform; } }
+        public override string name { get { return go != null ? go.name : base.name; } set { if (go != null) go.name = value; else base.name = value; } }
+        public string tag { get { return go.tag; } set { go.tag = value; } }
+        public bool CompareTag(string tag) { return go != null && go.tag == tag; }
+        public T GetComponent<T>() { return go.GetComponent<T>(); }
+        public Component GetComponent(Type type) { return go.GetComponent(type); }
+        public T[] GetComponents<T>() { return go.GetComponents<T>(); }
+    }
+
+    public class Behaviour : Component
+    {
+        internal bool on = true, awoken, started;
+        public bool enabled
+        {
+            get { return on; }
+            set
+            {
+                if (on == value) return;
+                on = value;
+                if (value && awoken && go.activeInHierarchy) Enabled();
+            }
+        }
+        public bool isActiveAndEnabled { get { return on && go != null && go.activeInHierarchy; } }
+        // Engine hook: the component became active and enabled (the Animator enters its default state).
+        internal virtual void Enabled() { }
+    }
+
+    public class MonoBehaviour : Behaviour
+    {
+        public Coroutine StartCoroutine(IEnumerator routine) { return FrameLoop.StartRoutine(this, routine, null); }
+        public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
+        public Coroutine StartCoroutine(string methodName, object value)
+        {
+            var routine = FrameLoop.Call(this, methodName, value == null ? new object[0] : new[] { value }) as IEnumerator;
+            return routine == null ? null : FrameLoop.StartRoutine(this, routine, methodName);
+        }
+        public void StopCoroutine(IEnumerator routine) { FrameLoop.StopRoutines(this, c => c.root == routine); }
+        public void StopCoroutine(Coroutine routine) { FrameLoop.StopRoutines(this, c => c == routine); }
+        public void StopCoroutine(string methodName) { FrameLoop.StopRoutines(this, c => c.method == methodName); }
+        public void StopAllCoroutines() { FrameLoop.StopRoutines(this, c => true); }
+    }
+
+    public class YieldInstruction { }
+
+    public sealed class WaitForSeconds : YieldInstruction
+    {
+        internal float seconds;
+        public WaitForSeconds(float seconds) { this.seconds = seconds; }
+    }
+
+    public sealed class Coroutine : YieldInstruction
+    {
+        internal MonoBehaviour owner;
+        internal string method;
+        internal IEnumerator root;
+        internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
+        internal object wait;
+        internal double until;
+        internal bool done;
+        internal int frame;
+    }
+}

@@ -1,0 +1,253 @@
+// Stand-in for the Unity player's main loop (the one entry point that is not Unity's): FrameLoop.Step runs
+// one frame of 1/60 s - Awake/Start, Update, coroutines, animation events, Spine, triggers, OnGUI,
+// end-of-frame destroys and a pending scene load. Also Unity's Time.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Reflection;
+
+namespace UnityEngine
+{
+    public static class Time
+    {
+        public static float time, deltaTime, realtimeSinceStartup;
+        public static int frameCount;
+    }
+
+    public static class FrameLoop
+    {
+        public const float FrameTime = 1f / 60f;
+        // Exceptions thrown by the game's scripts during frames: logged, as Unity does, and kept for tests.
+        public static readonly List<Exception> Exceptions = new List<Exception>();
+
+        internal static readonly List<GameObject> objects = new List<GameObject>();
+        static readonly List<Behaviour> pending = new List<Behaviour>();
+        static readonly List<Object> doomed = new List<Object>();
+        static readonly List<Coroutine> routines = new List<Coroutine>();
+        static readonly List<(double time, int frame, Action act)> timers = new List<(double, int, Action)>();
+        internal static int building;
+        static double now;
+
+        #region Host
+        public static void Step()
+        {
+            Time.frameCount++;
+            Time.deltaTime = FrameTime;
+            now += FrameTime;
+            Time.time = (float)now;
+            Time.realtimeSinceStartup += FrameTime;
+            Flush();
+            foreach (var t in timers.ToArray())
+                if (t.frame <= Time.frameCount && t.time <= now + 1e-6) { timers.Remove(t); Guard(t.act); }
+
+            var live = new List<Behaviour>();
+            foreach (GameObject go in objects.ToArray())
+                if (go.activeInHierarchy) foreach (Component c in go.components.ToArray()) if (c is MonoBehaviour b && b.on && b.awoken) live.Add(b);
+            foreach (Behaviour b in live)
+                if (b && !b.started && b.isActiveAndEnabled) { b.started = true; if (Call(b, "Start") is IEnumerator e) ((MonoBehaviour)b).StartCoroutine(e); }
+            foreach (Behaviour b in live) if (b && b.started && b.isActiveAndEnabled) Call(b, "Update");
+
+            foreach (Coroutine co in routines.ToArray())
+            {
+                if (co.done || co.frame == Time.frameCount) continue;
+                if (!co.owner || !co.owner.gameObject.activeInHierarchy) { co.done = true; continue; }
+                object w = co.wait;
+                if (w is WaitForSeconds ? now + 1e-6 >= co.until : !(w is Coroutine c) || c.done) Advance(co);
+            }
+            routines.RemoveAll(co => co.done);
+
+            Animator.Tick();
+            Spine.AnimationState.Tick();
+            Physics.Tick();
+            foreach (Behaviour b in live) if (b && b.started && b.isActiveAndEnabled) Call(b, "OnGUI");
+
+            foreach (Object o in doomed.ToArray()) DestroyNow(o);
+            doomed.Clear();
+            Input.EndFrame();
+            SceneManagement.SceneManager.LoadPending();
+        }
+
+        public static void Run(float seconds) { for (int i = Mathf.CeilToInt(seconds / FrameTime - 1e-3f); i > 0 && !Application.QuitRequested; i--) Step(); }
+
+        // Sends OnApplicationPause(paused) to the active scripts, as the player does when the app is
+        // sent to the background and back.
+        public static void Pause(bool paused)
+        {
+            foreach (GameObject go in objects.ToArray())
+                if (go.activeInHierarchy) foreach (Component c in go.components.ToArray()) if (c is MonoBehaviour b && b.isActiveAndEnabled) Call(b, "OnApplicationPause", paused);
+        }
+
+        // A clean world: every object destroyed (DontDestroyOnLoad ones too), time, input, pending loads,
+        // coroutines and the stand-ins' own state cleared. Registered scenes and prefabs stay.
+        public static void Reset(bool clearPlayerPrefs = false)
+        {
+            foreach (GameObject go in objects.ToArray()) if (go.transform.parent == null) DestroyNow(go);
+            objects.Clear(); pending.Clear(); doomed.Clear(); routines.Clear(); timers.Clear(); Exceptions.Clear();
+            building = 0; now = 0;
+            Time.time = Time.deltaTime = Time.realtimeSinceStartup = 0; Time.frameCount = 0;
+            Input.Reset();
+            Screen.Reset();
+            Application.QuitRequested = false;
+            SceneManagement.SceneManager.Reset();
+            Animator.Reset(); Spine.AnimationState.Reset(); Physics.Reset();
+            Advertisements.Advertisement.Reset(); Store.AppStore.Reset(); Social.Reset(); LocalNotification.Reset();
+            if (clearPlayerPrefs) PlayerPrefs.DeleteAll();
+        }
+        #endregion
+
+        #region Timers
+        // Runs an action at the start of the next frame (the stand-ins' asynchronous answers).
+        internal static void Later(Action act) { timers.Add((0, Time.frameCount + 1, act)); }
+        internal static void At(double time, Action act) { timers.Add((time, 0, act)); }
+        #endregion
+
+        #region Lifecycle
+        static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
+
+        // Calls a script method by name whatever its access, the most derived first, as Unity does.
+        internal static object Call(Component c, string name, params object[] args)
+        {
+            Type type = c.GetType();
+            if (!methods.TryGetValue((type, name, args.Length), out MethodInfo m))
+            {
+                for (Type t = type; m == null && t != null && t != typeof(MonoBehaviour); t = t.BaseType)
+                    foreach (MethodInfo mi in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                        if (mi.Name == name && mi.GetParameters().Length <= args.Length) { m = mi; break; }
+                methods[(type, name, args.Length)] = m;
+            }
+            if (m == null) return null;
+            object[] a = new object[m.GetParameters().Length];
+            Array.Copy(args, a, a.Length);
+            try { return m.Invoke(c, a); }
+            catch (TargetInvocationException e) { Fail(e.InnerException); return null; }
+        }
+
+        internal static void Guard(Action act) { try { act(); } catch (Exception e) { Fail(e); } }
+        static void Fail(Exception e) { Exceptions.Add(e); Debug.LogException(e); }
+
+        internal static void Created(Component c)
+        {
+            if (c is Behaviour b && !c.go.asset && c.go.activeInHierarchy) { if (building > 0) pending.Add(b); else Wake(b); }
+        }
+
+        // A new clone: Awake for its active scripts (after the build when a scene is being built).
+        internal static void Arrive(GameObject root)
+        {
+            if (!root.activeInHierarchy) return;
+            foreach (Behaviour b in Below(root.transform, new List<Behaviour>())) if (building > 0) pending.Add(b); else Wake(b);
+        }
+
+        internal static void Flush()
+        {
+            while (pending.Count > 0)
+            {
+                var list = pending.ToArray();
+                pending.Clear();
+                foreach (Behaviour b in list) if (b && !b.go.asset && b.go.activeInHierarchy) Wake(b);
+            }
+        }
+
+        static void Wake(Behaviour b)
+        {
+            if (b.awoken || !b) return;
+            b.awoken = true;
+            Call(b, "Awake");
+            if (b && b.on && b.go.activeInHierarchy) b.Enabled();
+        }
+
+
+        internal static void ActiveChanged(GameObject go, bool nowActive)
+        {
+            if (go.asset) return;
+            foreach (Behaviour b in Below(go.transform, new List<Behaviour>()))
+            {
+                if (nowActive) { if (!b.awoken) { if (building > 0) pending.Add(b); else Wake(b); } else if (b.on) b.Enabled(); }
+                else if (b is MonoBehaviour m) StopRoutines(m, c => true);
+            }
+        }
+
+        // The scripts of an object and of its children that are active themselves.
+        static List<Behaviour> Below(Transform t, List<Behaviour> list)
+        {
+            list.AddRange(t.go.GetComponents<Behaviour>());
+            foreach (Transform c in t.children) if (c.go.active) Below(c, list);
+            return list;
+        }
+        #endregion
+
+        #region Destroy
+        internal static void DestroyLater(Object o) { if (!doomed.Contains(o)) doomed.Add(o); }
+
+        internal static void DestroyNow(Object o)
+        {
+            if (!o) return;
+            if (o is GameObject go)
+            {
+                foreach (Transform child in go.transform.children.ToArray()) DestroyNow(child.gameObject);
+                foreach (Component c in go.components.ToArray()) if (!(c is Transform)) DestroyNow(c);
+                Transform t = go.transform;
+                if (t.up != null) t.up.children.Remove(t);
+                t.up = null;
+                objects.Remove(go);
+                go.transform.destroyed = true;
+            }
+            else if (o is Component c)
+            {
+                if (c is Transform) { DestroyNow(c.gameObject); return; }
+                if (c is Behaviour b && b.awoken)
+                {
+                    if (b is MonoBehaviour m) StopRoutines(m, r => true);
+                    Call(b, "OnDestroy");
+                }
+                c.go.components.Remove(c);
+            }
+            o.destroyed = true;
+        }
+        #endregion
+
+        #region Coroutines
+        internal static Coroutine StartRoutine(MonoBehaviour owner, IEnumerator routine, string method)
+        {
+            if (!owner.gameObject.activeInHierarchy)
+            {
+                Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
+                return null;
+            }
+            var co = new Coroutine { owner = owner, root = routine, method = method };
+            co.stack.Push(routine);
+            routines.Add(co);
+            Advance(co);
+            return co;
+        }
+
+        internal static void StopRoutines(MonoBehaviour owner, Predicate<Coroutine> which)
+        {
+            foreach (Coroutine co in routines) if (ReferenceEquals(co.owner, owner) && which(co)) co.done = true;
+        }
+
+        static void Advance(Coroutine co)
+        {
+            co.frame = Time.frameCount;
+            while (!co.done)
+            {
+                IEnumerator top = co.stack.Peek();
+                bool more;
+                try { more = top.MoveNext(); }
+                catch (Exception e) { co.done = true; Fail(e); return; }
+                if (co.done) return;
+                if (!more)
+                {
+                    co.stack.Pop();
+                    if (co.stack.Count == 0) co.done = true;
+                    continue;
+                }
+                object y = top.Current;
+                if (y is IEnumerator inner) { co.stack.Push(inner); continue; }
+                co.wait = y;
+                if (y is WaitForSeconds w) co.until = now + w.seconds;
+                return;
+            }
+        }
+        #endregion
+    }
+}

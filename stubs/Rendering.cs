@@ -1,0 +1,105 @@
+// Stand-in for the Unity engine's rendering side: Camera (orthographic screen <-> world), Screen,
+// Renderer, SpriteRenderer, Material, Sprite, Texture2D, Canvas and immediate-mode GUI. Nothing is drawn;
+// each keeps the state the scripts set.
+using System;
+
+namespace UnityEngine
+{
+    public static class SleepTimeout { public const int NeverSleep = -1, SystemSetting = -2; }
+
+    public static class Screen
+    {
+        public static int width { get; set; } = 1080;
+        public static int height { get; set; } = 1920;
+        public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
+        static Rect? safe;
+        // The whole screen unless the host sets a notch-free area.
+        public static Rect safeArea { get { return safe ?? new Rect(0, 0, width, height); } set { safe = value; } }
+        internal static void Reset() { width = 1080; height = 1920; safe = null; }
+    }
+
+    public struct Ray
+    {
+        public Vector3 origin, direction;
+        public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction; }
+    }
+
+    public sealed class Camera : Behaviour
+    {
+        public bool orthographic = true;
+        public float orthographicSize = 5;
+        public Color backgroundColor = new Color(0.19f, 0.3f, 0.47f, 0);
+        float? fixedAspect;
+        // The screen's width over height unless a script sets it.
+        public float aspect { get { return fixedAspect ?? (float)Screen.width / Screen.height; } set { fixedAspect = value; } }
+        public int pixelWidth { get { return Screen.width; } }
+        public int pixelHeight { get { return Screen.height; } }
+
+        public static Camera main
+        {
+            get
+            {
+                foreach (GameObject go in FrameLoop.objects.ToArray())
+                    if (go.tag == "MainCamera" && go.activeInHierarchy) { Camera c = go.GetComponent<Camera>(); if (c != null && c.enabled) return c; }
+                return null;
+            }
+        }
+
+        float UnitsPerPixel { get { return 2 * orthographicSize / Screen.height; } }
+        public Vector3 ScreenToWorldPoint(Vector3 p)
+        {
+            Vector3 c = transform.position;
+            return new Vector3(c.x + (p.x - Screen.width / 2f) * UnitsPerPixel, c.y + (p.y - Screen.height / 2f) * UnitsPerPixel, c.z + p.z);
+        }
+        public Ray ScreenPointToRay(Vector3 p) { return new Ray(ScreenToWorldPoint(new Vector3(p.x, p.y, 0.3f)), Vector3.forward); }
+    }
+
+    public class Texture : Object
+    {
+        public int width, height;
+    }
+
+    public sealed class Texture2D : Texture
+    {
+        readonly Color[] pixels;
+        public Texture2D(int width, int height) { this.width = width; this.height = height; pixels = new Color[width * height]; }
+        public void SetPixel(int x, int y, Color color) { pixels[y * width + x] = color; }
+    }
+
+    public sealed class Sprite : Object
+    {
+        public Rect rect;
+        internal Sprite(string name) { this.name = name; rect = new Rect(0, 0, 100, 100); }
+    }
+
+    public sealed class Material : Object
+    {
+        readonly System.Collections.Generic.Dictionary<string, Vector2> offsets = new System.Collections.Generic.Dictionary<string, Vector2>();
+        public void SetTextureOffset(string name, Vector2 value) { offsets[name] = value; }
+        public Vector2 GetTextureOffset(string name) { return offsets.TryGetValue(name, out Vector2 v) ? v : Vector2.zero; }
+    }
+
+    public class Renderer : Component
+    {
+        public bool enabled = true;
+        public Material sharedMaterial = new Material();
+    }
+
+    public sealed class SpriteRenderer : Renderer
+    {
+        public Sprite sprite;
+        public Color color = Color.white;
+    }
+
+    [RequireComponent(typeof(RectTransform))]
+    public sealed class Canvas : Behaviour
+    {
+        public Camera worldCamera;
+    }
+
+    public static class GUI
+    {
+        public static Color color = Color.white;
+        public static void DrawTexture(Rect position, Texture image) { }
+    }
+}

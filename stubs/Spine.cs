@@ -1,0 +1,81 @@
+// Stand-in for the Spine animation runtime (Spine.AnimationState and Spine.Unity.SkeletonAnimation):
+// records the animation set on each track and raises Complete when a non-looping one ends (1 s, unless
+// the host sets the animation's length).
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace Spine
+{
+    public sealed class Animation
+    {
+        public string Name { get; internal set; }
+    }
+
+    public sealed class TrackEntry
+    {
+        public int TrackIndex { get; internal set; }
+        public Animation Animation { get; internal set; }
+        public bool Loop { get; set; }
+        internal double end;
+        internal bool completed;
+    }
+
+    public sealed class AnimationState
+    {
+        public delegate void CompleteDelegate(AnimationState state, int trackIndex, int loopCount);
+        public event CompleteDelegate Complete;
+        readonly Dictionary<int, TrackEntry> tracks = new Dictionary<int, TrackEntry>();
+        static readonly Dictionary<string, float> lengths = new Dictionary<string, float>();
+        internal SkeletonAnimationRef owner;
+        static readonly List<AnimationState> live = new List<AnimationState>();
+
+        public TrackEntry SetAnimation(int trackIndex, string animationName, bool loop)
+        {
+            float d = lengths.TryGetValue(animationName, out float l) ? l : 1f;
+            var e = new TrackEntry { TrackIndex = trackIndex, Animation = new Animation { Name = animationName }, Loop = loop, end = Time.time + d };
+            tracks[trackIndex] = e;
+            if (!live.Contains(this)) live.Add(this);
+            return e;
+        }
+        public TrackEntry GetCurrent(int trackIndex) { return tracks.TryGetValue(trackIndex, out TrackEntry e) ? e : null; }
+
+        #region Host
+        // The length in seconds of the animations of that name (any skeleton; kept across FrameLoop.Reset).
+        public static void SetLength(string animationName, float seconds) { lengths[animationName] = seconds; }
+        #endregion
+
+        internal static void Tick()
+        {
+            foreach (AnimationState s in live.ToArray())
+            {
+                if (s.owner != null && !s.owner.Playing) continue;
+                foreach (TrackEntry e in new List<TrackEntry>(s.tracks.Values))
+                    if (!e.Loop && !e.completed && Time.time + 1e-4 >= e.end)
+                    {
+                        e.completed = true;
+                        if (s.Complete != null) FrameLoop.Guard(() => s.Complete(s, e.TrackIndex, 1));
+                    }
+            }
+        }
+        internal static void Reset() { live.Clear(); }
+    }
+
+    // What the state needs of the component that plays it.
+    internal interface SkeletonAnimationRef { bool Playing { get; } }
+}
+
+namespace Spine.Unity
+{
+    public class SkeletonAnimation : MonoBehaviour, SkeletonAnimationRef
+    {
+        [System.NonSerialized] AnimationState _state;
+        public bool loop;
+        public AnimationState state { get { if (_state == null) _state = new AnimationState { owner = this }; return _state; } }
+        public string AnimationName
+        {
+            get { TrackEntry e = state.GetCurrent(0); return e == null ? null : e.Animation.Name; }
+            set { state.SetAnimation(0, value, loop); }
+        }
+        bool SkeletonAnimationRef.Playing { get { return this && isActiveAndEnabled; } }
+    }
+}

@@ -1,0 +1,67 @@
+// The data every screen rests on: stage progress, texts, coins, cars (issue: the whole game compiles).
+using SelvaTec.Common;
+using SelvaTec.Player;
+using Xunit;
+
+public class DataTests : GameTest
+{
+    [Fact]
+    public void StageProgressUnlocksTheNextStageAndSurvivesARestart()
+    {
+        Assert.True(CommonStage.Instance.IsSingleUnlock(0));
+        Assert.False(CommonStage.Instance.IsSingleUnlock(1));
+        CommonStage.Instance.GetSingleStage(0).ClearLevel = 2;
+        CommonStage.Instance.UnlockStage(0);
+        CommonStage.Instance.Save();
+        Restart();
+        Assert.True(CommonStage.Instance.IsSingleUnlock(1));
+        Assert.Equal(2, CommonStage.Instance.StarCount);
+        Assert.Null(CommonStage.Instance.GetNextSingleStageByName(CommonStage.Instance.GetSingleStage(79).Name));
+    }
+
+    [Fact]
+    public void TextsFollowTheLanguage()
+    {
+        CommonLanguage.Language = CommonData.Language.ENG;
+        string eng = CommonLanguage.Instance.Message(CommonLanguage.WORD.ALL_CLEAR);
+        CommonLanguage.Language = CommonData.Language.KOR;
+        string kor = CommonLanguage.Instance.Message(CommonLanguage.WORD.ALL_CLEAR);
+        Assert.NotEqual(eng, kor);
+        Assert.NotEmpty(kor);
+        Assert.Contains("{0}", CommonLanguage.Instance.Message(CommonLanguage.WORD.STAGE_UNLOCK_INFO));
+    }
+
+    [Fact]
+    public void PayingMoreCoinsThanHeldIsRefused()
+    {
+        PlayerDataManager.Instance.AddCoin(300);
+        Assert.False(PlayerDataManager.Instance.PayCheck(301));
+        Assert.False(PlayerDataManager.Instance.PayCoin(301));
+        Assert.Equal(300, PlayerDataManager.Instance.Coin);
+        Assert.True(PlayerDataManager.Instance.PayCoin(300));
+        Assert.Equal(0, PlayerDataManager.Instance.Coin);
+    }
+
+    [Fact]
+    public void PurchasesAndTheSelectedCarSurviveARestart()
+    {
+        Assert.True(PlayerDataManager.Instance.IsPurchased(PlayerDataManager.Instance.CarModel));
+        Assert.False(PlayerDataManager.Instance.IsPurchased("Car25"));
+        PlayerDataManager.Instance.SetPurchase("Car25", CommonData.PurchaseType.IN_APP);
+        PlayerDataManager.Instance.CarModel = "Car25";
+        PlayerDataManager.Instance.Save();
+        Restart();
+        Assert.True(PlayerDataManager.Instance.IsPurchased("Car25"));
+        Assert.Equal("Car25", PlayerDataManager.Instance.CarModel);
+    }
+
+    [Fact]
+    public void TheChapterRewardCarComesOnlyWithTheFirstClearOfTheLastStage()
+    {
+        Assert.Equal("", PlayerDataManager.Instance.AddStageClear(18));
+        Assert.Equal("Car29", PlayerDataManager.Instance.AddStageClear(19));
+        Assert.True(PlayerDataManager.Instance.IsPurchased("Car29"));
+        Assert.Equal("", PlayerDataManager.Instance.AddStageClear(19));
+        Assert.Equal("Car58", PlayerDataManager.Instance.AddStageClear(79));
+    }
+}
