@@ -16,6 +16,7 @@ namespace Play
             { "StageBase", 4 }, { "StageAni", 4 }, { "ViewList", 4 }, { "DotList", 4 }, { "lockSprite", 4 }, { "unLockSprite", 4 },
             { "numSprite", 10 }, { "NumSprite", 10 }, { "numberList", 4 }, { "numList", 5 }, { "NumList", 5 }, { "numbers", 4 },
             { "CarList", 12 }, { "BannerList", 2 }, { "SoundSprite", 2 }, { "backgroundEffect", 2 }, { "controller", 2 },
+            { "slots", 4 }, { "avatars", 4 }, { "distances", 4 }, { "emotions", 4 }, { "disconnects", 4 }, { "meMarks", 4 }, { "items", 4 },
         };
         const int MaxDepth = 5;
         // What a script needs beside its fields (its animation clips, companions), run once it is filled.
@@ -60,9 +61,8 @@ namespace Play
         /// <summary>Fills the objects made since the last Fill (their roots and everything under them).</summary>
         public static void Fill()
         {
-            foreach (GameObject g in roots.ToArray()) Walk(g, 0);
-            roots.Clear();
-            done.Clear();
+            try { foreach (GameObject g in roots.ToArray()) Walk(g, 0); }
+            finally { roots.Clear(); done.Clear(); }
         }
 
         static void Walk(GameObject g, int depth)
@@ -79,7 +79,7 @@ namespace Play
             Type type = c.GetType();
             foreach (FieldInfo f in type.GetFields(BindingFlags.Public | BindingFlags.Instance))
             {
-                if (f.IsInitOnly || f.IsNotSerialized || f.DeclaringType.Assembly == typeof(Object).Assembly) continue;
+                if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute), false) || f.DeclaringType.Assembly == typeof(Object).Assembly) continue;
                 Type ft = f.FieldType;
                 object v = f.GetValue(c);
                 if (v is Object o ? o : v != null) continue;

@@ -92,7 +92,10 @@ namespace Play
                     ParameterInfo[] p = m.GetParameters();
                     if (m.Name != method || p.Length != (arg == null ? 0 : 1)) continue;
                     found = true;
-                    Call(() => m.Invoke(c, arg == null ? null : new[] { Convert(arg, p[0].ParameterType) }));
+                    object[] args = null;
+                    try { if (arg != null) args = new[] { Convert(arg, p[0].ParameterType) }; }
+                    catch (Exception) { Out.WriteLine("Bad argument for " + method + ": " + arg); break; }
+                    Call(() => m.Invoke(c, args));
                     break;
                 }
             if (!found) Out.WriteLine("No method " + method + (arg == null ? "()" : "(arg)") + " on " + name);
@@ -137,6 +140,7 @@ namespace Play
             foreach (Text x in t.GetComponents<Text>()) if (!string.IsNullOrEmpty(x.text)) parts.Add("\"" + x.text.Replace("\n", "\\n") + "\"");
             foreach (Image x in t.GetComponents<Image>()) if (x.sprite != null) parts.Add("<" + x.sprite.name + ">");
             foreach (SpriteRenderer x in t.GetComponents<SpriteRenderer>()) if (x.sprite != null) parts.Add("<" + x.sprite.name + ">");
+            foreach (WebViewObject x in t.GetComponents<WebViewObject>()) if (x.GetVisibility()) parts.Add("<web " + x.Url + ">");
             if (t.GetComponents<IEventSystemHandler>().Length > 0) parts.Add("[tap]");
             int at = sb.Length;
             sb.Append(new string(' ', depth * 2)).Append(t.name).Append(parts.Count > 0 ? " " + string.Join(" ", parts) : "").Append('\n');

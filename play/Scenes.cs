@@ -15,19 +15,23 @@ using SelvaTec.Shop.UI;
 using SelvaTec.Sound;
 using SelvaTec.Stage.UI;
 using static Play.Build;
+using Object = UnityEngine.Object;
 using StageRow = SelvaTec.Common.Data.Stage;
 
 namespace Play
 {
     public static class Scenes
     {
-        /// <summary>Registers every scene builder and prefab (again after a test's FrameLoop.Reset is fine).</summary>
+        /// <summary>Registers every scene builder and prefab, once (FrameLoop.Reset keeps them).</summary>
         public static void Register()
         {
+            if (registered) return;
+            registered = true;
             Hooks[typeof(ShopLightCoverManager)] = c => { c.gameObject.AddComponent<Image>(); Clip(c, "LightOn", false, (0.5f, "OnComplete")); Clip(c, "LightOff", false, (0.5f, "OffComplete")); c.gameObject.SetActive(false); };
             Hooks[typeof(BoxAniManager)] = c => {
                 c.name = "box_ani";
                 c.gameObject.AddComponent<BoxCollider>().size = new Vector3(6, 6, 1);
+                c.gameObject.AddComponent<SpriteRenderer>().sprite = Resources.Load<Sprite>("box_ani");
                 Clip(c, "minicarbox_1", true, (1f, "OnShowComplete"));
                 Clip(c, "minicarbox_3", false, (0.5f, "OnOpenBox"), (1f, "OnTouchComplete"));
                 c.gameObject.SetActive(false);
@@ -37,14 +41,18 @@ namespace Play
             Hooks[typeof(StageLoaderManager)] = c => { Clip(c, "LoadCarFadeIn", false, (1f, "OnFadeInComplete")); ((StageLoaderManager)c).ani = Clip(c, "LoadCarFadeOut", false, (1f, "OnFadeOutComplete")); };
             Hooks[typeof(GaugeManager)] = c => ((GaugeManager)c).gauge.offsetMin = new Vector2(0, -200);
             Hooks[typeof(RoadScroller)] = c => c.gameObject.AddComponent<SpriteRenderer>();
+            Hooks[typeof(StageItem)] = c => ((StageItem)c).PerfectObj.SetActive(false);
+            // The ability gauges' full widths; an emote's clip ends in OnShowComplete.
+            Hooks[typeof(CarAbilityManager)] = c => { var m = (CarAbilityManager)c; foreach (RectTransform g in new[] { m.handleGauge, m.fuelGauge, m.speedGauge, m.defenceGauge, m.magnetGauge }) g.offsetMax = new Vector2(300, 0); };
+            Hooks[typeof(SelvaTec.MultiPlay.UI.PlayerEmotionManager)] = c => { c.gameObject.AddComponent<Image>(); Clip(c, "Emotion", false, (1f, "OnShowComplete")); };
 
             SceneManager.RegisterScene("Title", Title);
             SceneManager.RegisterScene("Stage", StageSelect);
             SceneManager.RegisterScene("Shop", Shop);
             for (int i = 0; CommonStage.Instance.GetSingleStage(i) != null; i++)
             {
-                StageRow row = CommonStage.Instance.GetSingleStage(i);
-                SceneManager.RegisterScene(row.Name, () => StageScene(row));
+                int idx = i;
+                SceneManager.RegisterScene(CommonStage.Instance.GetSingleStage(i).Name, () => StageScene(CommonStage.Instance.GetSingleStage(idx)));
             }
             Resources.Register("Common/AlertView", () => Prefab<AlertManager>("AlertView"));
             Resources.Register("Common/Loader", () => Prefab<LoaderManager>("Loader"));
@@ -68,6 +76,15 @@ namespace Play
             Fill();
             return g;
         }
+
+        static void Put(Object parent, params Object[] children)
+        {
+            foreach (Object c in children) Tr(c).SetParent(Tr(parent), false);
+        }
+
+        static Transform Tr(Object o) { return o is GameObject g ? g.transform : ((Component)o).transform; }
+
+        static bool registered;
 
         public class Frame { public Camera Cam; public Transform UI, Front; }
 
@@ -105,6 +122,7 @@ namespace Play
                 (1.5f, "OnTotalShowTitle"), (2f, "OnShowMenu"), (2.5f, "OnAniComplete"), (2.5f, "OnTitleComplete"));
             d.uiManager = Add<SelvaTec.Title.UI.UIManager>("UIManager", f.UI);
             d.BDirector = Add<BannerDirector>("Banner", f.UI);
+            d.BDirector.gameObject.SetActive(false);
             Add<SelvaTec.Title.Ani.CarAniManager>("Cars");
             Add<RoadScroller>("Road");
             Add<CheatManager>("CheatPanel", f.UI);
@@ -213,6 +231,25 @@ namespace Play
             d.BoxCam.gameObject.At(0, 0, -10);
             d.BoxCam.enabled = false;
             Fill();
+            // The views that hold other views, as the scene nests them (the code hides and shows the outer one).
+            Put(d.RewardView, box);
+            Put(d.ChapterClearView, d.CarContainer);
+            Put(ui.extractView, ui.extractCarName, ui.ExtractAlreadyHasView, ui.ExtractFullView, ui.ExtractUseView, ui.ExtractMoreView, ui.ExtractCompleteView);
+            Put(ui.ExtractFullView, ui.CarUseBtn1, ui.BoxMoreBtn1, ui.OkBtn1, ui.ExtractFullUseText, ui.ExtractFullMoreText, ui.ExtractFullConfirmText);
+            Put(ui.ExtractUseView, ui.CarUseBtn2, ui.OkBtn2, ui.ExtractUseUseText, ui.ExtractUseConfirmText);
+            Put(ui.ExtractMoreView, ui.BoxMoreBtn2, ui.OkBtn3, ui.ExtractMoreMoreText, ui.ExtractMoreConfirmText);
+            Put(ui.ExtractCompleteView, ui.OkBtn4, ui.ExtractCompleteConfirmText);
+            Put(ui.ExtractAlreadyHasView, ui.AlreadyHasText);
+            Put(ui.ExtractCancelBtn, ui.ExtractCancelText);
+            Put(ui.ChapterClearView, ui.ClearTitleText, ui.MessageText, ui.CarTitleText, ui.ChapterClearBtn, ui.ChapterCarUseBtn, ui.ChapterConfirmText, ui.ChapterUseText);
+            Put(ui.stopPopupManager, ui.PauseTitleText);
+            Put(ui.retirePopupManager, ui.RetireTitleText);
+            Put(ui.skipBtn, ui.SkipText);
+            Put(ui.TipView, ui.TipText);
+            Put(ui.DistanceView, ui.distanceDisplay);
+            Put(ui.mapItemView, ui.mapItemManager);
+            Put(ui.gameView, ui.gaugeManager, ui.controllerManager);
+            foreach (GameObject v in new[] { ui.ExtractFullView, ui.ExtractUseView, ui.ExtractMoreView, ui.ExtractCompleteView, ui.ChapterClearView, ui.extractGoldView.gameObject }) v.SetActive(false);
             return root;
         }
         #endregion
@@ -230,7 +267,8 @@ namespace Play
                 ShopCarItem it = Add<ShopCarItem>(cars[i].Model, contents, typeof(BoxCollider2D));
                 it.gameObject.At(i * 3, 0);
                 it.CarName = cars[i].Model;
-                it.sprite = Add<SpriteRenderer>("sprite", it.transform);
+                it.CarView = Go("CarView", it.transform);
+                it.sprite = Add<SpriteRenderer>("sprite", it.CarView.transform);
                 it.sprite.sprite = Resources.Load<Sprite>("Car/" + cars[i].Model);
             }
             BoxCollider drag = Add<BoxCollider>("DragArea", sv.transform);
@@ -243,7 +281,7 @@ namespace Play
             sc.selectedInventoryPanel = Go("Panel", sc.transform, typeof(RectTransform)).transform;
             for (int i = 0; i < 3; i++) Go("Page" + (i + 1), sc.selectedInventoryPanel, typeof(RectTransform));
             Add<ADShopRewardManager>("ADReward", f.UI);
-            Add<AchievementPopupManager>("AchievementPopup", f.UI);
+            Add<AchievementPopupManager>("AchievementPopup", f.UI).gameObject.SetActive(false);
             Add<ShopLightCoverManager>("LightCover", f.Front);
             Add<GoldManager>("Gold", f.UI);
             Add<ShopDisplayManager>("Display");

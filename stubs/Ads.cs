@@ -1,5 +1,6 @@
 // Stand-in for Unity's ads service (UnityEngine.Advertisements): always ready; a shown ad reports
-// Finished (watched to the end) on the next frame; the banner keeps whether it is showing.
+// Finished (watched to the end) on the next frame (Failed after a test's FailNextShow); the banner keeps
+// whether it is showing.
 using System;
 
 namespace UnityEngine.Advertisements
@@ -26,12 +27,19 @@ namespace UnityEngine.Advertisements
         public static void Show(string placementId, ShowOptions showOptions)
         {
             LastPlacement = placementId;
+            ShowResult result = failNext ? ShowResult.Failed : ShowResult.Finished;
+            failNext = false;
             Debug.Log("Ad shown: " + placementId);
             FrameLoop.Later(() =>
             {
-                if (showOptions != null && showOptions.resultCallback != null) showOptions.resultCallback(ShowResult.Finished);
+                if (showOptions != null && showOptions.resultCallback != null) showOptions.resultCallback(result);
             });
         }
+
+        #region Tests
+        // The next shown ad reports Failed instead of Finished.
+        public static void FailNextShow() { failNext = true; }
+        #endregion
 
         public static class Banner
         {
@@ -41,6 +49,8 @@ namespace UnityEngine.Advertisements
             internal static void Reset() { IsShowing = false; }
         }
 
-        internal static void Reset() { isInitialized = false; LastPlacement = null; Banner.Reset(); }
+        static bool failNext;
+
+        internal static void Reset() { isInitialized = false; LastPlacement = null; failNext = false; Banner.Reset(); }
     }
 }

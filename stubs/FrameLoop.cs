@@ -59,6 +59,7 @@ namespace UnityEngine
             Animator.Tick();
             Spine.AnimationState.Tick();
             Physics.Tick();
+            GUI.Drawn.Clear();
             foreach (Behaviour b in live) if (b && b.started && b.isActiveAndEnabled) Call(b, "OnGUI");
 
             foreach (Object o in doomed.ToArray()) DestroyNow(o);

@@ -100,6 +100,8 @@ namespace UnityEngine
     public static class GUI
     {
         public static Color color = Color.white;
-        public static void DrawTexture(Rect position, Texture image) { }
+        // HOST: what this frame's OnGUI drew (position, tint); cleared before each frame's OnGUI.
+        public static readonly System.Collections.Generic.List<(Rect position, Color color)> Drawn = new System.Collections.Generic.List<(Rect, Color)>();
+        public static void DrawTexture(Rect position, Texture image) { Drawn.Add((position, color)); }
     }
 }

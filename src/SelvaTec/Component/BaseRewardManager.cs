@@ -23,10 +23,11 @@ namespace SelvaTec.Component
 		void Start()
 		{
 			init();
-			// The saved end is a wall-clock time, so the wait goes on while the game is closed.
+			// The saved end is a wall-clock time, so the wait goes on while the game is closed; never
+			// more than TermMinute (a clock set back, or a bad value, would show years).
 			long end;
 			long.TryParse(PlayerPrefs.GetString(key, "0"), out end);
-			remain = (int)Math.Max(0, (end - DateTime.Now.Ticks) / TimeSpan.TicksPerSecond);
+			remain = (int)Math.Min(TermMinute * 60L, Math.Max(0, (end - DateTime.UtcNow.Ticks) / TimeSpan.TicksPerSecond));
 			StartCoroutine(waitProc());
 		}
 
@@ -46,7 +47,7 @@ namespace SelvaTec.Component
 				return;
 			}
 			remain = TermMinute * 60;
-			PlayerPrefs.SetString(key, DateTime.Now.AddMinutes(TermMinute).Ticks.ToString());
+			PlayerPrefs.SetString(key, DateTime.UtcNow.AddMinutes(TermMinute).Ticks.ToString());
 			AdvertComplete();
 			StartCoroutine(waitProc());
 		}
