@@ -66,7 +66,10 @@ namespace Play
             }
         }
 
-        public static void Tap(string name)
+        // A touch or a button binding is delivered inside the next frame, after its Start calls (as the EventSystem does).
+        public static void Tap(string name) => FrameLoop.Step(() => Touch(name));
+
+        static void Touch(string name)
         {
             GameObject g = Find(name);
             if (g == null) return;
@@ -78,10 +81,11 @@ namespace Play
             foreach (var h in down) Call(() => h.OnPointerDown(e));
             foreach (var h in up) Call(() => h.OnPointerUp(e));
             foreach (var h in click) Call(() => h.OnPointerClick(e));
-            FrameLoop.Step();
         }
 
-        public static void Send(string name, string method, string arg = null)
+        public static void Send(string name, string method, string arg = null) => FrameLoop.Step(() => Bind(name, method, arg));
+
+        static void Bind(string name, string method, string arg)
         {
             GameObject g = Find(name);
             if (g == null) return;
@@ -99,7 +103,6 @@ namespace Play
                     break;
                 }
             if (!found) Out.WriteLine("No method " + method + (arg == null ? "()" : "(arg)") + " on " + name);
-            FrameLoop.Step();
         }
 
         static object Convert(string s, Type t)

@@ -249,7 +249,7 @@ namespace Play
             Put(ui.DistanceView, ui.distanceDisplay);
             Put(ui.mapItemView, ui.mapItemManager);
             Put(ui.gameView, ui.gaugeManager, ui.controllerManager);
-            foreach (GameObject v in new[] { ui.ExtractFullView, ui.ExtractUseView, ui.ExtractMoreView, ui.ExtractCompleteView, ui.ChapterClearView, ui.extractGoldView.gameObject }) v.SetActive(false);
+            foreach (GameObject v in new[] { ui.ExtractFullView, ui.ExtractUseView, ui.ExtractMoreView, ui.ExtractCompleteView, ui.ChapterClearView, ui.extractGoldView.gameObject, d.ReviewManager.gameObject }) v.SetActive(false);
             return root;
         }
         #endregion
@@ -281,7 +281,9 @@ namespace Play
             sc.selectedInventoryPanel = Go("Panel", sc.transform, typeof(RectTransform)).transform;
             for (int i = 0; i < 3; i++) Go("Page" + (i + 1), sc.selectedInventoryPanel, typeof(RectTransform));
             Add<ADShopRewardManager>("ADReward", f.UI);
-            Add<AchievementPopupManager>("AchievementPopup", f.UI).gameObject.SetActive(false);
+            AchievementPopupManager ap = Add<AchievementPopupManager>("AchievementPopup", f.UI);
+            ap.CarList = cars.FindAll(c => c.Obtain == CommonCarManager.OBTAIN.ACHIEVEMENT).ConvertAll(c => Resources.Load<Sprite>("Car/" + c.Model)).ToArray();
+            ap.gameObject.SetActive(false);
             Add<ShopLightCoverManager>("LightCover", f.Front);
             Add<GoldManager>("Gold", f.UI);
             Add<ShopDisplayManager>("Display");

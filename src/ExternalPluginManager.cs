@@ -66,9 +66,7 @@ public class ExternalPluginManager : MonoBehaviour{
         if(e != null){
             this.cloudSaveEvent = e;
         }
-        // hh is the 12-hour clock with no AM/PM, so morning and evening times of the same day give
-        // the same text.
-        SaveCloudService(saveData, DateTime.Now.ToString("yyyy.MM.dd hh:mm:ss"));
+        SaveCloudService(saveData, DateTime.Now.ToString("yyyy.MM.dd HH:mm:ss"));
     }
     public void LoadCloudData(ExternalPluginDelegate e){
         if(e != null){

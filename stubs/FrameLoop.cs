@@ -29,7 +29,8 @@ namespace UnityEngine
         static double now;
 
         #region Host
-        public static void Step()
+        // input: a touch the EventSystem delivers this frame (HOST), after Start and before the scripts' Update.
+        public static void Step(Action input = null)
         {
             Time.frameCount++;
             Time.deltaTime = FrameTime;
@@ -45,6 +46,7 @@ namespace UnityEngine
                 if (go.activeInHierarchy) foreach (Component c in go.components.ToArray()) if (c is MonoBehaviour b && b.on && b.awoken) live.Add(b);
             foreach (Behaviour b in live)
                 if (b && !b.started && b.isActiveAndEnabled) { b.started = true; if (Call(b, "Start") is IEnumerator e) ((MonoBehaviour)b).StartCoroutine(e); }
+            if (input != null) Guard(input);
             foreach (Behaviour b in live) if (b && b.started && b.isActiveAndEnabled) Call(b, "Update");
 
             foreach (Coroutine co in routines.ToArray())

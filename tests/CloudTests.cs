@@ -1,16 +1,138 @@
+// Cloud save and load, achievements and the invitation notice through the iOS service (issue 8).
 using System;
+using System.Globalization;
+using System.IO;
+using System.Reflection;
+using SelvaTec.Common;
+using SelvaTec.Director;
+using SelvaTec.Player;
+using SelvaTec.Service;
 using UnityEngine;
 using Xunit;
-using SelvaTec.Service;
 
 public class CloudTests : GameTest
 {
-    [Fact]
-    public void Dbg()
+    const BindingFlags Hidden = BindingFlags.NonPublic | BindingFlags.Instance;
+
+    static string Saved(string file) => Path.Combine(Environment.GetEnvironmentVariable("GAME_DATA_DIR"), file);
+
+    // The service the game runs through (GameServiceManager keeps it to itself).
+    static ServiceBase Service => (ServiceBase)typeof(GameServiceManager).GetField("service", Hidden).GetValue(GameServiceManager.Instance);
+
+    // The title, signed in.
+    static void Title()
     {
         StartAt("Title");
         Run("wait 1");
-        GameServiceManager.Instance.OnLoadErrorEvent += () => Console.WriteLine("ERR " + Environment.StackTrace);
-        Run("send TitleDirector OnLoad", "wait 0.5");
+    }
+
+    // BaseDirector.SaveCloud on the title (nothing in the game calls it).
+    static void SaveCloud()
+    {
+        typeof(BaseDirector).GetMethod("SaveCloud", Hidden).Invoke(Get<TitleDirector>("TitleDirector"), null);
+        Run("wait 0.1");
+    }
+
+    [Fact]
+    public void LoadFromTheTitleReplacesTheDataWithTheCloudSave()
+    {
+        Title();
+        bool error = false;
+        GameServiceManager.Instance.OnLoadErrorEvent += () => error = true;
+        PlayerDataManager.Instance.AddCoin(300);
+        Run("send TitleDirector OnLoad", "wait 0.1");
+        Assert.True(error);
+        Assert.Equal(300, PlayerDataManager.Instance.Coin);
+
+        CommonStage.Instance.UnlockStage(0);
+        SaveCloud();
+        PlayerDataManager.Instance.AddCoin(200);
+        CommonStage.Instance.UnlockStage(1);
+        Run("send TitleDirector OnLoad", "wait 0.1");
+        Restart();
+        Assert.Equal(300, PlayerDataManager.Instance.Coin);
+        Assert.True(CommonStage.Instance.IsSingleUnlock(1));
+        Assert.False(CommonStage.Instance.IsSingleUnlock(2));
+    }
+
+    [Fact]
+    public void ANewInstallGetsTheCloudSaveAtItsFirstSignInOnly()
+    {
+        Title();
+        PlayerDataManager.Instance.AddCoin(300);
+        SaveCloud();
+        FrameLoop.Reset(true);
+        Restart();
+        Title();
+        Assert.Equal(300, PlayerDataManager.Instance.Coin);
+        PlayerDataManager.Instance.AddCoin(200);
+        PlayerDataManager.Instance.Save();
+        FrameLoop.Reset();
+        Restart();
+        Title();
+        Assert.Equal(500, PlayerDataManager.Instance.Coin);
+    }
+
+    [Fact]
+    public void SaveKeepsTheCurrentDataAndAnswersCompleteOrError()
+    {
+        Title();
+        int done = 0, failed = 0;
+        GameServiceManager.Instance.OnSaveCompleteEvent += () => done++;
+        GameServiceManager.Instance.OnSaveErrorEvent += () => failed++;
+        PlayerDataManager.Instance.AddCoin(300);
+        SaveCloud();
+        Assert.Equal((1, 0), (done, failed));
+        CloudData cloud = JsonUtility.FromJson<CloudData>(File.ReadAllText(Saved("cloud-data.txt")));
+        Assert.Equal(PlayerDataManager.Instance.GetSaveJson(), cloud.PlayerData);
+        Assert.Equal(CommonStage.Instance.GetSaveJson(), cloud.StageData);
+
+        File.Delete(Saved("cloud-data.txt"));
+        Directory.CreateDirectory(Saved("cloud-data.txt"));
+        SaveCloud();
+        Assert.Equal((1, 1), (done, failed));
+    }
+
+    [Fact]
+    public void TheCloudSaveTimeIsTheLastSavesTime()
+    {
+        Title();
+        SaveCloud();
+        string time = null;
+        Service.OnCloudSaveTimeEvent += t => time = t;
+        Service.CloudSaveTime("STOP_MINICARS_CLOUD_DATA");
+        Run("wait 0.1");
+        DateTime saved = DateTime.ParseExact(time, "yyyy.MM.dd HH:mm:ss", CultureInfo.InvariantCulture);
+        Assert.InRange(saved, DateTime.Now.AddMinutes(-1), DateTime.Now);
+    }
+
+    static void ClearStage1(string from)
+    {
+        Run(from, "wait 8", "drag 540 1200 540 838", "wait 5");
+    }
+
+    [Fact]
+    public void AchievementsWonInPlayAreReportedOnceWhileSignedIn()
+    {
+        StartAt("Stage1");
+        ClearStage1("wait 0");
+        Assert.False(File.Exists(Saved("achievements.txt")));
+
+        FrameLoop.Reset(true);
+        Restart();
+        Title();
+        Run("send TitleDirector OnStart", "wait 3");
+        ClearStage1("tap Stage1");
+        ClearStage1("tap RetryBtn");
+        Assert.Equal(new[] { "com.selvatec.minicar.achievement10 100" }, File.ReadAllLines(Saved("achievements.txt")));
+    }
+
+    [Fact]
+    public void AnInvitationPostsTheLocalNotification()
+    {
+        Title();
+        typeof(ServiceBase).GetMethod("inviteNoti", Hidden).Invoke(Service, new object[] { "room", "Friend" });
+        Assert.Equal(1, LocalNotification.Last.Item1);
+        Assert.Contains("Friend", LocalNotification.Last.Item3);
     }
 }

@@ -26,8 +26,12 @@ namespace SelvaTec.Component
 			goldText.text = viewCoin.ToString();
 		}
 
+		/// <summary>
+		/// Shown, it starts from the player's coins (another view may have changed them while this one was hidden).
+		/// </summary>
 		public void Show()
 		{
+			UpdateView(0);
 			goldText.color = new Color(goldText.color.r, goldText.color.g, goldText.color.b, 1f);
 			gameObject.SetActive(true);
 		}

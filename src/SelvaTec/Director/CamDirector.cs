@@ -143,7 +143,7 @@ namespace SelvaTec.Director {
 					float size = Mathf.Lerp(cam.orthographicSize, CommonState.CamSize, 5f * Time.deltaTime);
 					cam.orthographicSize = size;
 					// Eases back to CamSize and snaps once within 0.1 of it.
-					if (size <= CommonState.CamSize - 0.1f) {
+					if (size <= CommonState.CamSize + 0.1f) {
 						cam.orthographicSize = CommonState.CamSize;
 						camZoomOut = false;
 					}
