@@ -19,7 +19,8 @@ public class StagePlayTests : GameTest
     static GameDirector D => UnityEngine.Object.FindObjectOfType<GameDirector>();
     static UIManager UI => D.uiManager;
     static S State => CommonState.PlayState;
-    static Vector3 Car => UnityEngine.Object.FindObjectOfType<CarManager>().transform.position;
+    static CarManager CarM => UnityEngine.Object.FindObjectOfType<CarManager>();
+    static Vector3 Car => CarM.transform.position;
     static Vector3 Cam => D.mainCam.transform.position;
     static string Scene => SceneManager.GetActiveScene().name;
     static string Tip => UI.TipView.activeSelf ? UI.TipText.text : null;
@@ -153,6 +154,7 @@ public class StagePlayTests : GameTest
         Run("wait 3");
         Assert.Equal(S.PAUSE, State);
         Assert.Equal(p, Car);
+        Assert.False(CarM.carAni.enabled);
         Run("tap BGMSoundBtn", "tap EffectSoundBtn");
         Assert.False(CommonState.BGMState || CommonState.EFFECTState);
         Assert.False(SoundManager.Instance.gameBGM.isPlaying);
@@ -162,6 +164,7 @@ public class StagePlayTests : GameTest
         Assert.Equal("SoundSprite0", UI.stopPopupManager.BGMImage.sprite.name);
         Run("tap resumeBtn");
         Assert.False(UI.stopPopupManager.gameObject.activeSelf);
+        Assert.True(CarM.carAni.enabled);
         Run("wait 6");
         Assert.Equal(S.RESULT, State);
 
@@ -192,7 +195,7 @@ public class StagePlayTests : GameTest
         Assert.Equal(tip, Tip);
         for (int i = 2; i <= 5; i++)
         {
-            if (i == 3) Shoot(200, "wait 1"); else Run("send UIManager OnPause");
+            if (i == 3) Shoot(200); else Run("send UIManager OnPause");
             Run("tap retryBtn");
             Assert.Null(Tip);
             Until(S.READY);
