@@ -161,7 +161,9 @@ public class TitleTests : GameTest
         Assert.Equal(S.NONE, Director.uiManager.State);
         Run("back");
         Assert.Contains(Say(W.COMMON_EXIT), Screen);
-        Run("back", "back", "tap cancelBtn", "wait 1");
+        Run("back"); // the back key cancels the question
+        Assert.False(AlertManager.Instance.IsVisible);
+        Run("back", "tap cancelBtn", "wait 1");
         Assert.False(AlertManager.Instance.IsVisible);
         Assert.False(Application.QuitRequested);
         Run("back", "tap okBtn");
