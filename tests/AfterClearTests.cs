@@ -228,4 +228,18 @@ public class AfterClearTests : GameTest
         }
         finally { Console.SetOut(was); }
     }
+
+    [Fact]
+    public void TheChapterClearScreenShowsTheRewardCarOfItsStyle()
+    {
+        ChapterClearManager m = global::Play.Build.Add<ChapterClearManager>("ChapterClear");
+        global::Play.Build.Fill();
+        global::Play.Scenes.Register();
+        m.gameObject.SetActive(false);
+        m.Show(CommonData.STAGE_STYLE.KITCHEN);
+        Assert.True(m.gameObject.activeSelf);
+        Transform car = m.CarContainer.transform.GetChild(0);
+        Assert.Equal("Car40(Clone)", car.name);
+        Assert.Equal("RUNNING", car.GetComponent<CarManager>().carAni.CurrentState);
+    }
 }

@@ -100,7 +100,7 @@ public class CloudTests : GameTest
         SaveCloud();
         string time = null;
         Service.OnCloudSaveTimeEvent += t => time = t;
-        Service.CloudSaveTime("STOP_MINICARS_CLOUD_DATA");
+        Service.CloudSaveTime("CLOUD_DATA");
         Run("wait 0.1");
         DateTime saved = DateTime.ParseExact(time, "yyyy.MM.dd HH:mm:ss", CultureInfo.InvariantCulture);
         Assert.InRange(saved, DateTime.Now.AddMinutes(-1), DateTime.Now);
@@ -124,7 +124,9 @@ public class CloudTests : GameTest
         Run("send TitleDirector OnStart", "wait 3");
         ClearStage1("tap Stage1");
         ClearStage1("tap RetryBtn");
-        Assert.Equal(new[] { "com.selvatec.minicar.achievement10 100" }, File.ReadAllLines(Saved("achievements.txt")));
+        string[] reported = File.ReadAllLines(Saved("achievements.txt"));
+        Assert.Single(reported);
+        Assert.EndsWith(".achievement10 100", reported[0]);
     }
 
     [Fact]

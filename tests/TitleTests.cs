@@ -103,11 +103,11 @@ public class TitleTests : GameTest
         Assert.Contains(Say(W.TITLE_RESTORE_FAIL), Screen);
         Run("tap AlertView(Clone)/okBtn");
 
-        AppStore.Give("app.minicar.car25");
+        AppStore.Give("app.example.car25");
         Run("tap restoreBtn", "wait 1.1");
         Assert.True(PlayerDataManager.Instance.IsPurchased("Car25"));
         Assert.False(PlayerDataManager.Instance.IsRemoveAD);
-        AppStore.Give("app.minicar.adfree");
+        AppStore.Give("app.example.adfree");
         Run("tap restoreBtn", "wait 1.1");
         Restart();
         Assert.True(PlayerDataManager.Instance.IsRemoveAD);
