@@ -320,14 +320,16 @@ public class ShopTests : GameTest
         ui.OnNewGameEvent += () => got.Add("new");
         ui.OnRobbyEvent += () => got.Add("lobby");
         ui.OnRematchEvent += () => got.Add("rematch");
+        ui.OnRewardEvent += () => got.Add("reward");
         ui.OnControllerDownEvent += r => got.Add("down " + r);
         ui.OnControllerUpEvent += r => got.Add("up " + r);
         ui.OnEmotionEvent += e => got.Add(e.ToString());
         Run("send EmotionManager OnEmotionButton");
         Assert.True(ui.IsEmotionOpen);
         Run("send EmotionManager OnEmotion 3", "send controllerManager OnLeftDown", "send controllerManager OnRightDown",
-            "send controllerManager OnLeftUp", "send resultManager OnNewGame", "send resultManager OnRobby", "send resultManager OnRematch");
+            "send controllerManager OnLeftUp", "send resultManager OnNewGame", "send resultManager OnRobby", "send resultManager OnRematch",
+            "send resultManager OnReward");
         Assert.False(ui.IsEmotionOpen);
-        Assert.Equal(new[] { "Emo4", "down LEFT", "up LEFT", "new", "lobby", "rematch" }, got);
+        Assert.Equal(new[] { "Emo4", "down LEFT", "up LEFT", "new", "lobby", "rematch", "reward" }, got);
     }
 }

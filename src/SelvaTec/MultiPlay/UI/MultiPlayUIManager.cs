@@ -205,11 +205,12 @@ namespace SelvaTec.MultiPlay.UI
             rectTimeTr.offsetMax = new Vector2(rectTimeTr.offsetMax.x, ty + tx);
         }
 
-        /// <summary>
-        /// Reward events from the result screen are received here but not raised further.
-        /// </summary>
         private void ResultManager_OnRewardEvent()
         {
+            if (OnRewardEvent != null)
+            {
+                OnRewardEvent();
+            }
         }
 
         private void ResultManager_OnRematchEvent()
