@@ -14,19 +14,12 @@ namespace UnityEngine.Advertisements
 
     public static class Advertisement
     {
-        public static bool isInitialized { get; private set; }
-        public static string LastPlacement { get; private set; }
+        static bool isInitialized;
 
-        public static void Initialize(string gameId) { Initialize(gameId, false); }
-        public static void Initialize(string gameId, bool testMode) { isInitialized = true; }
-        public static bool IsReady() { return isInitialized; }
+        public static void Initialize(string gameId) { isInitialized = true; }
         public static bool IsReady(string placementId) { return isInitialized; }
-        public static void Show() { Show(null, null); }
-        public static void Show(string placementId) { Show(placementId, null); }
-        public static void Show(ShowOptions showOptions) { Show(null, showOptions); }
         public static void Show(string placementId, ShowOptions showOptions)
         {
-            LastPlacement = placementId;
             ShowResult result = failNext ? ShowResult.Failed : ShowResult.Finished;
             failNext = false;
             Debug.Log("Ad shown: " + placementId);
@@ -51,6 +44,6 @@ namespace UnityEngine.Advertisements
 
         static bool failNext;
 
-        internal static void Reset() { isInitialized = false; LastPlacement = null; failNext = false; Banner.Reset(); }
+        internal static void Reset() { isInitialized = false; failNext = false; Banner.Reset(); }
     }
 }

@@ -49,7 +49,6 @@ namespace UnityEngine
         public void StopCoroutine(IEnumerator routine) { FrameLoop.StopRoutines(this, c => c.root == routine); }
         public void StopCoroutine(Coroutine routine) { FrameLoop.StopRoutines(this, c => c == routine); }
         public void StopCoroutine(string methodName) { FrameLoop.StopRoutines(this, c => c.method == methodName); }
-        public void StopAllCoroutines() { FrameLoop.StopRoutines(this, c => true); }
     }
 
     public class YieldInstruction { }

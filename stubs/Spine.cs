@@ -1,6 +1,5 @@
 // Stand-in for the Spine animation runtime (Spine.AnimationState and Spine.Unity.SkeletonAnimation):
-// records the animation set on each track and raises Complete when a non-looping one ends (1 s, unless
-// the host sets the animation's length).
+// records the animation set on each track and raises Complete when a non-looping one ends (after 1 s).
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -15,7 +14,7 @@ namespace Spine
     {
         public int TrackIndex { get; internal set; }
         public Animation Animation { get; internal set; }
-        public bool Loop { get; set; }
+        internal bool Loop;
         internal double end;
         internal bool completed;
     }
@@ -25,24 +24,20 @@ namespace Spine
         public delegate void CompleteDelegate(AnimationState state, int trackIndex, int loopCount);
         public event CompleteDelegate Complete;
         readonly Dictionary<int, TrackEntry> tracks = new Dictionary<int, TrackEntry>();
-        static readonly Dictionary<string, float> lengths = new Dictionary<string, float>();
         internal SkeletonAnimationRef owner;
         static readonly List<AnimationState> live = new List<AnimationState>();
 
         public TrackEntry SetAnimation(int trackIndex, string animationName, bool loop)
         {
-            float d = lengths.TryGetValue(animationName, out float l) ? l : 1f;
-            var e = new TrackEntry { TrackIndex = trackIndex, Animation = new Animation { Name = animationName }, Loop = loop, end = Time.time + d };
+            var e = new TrackEntry { TrackIndex = trackIndex, Animation = new Animation { Name = animationName }, Loop = loop, end = Time.time + LENGTH };
             tracks[trackIndex] = e;
             if (!live.Contains(this)) live.Add(this);
             return e;
         }
-        public TrackEntry GetCurrent(int trackIndex) { return tracks.TryGetValue(trackIndex, out TrackEntry e) ? e : null; }
+        internal TrackEntry GetCurrent(int trackIndex) { return tracks.TryGetValue(trackIndex, out TrackEntry e) ? e : null; }
 
-        #region Host
-        // The length in seconds of the animations of that name (any skeleton; kept across FrameLoop.Reset).
-        public static void SetLength(string animationName, float seconds) { lengths[animationName] = seconds; }
-        #endregion
+        // Every animation lasts one second (the clips are assets).
+        const float LENGTH = 1f;
 
         internal static void Tick()
         {

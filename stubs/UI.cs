@@ -24,6 +24,7 @@ namespace UnityEngine.EventSystems
 
 namespace UnityEngine.Events
 {
+    // Imported by the scripts; a namespace needs a type to exist.
     public delegate void UnityAction();
 }
 

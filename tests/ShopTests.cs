@@ -76,9 +76,9 @@ public class ShopTests : GameTest
         ShopCarItem first = sv.ItemList[0], sixth = sv.ItemList[5];
         first.setLock(true);
         Assert.True(first.Rocker.activeSelf);
-        first.setShadow(true);
-        Assert.Equal(new Color(0, 0, 0), first.sprite.color);
         first.setShadow(false);
+        Assert.Equal(new Color(0, 0, 0), first.sprite.color);
+        first.setShadow(true);
         Assert.Equal(new Color(1, 1, 1), first.sprite.color);
         first.setLock(false);
         Assert.False(first.Rocker.activeSelf);

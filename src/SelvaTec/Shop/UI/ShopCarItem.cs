@@ -46,9 +46,8 @@ namespace SelvaTec.Shop.UI
         // 얼룩탕 효과 설정
         public void setShadow(bool isShow)
         {
-            // true: black silhouette, false: the car's own colours
             isShadow = isShow;
-            if (!isShadow)
+            if (isShadow)
             {
                 sprite.color = new Color(1,1,1);
             }
