@@ -54,18 +54,6 @@ namespace Play
             return g;
         }
 
-        // Calls from the host into scripts: an exception is logged and kept, as the frame loop does.
-        static void Call(Action a)
-        {
-            try { a(); }
-            catch (Exception e)
-            {
-                if (e is TargetInvocationException t) e = t.InnerException;
-                FrameLoop.Exceptions.Add(e);
-                Debug.LogException(e);
-            }
-        }
-
         // A touch or a button binding is delivered inside the next frame, after its Start calls (as the EventSystem does).
         public static void Tap(string name) => FrameLoop.Step(() => Touch(name));
 
@@ -78,9 +66,9 @@ namespace Play
             var up = g.GetComponents<IPointerUpHandler>();
             var click = g.GetComponents<IPointerClickHandler>();
             if (down.Length + up.Length + click.Length == 0) Out.WriteLine("Nothing to tap on: " + name);
-            foreach (var h in down) Call(() => h.OnPointerDown(e));
-            foreach (var h in up) Call(() => h.OnPointerUp(e));
-            foreach (var h in click) Call(() => h.OnPointerClick(e));
+            foreach (var h in down) FrameLoop.Guard(() => h.OnPointerDown(e));
+            foreach (var h in up) FrameLoop.Guard(() => h.OnPointerUp(e));
+            foreach (var h in click) FrameLoop.Guard(() => h.OnPointerClick(e));
         }
 
         public static void Send(string name, string method, string arg = null) => FrameLoop.Step(() => Bind(name, method, arg));
@@ -99,7 +87,7 @@ namespace Play
                     object[] args = null;
                     try { if (arg != null) args = new[] { Convert(arg, p[0].ParameterType) }; }
                     catch (Exception) { Out.WriteLine("Bad argument for " + method + ": " + arg); break; }
-                    Call(() => m.Invoke(c, args));
+                    FrameLoop.Guard(() => m.Invoke(c, args));
                     break;
                 }
             if (!found) Out.WriteLine("No method " + method + (arg == null ? "()" : "(arg)") + " on " + name);

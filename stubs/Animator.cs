@@ -17,7 +17,6 @@ namespace UnityEngine
         public string DefaultState;
 
         public void Play(string stateName) { Play(stateName, -1, 0); }
-        public void Play(string stateName, int layer) { Play(stateName, layer, 0); }
         public void Play(string stateName, int layer, float normalizedTime)
         {
             CurrentState = stateName;

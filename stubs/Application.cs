@@ -4,9 +4,9 @@ using System;
 
 namespace UnityEngine
 {
-    public enum ThreadPriority { Low = 0, BelowNormal = 1, Normal = 2, High = 4 }
+    public enum ThreadPriority { Low = 0, BelowNormal = 1 }
 
-    public enum SystemLanguage { Chinese = 6, English = 10, French = 14, German = 15, Japanese = 22, Korean = 23, Spanish = 34, Unknown = 42 }
+    public enum SystemLanguage { English = 10, Japanese = 22, Korean = 23 }
 
     public static class Application
     {
@@ -22,9 +22,9 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) { Console.WriteLine(message); }
-        public static void LogWarning(object message) { Console.WriteLine("Warning: " + message); }
-        public static void LogError(object message) { Console.WriteLine("Error: " + message); }
-        public static void LogException(Exception exception) { Console.WriteLine("Exception: " + exception); }
+        internal static void LogWarning(object message) { Console.WriteLine("Warning: " + message); }
+        internal static void LogError(object message) { Console.WriteLine("Error: " + message); }
+        internal static void LogException(Exception exception) { Console.WriteLine("Exception: " + exception); }
     }
 
     namespace SocialPlatforms
@@ -32,8 +32,6 @@ namespace UnityEngine
         public interface ILocalUser
         {
             bool authenticated { get; }
-            string userName { get; }
-            string id { get; }
             void Authenticate(Action<bool> callback);
         }
     }
@@ -43,8 +41,6 @@ namespace UnityEngine
         sealed class LocalUser : SocialPlatforms.ILocalUser
         {
             public bool authenticated { get; set; }
-            public string userName { get { return authenticated ? "Player" : ""; } }
-            public string id { get { return authenticated ? "local-player" : "0"; } }
             public void Authenticate(Action<bool> callback) { FrameLoop.Later(() => { authenticated = true; if (callback != null) callback(true); }); }
         }
         static LocalUser user = new LocalUser();

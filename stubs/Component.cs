@@ -1,8 +1,6 @@
 // Stand-in for the Unity engine's Component, Behaviour and MonoBehaviour (scripts: coroutines and the
-// lifecycle methods the frame loop calls by name) and the coroutine yield instructions.
-using System;
+// lifecycle methods the frame loop calls by name) and WaitForSeconds.
 using System.Collections;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -15,7 +13,6 @@ namespace UnityEngine
         public string tag { get { return go.tag; } set { go.tag = value; } }
         public bool CompareTag(string tag) { return go != null && go.tag == tag; }
         public T GetComponent<T>() { return go.GetComponent<T>(); }
-        public Component GetComponent(Type type) { return go.GetComponent(type); }
         public T[] GetComponents<T>() { return go.GetComponents<T>(); }
     }
 
@@ -32,40 +29,31 @@ namespace UnityEngine
                 if (value && awoken && go.activeInHierarchy) Enabled();
             }
         }
-        public bool isActiveAndEnabled { get { return on && go != null && go.activeInHierarchy; } }
+        internal bool isActiveAndEnabled { get { return on && go != null && go.activeInHierarchy; } }
         // Engine hook: the component became active and enabled (the Animator enters its default state).
         internal virtual void Enabled() { }
     }
 
     public class MonoBehaviour : Behaviour
     {
-        public Coroutine StartCoroutine(IEnumerator routine) { return FrameLoop.StartRoutine(this, routine, null); }
-        public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
-        public Coroutine StartCoroutine(string methodName, object value)
+        public Coroutine StartCoroutine(IEnumerator routine) { return FrameLoop.StartRoutine(this, routine); }
+        public Coroutine StartCoroutine(string methodName)
         {
-            var routine = FrameLoop.Call(this, methodName, value == null ? new object[0] : new[] { value }) as IEnumerator;
-            return routine == null ? null : FrameLoop.StartRoutine(this, routine, methodName);
+            var routine = FrameLoop.Call(this, methodName) as IEnumerator;
+            return routine == null ? null : FrameLoop.StartRoutine(this, routine);
         }
-        public void StopCoroutine(IEnumerator routine) { FrameLoop.StopRoutines(this, c => c.root == routine); }
-        public void StopCoroutine(Coroutine routine) { FrameLoop.StopRoutines(this, c => c == routine); }
-        public void StopCoroutine(string methodName) { FrameLoop.StopRoutines(this, c => c.method == methodName); }
     }
 
-    public class YieldInstruction { }
-
-    public sealed class WaitForSeconds : YieldInstruction
+    public sealed class WaitForSeconds
     {
         internal float seconds;
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
 
-    public sealed class Coroutine : YieldInstruction
+    public sealed class Coroutine
     {
         internal MonoBehaviour owner;
-        internal string method;
-        internal IEnumerator root;
-        internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
-        internal object wait;
+        internal IEnumerator routine;
         internal double until;
         internal bool done;
         internal int frame;

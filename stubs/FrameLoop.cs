@@ -11,12 +11,12 @@ namespace UnityEngine
     public static class Time
     {
         public static float time, deltaTime, realtimeSinceStartup;
-        public static int frameCount;
+        internal static int frameCount;
     }
 
     public static class FrameLoop
     {
-        public const float FrameTime = 1f / 60f;
+        internal const float FrameTime = 1f / 60f;
         // Exceptions thrown by the game's scripts during frames: logged, as Unity does, and kept for tests.
         public static readonly List<Exception> Exceptions = new List<Exception>();
 
@@ -24,7 +24,7 @@ namespace UnityEngine
         static readonly List<Behaviour> pending = new List<Behaviour>();
         static readonly List<Object> doomed = new List<Object>();
         static readonly List<Coroutine> routines = new List<Coroutine>();
-        static readonly List<(double time, int frame, Action act)> timers = new List<(double, int, Action)>();
+        static readonly List<(int frame, Action act)> timers = new List<(int, Action)>();
         internal static int building;
         static double now;
 
@@ -39,22 +39,20 @@ namespace UnityEngine
             Time.realtimeSinceStartup += FrameTime;
             Flush();
             foreach (var t in timers.ToArray())
-                if (t.frame <= Time.frameCount && t.time <= now + 1e-6) { timers.Remove(t); Guard(t.act); }
+                if (t.frame <= Time.frameCount) { timers.Remove(t); Guard(t.act); }
 
-            var live = new List<Behaviour>();
-            foreach (GameObject go in objects.ToArray())
-                if (go.activeInHierarchy) foreach (Component c in go.components.ToArray()) if (c is MonoBehaviour b && b.on && b.awoken) live.Add(b);
-            foreach (Behaviour b in live)
-                if (b && !b.started && b.isActiveAndEnabled) { b.started = true; if (Call(b, "Start") is IEnumerator e) ((MonoBehaviour)b).StartCoroutine(e); }
+            var live = new List<MonoBehaviour>();
+            foreach (MonoBehaviour b in Object.FindObjectsOfType<MonoBehaviour>()) if (b.on && b.awoken) live.Add(b);
+            foreach (MonoBehaviour b in live)
+                if (b && !b.started && b.isActiveAndEnabled) { b.started = true; if (Call(b, "Start") is IEnumerator e) b.StartCoroutine(e); }
             if (input != null) Guard(input);
-            foreach (Behaviour b in live) if (b && b.started && b.isActiveAndEnabled) Call(b, "Update");
+            foreach (MonoBehaviour b in live) if (b && b.started && b.isActiveAndEnabled) Call(b, "Update");
 
             foreach (Coroutine co in routines.ToArray())
             {
                 if (co.done || co.frame == Time.frameCount) continue;
                 if (!co.owner || !co.owner.gameObject.activeInHierarchy) { co.done = true; continue; }
-                object w = co.wait;
-                if (w is WaitForSeconds ? now + 1e-6 >= co.until : !(w is Coroutine c) || c.done) Advance(co);
+                if (now + 1e-6 >= co.until) Advance(co);
             }
             routines.RemoveAll(co => co.done);
 
@@ -62,7 +60,7 @@ namespace UnityEngine
             Spine.AnimationState.Tick();
             Physics.Tick();
             GUI.Drawn.Clear();
-            foreach (Behaviour b in live) if (b && b.started && b.isActiveAndEnabled) Call(b, "OnGUI");
+            foreach (MonoBehaviour b in live) if (b && b.started && b.isActiveAndEnabled) Call(b, "OnGUI");
 
             foreach (Object o in doomed.ToArray()) DestroyNow(o);
             doomed.Clear();
@@ -76,8 +74,7 @@ namespace UnityEngine
         // sent to the background and back.
         public static void Pause(bool paused)
         {
-            foreach (GameObject go in objects.ToArray())
-                if (go.activeInHierarchy) foreach (Component c in go.components.ToArray()) if (c is MonoBehaviour b && b.isActiveAndEnabled) Call(b, "OnApplicationPause", paused);
+            foreach (MonoBehaviour b in Object.FindObjectsOfType<MonoBehaviour>()) if (b.isActiveAndEnabled) Call(b, "OnApplicationPause", paused);
         }
 
         // A clean world: every object destroyed (DontDestroyOnLoad ones too), time, input, pending loads,
@@ -100,8 +97,7 @@ namespace UnityEngine
 
         #region Timers
         // Runs an action at the start of the next frame (the stand-ins' asynchronous answers).
-        internal static void Later(Action act) { timers.Add((0, Time.frameCount + 1, act)); }
-        internal static void At(double time, Action act) { timers.Add((time, 0, act)); }
+        internal static void Later(Action act) { timers.Add((Time.frameCount + 1, act)); }
         #endregion
 
         #region Lifecycle
@@ -122,22 +118,29 @@ namespace UnityEngine
             object[] a = new object[m.GetParameters().Length];
             Array.Copy(args, a, a.Length);
             try { return m.Invoke(c, a); }
-            catch (TargetInvocationException e) { Fail(e.InnerException); return null; }
+            catch (TargetInvocationException e) { Fail(e); return null; }
         }
 
-        internal static void Guard(Action act) { try { act(); } catch (Exception e) { Fail(e); } }
-        static void Fail(Exception e) { Exceptions.Add(e); Debug.LogException(e); }
+        // Runs host or stand-in code that calls into scripts (also by reflection): an exception is logged
+        // and kept, as for the scripts' own methods.
+        public static void Guard(Action act) { try { act(); } catch (Exception e) { Fail(e); } }
+        static void Fail(Exception e)
+        {
+            if (e is TargetInvocationException t) e = t.InnerException;
+            Exceptions.Add(e);
+            Debug.LogException(e);
+        }
 
         internal static void Created(Component c)
         {
-            if (c is Behaviour b && !c.go.asset && c.go.activeInHierarchy) { if (building > 0) pending.Add(b); else Wake(b); }
+            if (c is Behaviour b && !c.go.asset && c.go.activeInHierarchy) WakeSoon(b);
         }
 
         // A new clone: Awake for its active scripts (after the build when a scene is being built).
         internal static void Arrive(GameObject root)
         {
             if (!root.activeInHierarchy) return;
-            foreach (Behaviour b in Below(root.transform, new List<Behaviour>())) if (building > 0) pending.Add(b); else Wake(b);
+            foreach (Behaviour b in Below(root.transform, new List<Behaviour>())) WakeSoon(b);
         }
 
         internal static void Flush()
@@ -150,6 +153,9 @@ namespace UnityEngine
             }
         }
 
+        // Awake now, or after the build when a scene or prefab is being built.
+        static void WakeSoon(Behaviour b) { if (building > 0) pending.Add(b); else Wake(b); }
+
         static void Wake(Behaviour b)
         {
             if (b.awoken || !b) return;
@@ -158,14 +164,13 @@ namespace UnityEngine
             if (b && b.on && b.go.activeInHierarchy) b.Enabled();
         }
 
-
         internal static void ActiveChanged(GameObject go, bool nowActive)
         {
             if (go.asset) return;
             foreach (Behaviour b in Below(go.transform, new List<Behaviour>()))
             {
-                if (nowActive) { if (!b.awoken) { if (building > 0) pending.Add(b); else Wake(b); } else if (b.on) b.Enabled(); }
-                else if (b is MonoBehaviour m) StopRoutines(m, c => true);
+                if (nowActive) { if (!b.awoken) WakeSoon(b); else if (b.on) b.Enabled(); }
+                else if (b is MonoBehaviour m) StopRoutines(m);
             }
         }
 
@@ -199,7 +204,7 @@ namespace UnityEngine
                 if (c is Transform) { DestroyNow(c.gameObject); return; }
                 if (c is Behaviour b && b.awoken)
                 {
-                    if (b is MonoBehaviour m) StopRoutines(m, r => true);
+                    if (b is MonoBehaviour m) StopRoutines(m);
                     Call(b, "OnDestroy");
                 }
                 c.go.components.Remove(c);
@@ -209,47 +214,35 @@ namespace UnityEngine
         #endregion
 
         #region Coroutines
-        internal static Coroutine StartRoutine(MonoBehaviour owner, IEnumerator routine, string method)
+        internal static Coroutine StartRoutine(MonoBehaviour owner, IEnumerator routine)
         {
             if (!owner.gameObject.activeInHierarchy)
             {
                 Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
                 return null;
             }
-            var co = new Coroutine { owner = owner, root = routine, method = method };
-            co.stack.Push(routine);
+            var co = new Coroutine { owner = owner, routine = routine };
             routines.Add(co);
             Advance(co);
             return co;
         }
 
-        internal static void StopRoutines(MonoBehaviour owner, Predicate<Coroutine> which)
+        internal static void StopRoutines(MonoBehaviour owner)
         {
-            foreach (Coroutine co in routines) if (ReferenceEquals(co.owner, owner) && which(co)) co.done = true;
+            foreach (Coroutine co in routines) if (ReferenceEquals(co.owner, owner)) co.done = true;
         }
 
+        // Runs a coroutine to its next yield: null waits a frame, WaitForSeconds its time (the scripts yield
+        // nothing else).
         static void Advance(Coroutine co)
         {
             co.frame = Time.frameCount;
-            while (!co.done)
-            {
-                IEnumerator top = co.stack.Peek();
-                bool more;
-                try { more = top.MoveNext(); }
-                catch (Exception e) { co.done = true; Fail(e); return; }
-                if (co.done) return;
-                if (!more)
-                {
-                    co.stack.Pop();
-                    if (co.stack.Count == 0) co.done = true;
-                    continue;
-                }
-                object y = top.Current;
-                if (y is IEnumerator inner) { co.stack.Push(inner); continue; }
-                co.wait = y;
-                if (y is WaitForSeconds w) co.until = now + w.seconds;
-                return;
-            }
+            bool more;
+            try { more = co.routine.MoveNext(); }
+            catch (Exception e) { co.done = true; Fail(e); return; }
+            if (co.done) return;
+            if (!more) { co.done = true; return; }
+            co.until = co.routine.Current is WaitForSeconds w ? now + w.seconds : 0;
         }
         #endregion
     }

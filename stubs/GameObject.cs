@@ -11,7 +11,6 @@ namespace UnityEngine
         internal bool active = true, keep, asset;
         public string tag = "Untagged";
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, true) { }
         public GameObject(string name, params Type[] components) : this(name, true) { foreach (Type t in components) AddComponent(t); }
         internal GameObject(string name, bool _)
@@ -24,7 +23,7 @@ namespace UnityEngine
         public GameObject gameObject { get { return this; } }
         public Transform transform { get { return (Transform)components[0]; } }
         public bool activeSelf { get { return active; } }
-        public bool activeInHierarchy { get { Transform p = transform.parent; return active && (p == null || p.gameObject.activeInHierarchy); } }
+        internal bool activeInHierarchy { get { Transform p = transform.parent; return active && (p == null || p.gameObject.activeInHierarchy); } }
 
         public void SetActive(bool value)
         {
@@ -43,8 +42,7 @@ namespace UnityEngine
         internal Component Attach(Type type, bool life)
         {
             if (life) foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
-                foreach (Type need in new[] { r.m_Type0, r.m_Type1, r.m_Type2 })
-                    if (need != null && GetComponent(need) == null) Attach(need, life);
+                if (GetComponent(r.type) == null) Attach(r.type, life);
             var c = (Component)Activator.CreateInstance(type, true);
             c.go = this;
             if (c is Transform t)
@@ -60,25 +58,24 @@ namespace UnityEngine
         }
 
         public T GetComponent<T>() { foreach (Component c in components) if (c is T t) return t; return default(T); }
-        public Component GetComponent(Type type) { foreach (Component c in components) if (type.IsInstanceOfType(c)) return c; return null; }
+        internal Component GetComponent(Type type) { foreach (Component c in components) if (type.IsInstanceOfType(c)) return c; return null; }
         public T[] GetComponents<T>() { var l = new List<T>(); foreach (Component c in components) if (c is T t) l.Add(t); return l.ToArray(); }
-        public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
-        public T[] GetComponentsInChildren<T>(bool includeInactive)
+        // The components of this object and of everything under it, inactive ones too.
+        internal T[] GetComponentsInChildren<T>()
         {
             var l = new List<T>();
-            Collect(transform, includeInactive, l);
+            Collect(transform, l);
             return l.ToArray();
         }
-        static void Collect<T>(Transform t, bool inactive, List<T> l)
+        static void Collect<T>(Transform t, List<T> l)
         {
-            if (!inactive && !t.gameObject.activeInHierarchy) return;
             l.AddRange(t.gameObject.GetComponents<T>());
-            foreach (Transform c in t.children) Collect(c, inactive, l);
+            foreach (Transform c in t.children) Collect(c, l);
         }
         #endregion
 
-        public void SendMessage(string methodName) { SendMessage(methodName, null); }
-        public void SendMessage(string methodName, object value)
+        // Calls a method of the object's scripts by name; value, when not null, is its argument.
+        internal void SendMessage(string methodName, object value = null)
         {
             foreach (Component c in components.ToArray())
                 if (c is MonoBehaviour) FrameLoop.Call(c, methodName, value == null ? new object[0] : new[] { value });

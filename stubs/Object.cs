@@ -7,19 +7,17 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-    public enum HideFlags { None = 0, HideAndDontSave = 61 }
+    public enum HideFlags { HideAndDontSave = 61 }
 
-    [AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
     [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
-    public class HeaderAttribute : Attribute { public readonly string header; public HeaderAttribute(string header) { this.header = header; } }
+    public class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
     [AttributeUsage(AttributeTargets.Field)]
-    public sealed class RangeAttribute : Attribute { public readonly float min, max; public RangeAttribute(float min, float max) { this.min = min; this.max = max; } }
+    public sealed class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public sealed class RequireComponent : Attribute
     {
-        public Type m_Type0, m_Type1, m_Type2;
-        public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
-        public RequireComponent(Type requiredComponent, Type requiredComponent2) { m_Type0 = requiredComponent; m_Type1 = requiredComponent2; }
+        internal readonly Type type;
+        public RequireComponent(Type requiredComponent) { type = requiredComponent; }
     }
 
     public class Object
@@ -38,17 +36,11 @@ namespace UnityEngine
         public override string ToString() { return name + " (" + GetType().FullName + ")"; }
 
         #region Instantiate
-        public static T Instantiate<T>(T original) where T : Object { return (T)Clone.Make(original, null, false); }
-        public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Clone.Make(original, parent, false); }
-        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object { return (T)Clone.Make(original, parent, worldPositionStays); }
-        public static Object Instantiate(Object original) { return Clone.Make(original, null, false); }
-        public static Object Instantiate(Object original, Transform parent) { return Clone.Make(original, parent, false); }
-        public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace) { return Clone.Make(original, parent, instantiateInWorldSpace); }
+        public static T Instantiate<T>(T original) where T : Object { return (T)Clone.Make(original); }
         #endregion
 
         #region Destroy / find
         public static void Destroy(Object obj) { if (obj) FrameLoop.DestroyLater(obj); }
-        public static void Destroy(Object obj, float t) { if (obj) { if (t <= 0) FrameLoop.DestroyLater(obj); else FrameLoop.At(Time.time + t, () => Destroy(obj)); } }
         public static void DestroyImmediate(Object obj) { if (obj) FrameLoop.DestroyNow(obj); }
         public static void DontDestroyOnLoad(Object target)
         {
@@ -62,25 +54,14 @@ namespace UnityEngine
                 if (go.activeInHierarchy) list.AddRange(go.GetComponents<T>());
             return list.ToArray();
         }
-        public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
-        public static Object FindObjectOfType(Type type)
-        {
-            foreach (GameObject go in FrameLoop.objects.ToArray())
-            {
-                if (!go.activeInHierarchy) continue;
-                if (type.IsInstanceOfType(go)) return go;
-                Component c = go.GetComponent(type);
-                if (c) return c;
-            }
-            return null;
-        }
+        public static T FindObjectOfType<T>() where T : Object { T[] all = FindObjectsOfType<T>(); return all.Length > 0 ? all[0] : null; }
         #endregion
     }
 
     // Instantiate: copies a hierarchy, or a single asset, and re-points references inside it to the copy.
     static class Clone
     {
-        internal static Object Make(Object original, Transform parent, bool worldStays)
+        internal static Object Make(Object original)
         {
             if (!original) throw new ArgumentException("The Object you want to instantiate is null.");
             GameObject srcGo = original as GameObject ?? (original as Component)?.gameObject;
@@ -95,10 +76,7 @@ namespace UnityEngine
             root.name = srcGo.name + "(Clone)";
             foreach (var pair in new List<KeyValuePair<object, object>>(map))
                 if (pair.Key is Component c && !(c is Transform)) CopyFields(c, pair.Value, map);
-            Transform t = root.transform;
-            Vector3 world = srcGo.transform.position;
-            if (parent != null) t.SetParent(parent, false);
-            if (parent == null || worldStays) t.position = world;
+            root.transform.position = srcGo.transform.position;
             FrameLoop.Arrive(root);
             return original is GameObject ? root : (Object)map[original];
         }
@@ -129,7 +107,7 @@ namespace UnityEngine
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
                     if (f.IsDefined(typeof(NonSerializedAttribute)) || f.IsInitOnly || typeof(Delegate).IsAssignableFrom(f.FieldType)) continue;
-                    if (!engine && !f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
+                    if (!engine && !f.IsPublic) continue;
                     list.Add(f);
                 }
             fieldCache[type] = list;

@@ -41,11 +41,11 @@ namespace UnityEngine
 
         public static void SetInt(string key, int value) { Put(key, value); }
         public static void SetString(string key, string value) { Put(key, value); }
-        public static int GetInt(string key, int defaultValue = 0) { return Data.TryGetValue(key, out JsonElement e) && e.ValueKind == JsonValueKind.Number ? (e.TryGetInt32(out int i) ? i : (int)e.GetSingle()) : defaultValue; }
+        public static int GetInt(string key, int defaultValue = 0) { return Data.TryGetValue(key, out JsonElement e) && e.ValueKind == JsonValueKind.Number ? e.GetInt32() : defaultValue; }
         public static string GetString(string key, string defaultValue = "") { return Data.TryGetValue(key, out JsonElement e) && e.ValueKind == JsonValueKind.String ? e.GetString() : defaultValue; }
         public static bool HasKey(string key) { return Data.ContainsKey(key); }
         public static void DeleteKey(string key) { if (Data.Remove(key)) Save(); }
-        public static void DeleteAll() { Data.Clear(); Save(); }
+        internal static void DeleteAll() { Data.Clear(); Save(); }
 
         public static void Save()
         {

@@ -19,7 +19,7 @@ public class WebViewObject : MonoBehaviour
 
 public class LocalNotification
 {
-    public enum NotificationExecuteMode { Inexact = 0, Exact = 1, ExactAndAllowWhileIdle = 2 }
+    public enum NotificationExecuteMode { Inexact = 0 }
 
     // The last notification sent: (id, title, message), or null.
     public static Tuple<int, string, string> Last { get; private set; }

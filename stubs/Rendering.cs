@@ -5,28 +5,24 @@ using System;
 
 namespace UnityEngine
 {
-    public static class SleepTimeout { public const int NeverSleep = -1, SystemSetting = -2; }
+    public static class SleepTimeout { public const int NeverSleep = -1; internal const int SystemSetting = -2; }
 
     public static class Screen
     {
         public static int width { get; set; } = 1080;
         public static int height { get; set; } = 1920;
         public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
-        static Rect? safe;
-        // The whole screen unless the host sets a notch-free area.
-        public static Rect safeArea { get { return safe ?? new Rect(0, 0, width, height); } set { safe = value; } }
-        internal static void Reset() { width = 1080; height = 1920; safe = null; }
+        internal static void Reset() { width = 1080; height = 1920; }
     }
 
     public struct Ray
     {
-        public Vector3 origin, direction;
-        public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction; }
+        internal Vector3 origin;
+        internal Ray(Vector3 origin) { this.origin = origin; }
     }
 
     public sealed class Camera : Behaviour
     {
-        public bool orthographic = true;
         public float orthographicSize = 5;
         public Color backgroundColor = new Color(0.19f, 0.3f, 0.47f, 0);
         float? fixedAspect;
@@ -51,12 +47,12 @@ namespace UnityEngine
             Vector3 c = transform.position;
             return new Vector3(c.x + (p.x - Screen.width / 2f) * UnitsPerPixel, c.y + (p.y - Screen.height / 2f) * UnitsPerPixel, c.z + p.z);
         }
-        public Ray ScreenPointToRay(Vector3 p) { return new Ray(ScreenToWorldPoint(new Vector3(p.x, p.y, 0.3f)), Vector3.forward); }
+        public Ray ScreenPointToRay(Vector3 p) { return new Ray(ScreenToWorldPoint(new Vector3(p.x, p.y, 0.3f))); }
     }
 
     public class Texture : Object
     {
-        public int width, height;
+        internal int width, height;
     }
 
     public sealed class Texture2D : Texture
@@ -68,7 +64,7 @@ namespace UnityEngine
 
     public sealed class Sprite : Object
     {
-        public Rect rect;
+        internal Rect rect;
         internal Sprite(string name) { this.name = name; rect = new Rect(0, 0, 100, 100); }
     }
 
@@ -81,7 +77,6 @@ namespace UnityEngine
 
     public class Renderer : Component
     {
-        public bool enabled = true;
         public Material sharedMaterial = new Material();
     }
 

@@ -22,17 +22,15 @@ namespace UnityEngine
         }
 
         #region Host
-        // Makes a built object a prefab: it leaves the scene and gets no lifecycle (Awake still pending from a
-        // scene build is dropped). Build it inside a scene builder, or use the overload that builds it.
-        public static void Register(string path, GameObject prefab)
-        {
-            foreach (Transform t in prefab.GetComponentsInChildren<Transform>(true)) { t.go.asset = true; FrameLoop.objects.Remove(t.go); }
-            prefabs[path] = prefab;
-        }
+        // Makes the object build() makes a prefab under path: it leaves the scene and gets no lifecycle (the
+        // Awake pending from its build is dropped).
         public static void Register(string path, Func<GameObject> build)
         {
+            GameObject prefab;
             FrameLoop.building++;
-            try { Register(path, build()); } finally { FrameLoop.building--; }
+            try { prefab = build(); } finally { FrameLoop.building--; }
+            foreach (Transform t in prefab.GetComponentsInChildren<Transform>()) { t.go.asset = true; FrameLoop.objects.Remove(t.go); }
+            prefabs[path] = prefab;
         }
         #endregion
     }

@@ -5,15 +5,10 @@ using UnityEngine;
 
 namespace Spine
 {
-    public sealed class Animation
-    {
-        public string Name { get; internal set; }
-    }
-
     public sealed class TrackEntry
     {
-        public int TrackIndex { get; internal set; }
-        public Animation Animation { get; internal set; }
+        internal int TrackIndex;
+        internal string AnimationName;
         internal bool Loop;
         internal double end;
         internal bool completed;
@@ -29,7 +24,7 @@ namespace Spine
 
         public TrackEntry SetAnimation(int trackIndex, string animationName, bool loop)
         {
-            var e = new TrackEntry { TrackIndex = trackIndex, Animation = new Animation { Name = animationName }, Loop = loop, end = Time.time + LENGTH };
+            var e = new TrackEntry { TrackIndex = trackIndex, AnimationName = animationName, Loop = loop, end = Time.time + LENGTH };
             tracks[trackIndex] = e;
             if (!live.Contains(this)) live.Add(this);
             return e;
@@ -64,12 +59,10 @@ namespace Spine.Unity
     public class SkeletonAnimation : MonoBehaviour, SkeletonAnimationRef
     {
         [System.NonSerialized] AnimationState _state;
-        public bool loop;
         public AnimationState state { get { if (_state == null) _state = new AnimationState { owner = this }; return _state; } }
         public string AnimationName
         {
-            get { TrackEntry e = state.GetCurrent(0); return e == null ? null : e.Animation.Name; }
-            set { state.SetAnimation(0, value, loop); }
+            get { TrackEntry e = state.GetCurrent(0); return e == null ? null : e.AnimationName; }
         }
         bool SkeletonAnimationRef.Playing { get { return this && isActiveAndEnabled; } }
     }

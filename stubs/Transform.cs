@@ -22,8 +22,8 @@ namespace UnityEngine
         }
 
         #region Hierarchy
-        public Transform parent { get { return up; } set { SetParent(value, true); } }
-        public Transform root { get { Transform t = this; while (t.up != null) t = t.up; return t; } }
+        public Transform parent { get { return up; } }
+        internal Transform root { get { Transform t = this; while (t.up != null) t = t.up; return t; } }
         public int childCount { get { return children.Count; } }
         public Transform GetChild(int index) { return children[index]; }
         public IEnumerator GetEnumerator() { return new List<Transform>(children).GetEnumerator(); }
@@ -47,8 +47,7 @@ namespace UnityEngine
             foreach (string part in n.Split('/'))
             {
                 Transform hit = null;
-                if (part == "..") hit = t.up;
-                else foreach (Transform c in t.children) if (c.go.name == part) { hit = c; break; }
+                foreach (Transform c in t.children) if (c.go.name == part) { hit = c; break; }
                 if (hit == null) return null;
                 t = hit;
             }
@@ -73,7 +72,7 @@ namespace UnityEngine
         public Vector2 anchorMin = new Vector2(0.5f, 0.5f), anchorMax = new Vector2(0.5f, 0.5f), pivot = new Vector2(0.5f, 0.5f);
         public Vector2 sizeDelta = new Vector2(100, 100);
 
-        public Vector2 anchoredPosition
+        internal Vector2 anchoredPosition
         {
             get { return localPosition; }
             set { localPosition = new Vector3(value.x, value.y, localPosition.z); }

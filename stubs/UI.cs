@@ -34,7 +34,7 @@ namespace UnityEngine.UI
     public class Graphic : UIBehaviour
     {
         public Color color = Color.white;
-        public RectTransform rectTransform { get { return transform as RectTransform; } }
+        internal RectTransform rectTransform { get { return transform as RectTransform; } }
     }
 
     public class Text : Graphic
@@ -42,7 +42,7 @@ namespace UnityEngine.UI
         public string text = "";
         public int fontSize = 14;
         // Width of the text as laid out: about half the font size a character.
-        public float preferredWidth { get { return (text ?? "").Length * fontSize * 0.5f; } }
+        internal float preferredWidth { get { return (text ?? "").Length * fontSize * 0.5f; } }
     }
 
     public class Image : Graphic

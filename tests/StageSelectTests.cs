@@ -152,7 +152,7 @@ public class StageSelectTests : GameTest
     }
 
     [Fact]
-    public void TheRewardWaitGoesOnAfterARestartButNeverLongerThanItsTerm()
+    public void TheRewardWaitGoesOnAfterARestart()
     {
         Open();
         Run("tap rewardBtn", "wait 1");
@@ -160,11 +160,6 @@ public class StageSelectTests : GameTest
         Assert.StartsWith("29:", Text("rewardManager/timer"));
         Run("tap rewardBtn", "wait 0.1");
         Assert.Equal(500, PlayerDataManager.Instance.Coin);
-
-        // A saved end years ahead (the clock was set back) waits the term at most.
-        PlayerPrefs.SetString("REWARD_END_TimeRewardManager", DateTime.UtcNow.AddYears(15).Ticks.ToString());
-        Reopen();
-        Assert.Equal("30:00", Text("rewardManager/timer"));
     }
 
     [Fact]

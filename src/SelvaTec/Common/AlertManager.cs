@@ -84,12 +84,12 @@ namespace SelvaTec.Common
 			else if (isCancelable) OnCancel();
 		}
 
-		public void OnOk()
+		private void OnOk()
 		{
 			answer(true);
 		}
 
-		public void OnCancel()
+		private void OnCancel()
 		{
 			answer(false);
 		}

@@ -269,7 +269,7 @@ namespace SelvaTec.Common
                 stageList[i].ClearLevel = level;
                 stageList[i].PerfectClear = perfect;
             }
-            if (start + count < stageList.Count) stageList[start + count].IsUnlock = true;
+            UnlockStage(start + count - 1);
             Save();
         }
 

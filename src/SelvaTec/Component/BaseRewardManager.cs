@@ -23,18 +23,14 @@ namespace SelvaTec.Component
 		void Start()
 		{
 			init();
-			// The saved end is a wall-clock time, so the wait goes on while the game is closed; never
-			// more than TermMinute (a clock set back, or a bad value, would show years).
-			long end;
-			long.TryParse(PlayerPrefs.GetString(key, "0"), out end);
-			remain = (int)Math.Min(TermMinute * 60L, Math.Max(0, (end - DateTime.UtcNow.Ticks) / TimeSpan.TicksPerSecond));
+			// The saved end is a wall-clock time, so the wait goes on while the game is closed.
+			remain = (int)Math.Max(0, (long.Parse(PlayerPrefs.GetString(key, "0")) - DateTime.UtcNow.Ticks) / TimeSpan.TicksPerSecond);
 			StartCoroutine(waitProc());
 		}
 
 		#region 보상
 		public void OnReward()
 		{
-			if (remain > 0) return;
 			RewardADManager.Instance.OnAdResultEvent += Instance_OnAdResultEvent;
 			RewardADManager.Instance.ShowRewardedAd(RewardADManager.ADTYPE.RESULT_BONUS);
 		}

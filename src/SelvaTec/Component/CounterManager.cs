@@ -19,7 +19,6 @@ namespace SelvaTec.Component
 		public void Play()
 		{
 			gameObject.SetActive(true);
-			StopCoroutine("CountProc");
 			StartCoroutine("CountProc");
 		}
 

@@ -80,7 +80,7 @@ namespace SelvaTec.Component
 
 		void Update()
 		{
-			if (!isPlay || isPause || CommonState.IsPause) return;
+			if (!isPlay || isPause) return;
 			remain -= Time.deltaTime;
 			if (remain <= 0f)
 			{

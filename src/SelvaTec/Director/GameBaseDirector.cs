@@ -64,9 +64,8 @@ namespace SelvaTec.Director {
             CommonState.StageType = CommonState.IsTimeAttack ? CommonData.STAGE_TYPE.TIMEATTACK
                 : COMPLETE_TIRE > 0 ? CommonData.STAGE_TYPE.ITEM
                 : targetObj != null && targetObj.CompareTag("Distance") ? CommonData.STAGE_TYPE.DISTANCE : CommonData.STAGE_TYPE.TARGET;
-            setCar(startObj.transform.position);
             angle = startObj.transform.eulerAngles.z;
-            carManager.transform.eulerAngles = new Vector3(0, 0, angle);
+            setCar(startObj.transform.position);
             StageType();
         }
 
@@ -77,7 +76,6 @@ namespace SelvaTec.Director {
             Transform old = carManager.transform;
             Destroy(old.gameObject);
             setCar(old.position);
-            carManager.transform.eulerAngles = new Vector3(0, 0, angle);
         }
 
         private void setCar(Vector3 p) {
@@ -87,6 +85,7 @@ namespace SelvaTec.Director {
             }
             GameObject car = Instantiate(Resources.Load<GameObject>("Car/" + model));
             car.transform.position = p;
+            car.transform.eulerAngles = new Vector3(0, 0, angle);
             carManager = car.GetComponent<CarManager>();
             carManager.Init();
             carManager.OnTriggerEnterEvent += CarManager_OnTriggerEnterEvent;

@@ -11,9 +11,8 @@ namespace SelvaTec.Player
     {
         const string KEY = "PLAYER_DATA";
         const int MAP_ITEM = 3;
-        const int BONUS_COIN = 500;
         // 챕터 마지막 스테이지(19, 39, 59, 79)를 처음 깨면 받는 차
-        static readonly string[] CHAPTER_CAR = { "Car29", "Car40", "Car50", "Car58" };
+        public static readonly string[] CHAPTER_CAR = { "Car29", "Car40", "Car50", "Car58" };
 
         static PlayerDataManager _instance;
         public static PlayerDataManager Instance {
@@ -101,8 +100,7 @@ namespace SelvaTec.Player
         // 보너스 차: 이미 가진 차면 코인으로 준다
         public void AddBonus(string car)
         {
-            if (IsPurchased(car)) AddCoin(BONUS_COIN);
-            else SetPurchase(car, CommonData.PurchaseType.GOLD);
+            SetPurchase(car, CommonData.PurchaseType.GOLD);
             Save();
         }
 
