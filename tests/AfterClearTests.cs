@@ -201,32 +201,25 @@ public class AfterClearTests : GameTest
     {
         PlayerDataManager.Instance.IsRemoveAD = true;
         PlayerDataManager.Instance.Save();
-        TextWriter was = Console.Out;
-        var log = new StringWriter();
-        Console.SetOut(log);
-        int Shown() => Regex.Matches(log.ToString(), "Ad shown: video").Count;
+        int Shown() => Regex.Matches(Logged.ToString(), "Ad shown: video").Count;
         void Retries(int n) { for (int i = 0; i < n; i++) Run("back", "tap retryBtn", "wait 4"); }
-        try
-        {
-            StartAt("Stage1");
-            Run("wait 8");
-            Retries(5);
-            Assert.False(Advertisement.Banner.IsShowing);
-            Assert.Equal(0, Shown());
+        StartAt("Stage1");
+        Run("wait 8");
+        Retries(5);
+        Assert.False(Advertisement.Banner.IsShowing);
+        Assert.Equal(0, Shown());
 
-            PlayerDataManager.Instance.IsRemoveAD = false;
-            Retries(4);
-            Assert.True(Advertisement.Banner.IsShowing);
-            Assert.Equal(0, Shown());
-            Retries(1);
-            Assert.Equal(1, Shown());
-            Run(Perfect, "wait 6");
-            Replay();
-            Assert.Equal(1, Shown());
-            Replay();
-            Assert.Equal(2, Shown());
-        }
-        finally { Console.SetOut(was); }
+        PlayerDataManager.Instance.IsRemoveAD = false;
+        Retries(4);
+        Assert.True(Advertisement.Banner.IsShowing);
+        Assert.Equal(0, Shown());
+        Retries(1);
+        Assert.Equal(1, Shown());
+        Run(Perfect, "wait 6");
+        Replay();
+        Assert.Equal(1, Shown());
+        Replay();
+        Assert.Equal(2, Shown());
     }
 
     [Fact]

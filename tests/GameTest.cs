@@ -14,6 +14,10 @@ public abstract class GameTest : IDisposable
 {
     static Dictionary<FieldInfo, object> start;
     readonly string dataDir;
+    readonly TextWriter console = Console.Out;
+
+    /// <summary>What the program has written to the console during this test.</summary>
+    protected readonly StringWriter Logged = new StringWriter();
 
     protected GameTest()
     {
@@ -24,6 +28,7 @@ public abstract class GameTest : IDisposable
         if (start == null) start = Statics(true);
         Restart();
         FrameLoop.Exceptions.Clear();
+        Console.SetOut(Logged);
     }
 
     /// <summary>As a new run of the program: the game's statics back to their start (saved data stays).</summary>
@@ -59,6 +64,7 @@ public abstract class GameTest : IDisposable
 
     public void Dispose()
     {
+        Console.SetOut(console);
         Assert.Empty(FrameLoop.Exceptions);
         try { Directory.Delete(dataDir, true); } catch (IOException) { }
     }

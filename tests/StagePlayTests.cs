@@ -427,21 +427,14 @@ public class StagePlayTests : GameTest
         TestManager tm = g.AddComponent<TestManager>();
         tm.pos = (RectTransform)g.transform;
         tm.t = g.GetComponent<Text>();
-        TextWriter o = Console.Out;
-        var log = new StringWriter();
-        Console.SetOut(log);
-        try
-        {
-            new GameObject("Time").AddComponent<TimeTestManager>();
-            FrameLoop.Step();
-            tm.OnTimer();
-            FrameLoop.Run(1.5f);
-            tm.OnTimer();
-            Assert.EndsWith("00 : 01.500", tm.t.text);
-        }
-        finally { Console.SetOut(o); }
-        Assert.Contains("P > ", log.ToString());
-        string[] times = Array.FindAll(log.ToString().Split(Environment.NewLine), l => l.StartsWith("Time > "));
+        new GameObject("Time").AddComponent<TimeTestManager>();
+        FrameLoop.Step();
+        tm.OnTimer();
+        FrameLoop.Run(1.5f);
+        tm.OnTimer();
+        Assert.EndsWith("00 : 01.500", tm.t.text);
+        Assert.Contains("P > ", Logged.ToString());
+        string[] times = Array.FindAll(Logged.ToString().Split(Environment.NewLine), l => l.StartsWith("Time > "));
         Assert.Equal(91, times.Length);
         Assert.Equal("Time > 0", times[0]);
         Assert.Equal(1.5f, float.Parse(times[90].Substring(7), System.Globalization.CultureInfo.InvariantCulture), 3);

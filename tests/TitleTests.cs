@@ -34,13 +34,11 @@ public class TitleTests : GameTest
     }
 
     /// <summary>What the game logged while the commands ran.</summary>
-    static string Log(params string[] commands)
+    string Log(params string[] commands)
     {
-        TextWriter was = Console.Out;
-        var w = new StringWriter();
-        Console.SetOut(w);
-        try { Run(commands); } finally { Console.SetOut(was); }
-        return w.ToString();
+        int from = Logged.ToString().Length;
+        Run(commands);
+        return Logged.ToString().Substring(from);
     }
 
     [Fact]
