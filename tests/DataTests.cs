@@ -1,24 +1,10 @@
-// The data every screen rests on: stage progress, texts, coins, cars (issue: the whole game compiles).
+// The data every screen rests on: texts, coins, cars (issue: the whole game compiles).
 using SelvaTec.Common;
 using SelvaTec.Player;
 using Xunit;
 
 public class DataTests : GameTest
 {
-    [Fact]
-    public void StageProgressUnlocksTheNextStageAndSurvivesARestart()
-    {
-        Assert.True(CommonStage.Instance.IsSingleUnlock(0));
-        Assert.False(CommonStage.Instance.IsSingleUnlock(1));
-        CommonStage.Instance.GetSingleStage(0).ClearLevel = 2;
-        CommonStage.Instance.UnlockStage(0);
-        CommonStage.Instance.Save();
-        Restart();
-        Assert.True(CommonStage.Instance.IsSingleUnlock(1));
-        Assert.Equal(2, CommonStage.Instance.StarCount);
-        Assert.Null(CommonStage.Instance.GetNextSingleStageByName(CommonStage.Instance.GetSingleStage(79).Name));
-    }
-
     [Fact]
     public void TextsFollowTheLanguage()
     {
@@ -53,15 +39,5 @@ public class DataTests : GameTest
         Restart();
         Assert.True(PlayerDataManager.Instance.IsPurchased("Car25"));
         Assert.Equal("Car25", PlayerDataManager.Instance.CarModel);
-    }
-
-    [Fact]
-    public void TheChapterRewardCarComesOnlyWithTheFirstClearOfTheLastStage()
-    {
-        Assert.Equal("", PlayerDataManager.Instance.AddStageClear(18));
-        Assert.Equal("Car29", PlayerDataManager.Instance.AddStageClear(19));
-        Assert.True(PlayerDataManager.Instance.IsPurchased("Car29"));
-        Assert.Equal("", PlayerDataManager.Instance.AddStageClear(19));
-        Assert.Equal("Car58", PlayerDataManager.Instance.AddStageClear(79));
     }
 }

@@ -90,6 +90,7 @@ public class StagePlayTests : GameTest
     [Fact]
     public void AStopOnTheCentreClearsWithThreeStarsAndAPerfectMarkAndAWeakerReplayKeepsTheSavedLevel()
     {
+        Assert.False(CommonStage.Instance.IsSingleUnlock(1));
         Play(1);
         Until(S.READY);
         Run("drag 540 900 540 540");
@@ -120,6 +121,7 @@ public class StagePlayTests : GameTest
         Assert.Equal(3, s.ClearLevel);
         Assert.True(s.PerfectClear);
         Assert.True(CommonStage.Instance.IsSingleUnlock(1));
+        Assert.Equal(3, CommonStage.Instance.StarCount);
     }
 
     [Fact]
