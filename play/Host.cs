@@ -37,6 +37,7 @@ namespace Play
                     case "tap" when a.Length == 2: Tap(a[1]); break;
                     case "send" when a.Length >= 3: Send(a[1], a[2], a.Length > 3 ? string.Join(" ", a, 3, a.Length - 3) : null); break;
                     case "drag" when a.Length == 5: Drag(F(1), F(2), F(3), F(4)); break;
+                    case "drag" when a.Length == 6: Drag(F(2), F(3), F(4), F(5), a[1]); break;
                     case "back": Input.PressKey(KeyCode.Escape); FrameLoop.Step(); break;
                     case "wait" when a.Length == 2: FrameLoop.Run(F(1)); break;
                     case "show": Out.Write(Show()); break;
@@ -99,19 +100,36 @@ namespace Play
             return System.Convert.ChangeType(s, t, CultureInfo.InvariantCulture);
         }
 
-        /// <summary>Press at (x1, y1), move to (x2, y2) over half a second, release (screen pixels).</summary>
-        public static void Drag(float x1, float y1, float x2, float y2)
+        /// <summary>Press at (x1, y1), move to (x2, y2) over half a second, release (screen pixels). With a name the press
+        /// is on that active object: its drag handlers get begin, drag and end with the pointer's position and delta, as
+        /// the EventSystem gives them.</summary>
+        public static void Drag(float x1, float y1, float x2, float y2, string name = null)
         {
+            GameObject g = null;
+            if (name != null && (g = Find(name)) == null) return;
+            var e = new PointerEventData { position = new Vector2(x1, y1) };
             Input.mousePosition = new Vector3(x1, y1, 0);
             Input.SetMouseButton(0, true);
             FrameLoop.Step();
             for (int i = 1; i <= 30; i++)
             {
                 Input.mousePosition = new Vector3(x1 + (x2 - x1) * i / 30f, y1 + (y2 - y1) * i / 30f, 0);
-                FrameLoop.Step();
+                bool first = i == 1;
+                FrameLoop.Step(() => {
+                    e.delta = (Vector2)Input.mousePosition - e.position;
+                    e.position = Input.mousePosition;
+                    if (first) Each<IBeginDragHandler>(g, h => h.OnBeginDrag(e));
+                    Each<IDragHandler>(g, h => h.OnDrag(e));
+                });
             }
             Input.SetMouseButton(0, false);
-            FrameLoop.Step();
+            e.delta = Vector2.zero;
+            FrameLoop.Step(() => Each<IEndDragHandler>(g, h => h.OnEndDrag(e)));
+        }
+
+        static void Each<T>(GameObject g, Action<T> call)
+        {
+            if (g != null) foreach (T h in g.GetComponents<T>()) FrameLoop.Guard(() => call(h));
         }
 
         /// <summary>The screen: each active object with a text or a sprite, indented by its depth.</summary>

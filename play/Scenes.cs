@@ -125,7 +125,7 @@ namespace Play
             d.BDirector.gameObject.SetActive(false);
             Add<SelvaTec.Title.Ani.CarAniManager>("Cars");
             Add<RoadScroller>("Road");
-            Add<CheatManager>("CheatPanel", f.UI);
+            Add<CheatManager>("CheatPanel", f.UI).gameObject.SetActive(false); // the developer panel, held inactive as in a release
             Add<StageLoaderManager>("StageLoader", f.Front);
             Fill();
             SelvaTec.Title.UI.UIManager u = d.uiManager;
@@ -233,6 +233,9 @@ namespace Play
             Fill();
             // The views that hold other views, as the scene nests them (the code hides and shows the outer one).
             Put(d.RewardView, box);
+            Put(box.carView, box.carContainer, box.congraturationView);
+            Put(box.touchView, d.TouchLabelSprite);
+            Put(box.congraturationView, d.CongraturationTitleSprite);
             Put(d.ChapterClearView, d.CarContainer);
             Put(ui.extractView, ui.extractCarName, ui.ExtractAlreadyHasView, ui.ExtractFullView, ui.ExtractUseView, ui.ExtractMoreView, ui.ExtractCompleteView);
             Put(ui.ExtractFullView, ui.CarUseBtn1, ui.BoxMoreBtn1, ui.OkBtn1, ui.ExtractFullUseText, ui.ExtractFullMoreText, ui.ExtractFullConfirmText);
@@ -249,7 +252,7 @@ namespace Play
             Put(ui.DistanceView, ui.distanceDisplay);
             Put(ui.mapItemView, ui.mapItemManager);
             Put(ui.gameView, ui.gaugeManager, ui.controllerManager);
-            foreach (GameObject v in new[] { ui.ExtractFullView, ui.ExtractUseView, ui.ExtractMoreView, ui.ExtractCompleteView, ui.ChapterClearView, ui.extractGoldView.gameObject, d.ReviewManager.gameObject }) v.SetActive(false);
+            foreach (GameObject v in new[] { ui.ExtractFullView, ui.ExtractUseView, ui.ExtractMoreView, ui.ExtractCompleteView, ui.ChapterClearView, ui.extractGoldView.gameObject, d.ReviewManager.gameObject, d.PerfectLight }) v.SetActive(false);
             return root;
         }
         #endregion
@@ -279,6 +282,9 @@ namespace Play
             ItemScroller sc = Add<ItemScroller>("ItemScroller", f.UI);
             ((RectTransform)sc.transform).sizeDelta = new Vector2(600, 400);
             sc.selectedInventoryPanel = Go("Panel", sc.transform, typeof(RectTransform)).transform;
+            ScrollRect sr = sc.GetComponent<ScrollRect>();
+            sr.content = (RectTransform)sc.selectedInventoryPanel;
+            sr.vertical = false;
             for (int i = 0; i < 3; i++) Go("Page" + (i + 1), sc.selectedInventoryPanel, typeof(RectTransform));
             Add<ADShopRewardManager>("ADReward", f.UI);
             AchievementPopupManager ap = Add<AchievementPopupManager>("AchievementPopup", f.UI);

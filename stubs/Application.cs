@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine's Application, Debug (the console) and Social (the platform sign-in:
 // the local user signs in on the next frame; the platform screens show nothing).
 using System;
+using System.Globalization;
 
 namespace UnityEngine
 {
@@ -13,8 +14,13 @@ namespace UnityEngine
         public static bool QuitRequested;
         public static int targetFrameRate = -1;
         public static ThreadPriority backgroundLoadingPriority = ThreadPriority.BelowNormal;
-        // The device language; the host may set it.
-        public static SystemLanguage systemLanguage = SystemLanguage.English;
+        // The device language: the machine's UI language (LANG/LC_ALL), Korean or Japanese, else English.
+        public static SystemLanguage systemLanguage => CultureInfo.CurrentUICulture.TwoLetterISOLanguageName switch
+        {
+            "ko" => SystemLanguage.Korean,
+            "ja" => SystemLanguage.Japanese,
+            _ => SystemLanguage.English,
+        };
         public static void Quit() { QuitRequested = true; }
         public static void OpenURL(string url) { Debug.Log("OpenURL: " + url); }
     }

@@ -9,7 +9,7 @@ namespace UnityEngine.EventSystems
 
     public class PointerEventData
     {
-        public Vector2 position;
+        public Vector2 position, delta;
     }
 
     public interface IEventSystemHandler { }
@@ -52,10 +52,21 @@ namespace UnityEngine.UI
         public void SetNativeSize() { if (sprite != null && rectTransform != null) rectTransform.sizeDelta = sprite.rect.size; }
     }
 
+    // A drag moves the content by the pointer's way since the drag began, along the enabled axes (canvas
+    // units are screen pixels; no elasticity or inertia).
     [RequireComponent(typeof(RectTransform))]
-    public class ScrollRect : UIBehaviour
+    public class ScrollRect : UIBehaviour, IBeginDragHandler, IDragHandler
     {
-        public bool horizontal = true, inertia = true;
+        public bool horizontal = true, vertical = true, inertia = true;
+        public RectTransform content;
+        Vector2 pointerStart, contentStart;
+
+        public void OnBeginDrag(PointerEventData eventData) { pointerStart = eventData.position; contentStart = content.anchoredPosition; }
+        public void OnDrag(PointerEventData eventData)
+        {
+            Vector2 p = contentStart + eventData.position - pointerStart;
+            content.anchoredPosition = new Vector2(horizontal ? p.x : content.anchoredPosition.x, vertical ? p.y : content.anchoredPosition.y);
+        }
     }
 
     [RequireComponent(typeof(Canvas))]

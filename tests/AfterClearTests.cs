@@ -155,6 +155,21 @@ public class AfterClearTests : GameTest
     }
 
     [Fact]
+    public void ACarDrawnFromTheMiniBoxIsKeptWhenThePlayerLeavesTheGame()
+    {
+        PlayerDataManager.Instance.AddCoin(500);
+        PlayerDataManager.Instance.Save();
+        TextReader input = Console.In;
+        Console.SetIn(new StringReader(string.Join("\n", "wait 8", Perfect, "wait 6", Open, "wait 2", TapBox, "wait 3")));
+        global::Play.Program.Main(new[] { "Stage1" }); // the input ends: the app goes to the background
+        Console.SetIn(input);
+        string car = Drawn;
+        Restart();
+        FrameLoop.Reset();
+        Assert.True(PlayerDataManager.Instance.IsPurchased(car));
+    }
+
+    [Fact]
     public void TheFirstClearOfAChapterGivesItsCarOnce()
     {
         Play("Stage20");

@@ -2,6 +2,7 @@
 // static state (singletons, CommonState) as it was when the program started.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Reflection;
 using System.Runtime.CompilerServices;
@@ -15,12 +16,14 @@ public abstract class GameTest : IDisposable
     static Dictionary<FieldInfo, object> start;
     readonly string dataDir;
     readonly TextWriter console = Console.Out;
+    readonly CultureInfo culture = CultureInfo.CurrentUICulture;
 
     /// <summary>What the program has written to the console during this test.</summary>
     protected readonly StringWriter Logged = new StringWriter();
 
     protected GameTest()
     {
+        CultureInfo.CurrentUICulture = CultureInfo.InvariantCulture; // a device in English, whatever this machine's language
         dataDir = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(dataDir);
         Environment.SetEnvironmentVariable("GAME_DATA_DIR", dataDir);
@@ -35,6 +38,9 @@ public abstract class GameTest : IDisposable
     protected static void Restart()
     {
         foreach (var kv in start) kv.Key.SetValue(null, kv.Value);
+        // The device's language, which the game reads at start.
+        SelvaTec.Common.CommonLanguage.Language = (SelvaTec.Common.CommonData.Language)typeof(SelvaTec.Common.CommonLanguage)
+            .GetMethod("DeviceLanguage", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, null);
     }
 
     static Dictionary<FieldInfo, object> Statics(bool init)
@@ -65,6 +71,7 @@ public abstract class GameTest : IDisposable
     public void Dispose()
     {
         Console.SetOut(console);
+        CultureInfo.CurrentUICulture = culture;
         Assert.Empty(FrameLoop.Exceptions);
         try { Directory.Delete(dataDir, true); } catch (IOException) { }
     }

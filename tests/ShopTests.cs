@@ -167,6 +167,25 @@ public class ShopTests : GameTest
     }
 
     [Fact]
+    public void APlayAchievementWonBeforeSignInIsReportedOnceSignedIn()
+    {
+        string sent = Path.Combine(Environment.GetEnvironmentVariable("GAME_DATA_DIR"), "achievements.txt");
+        for (int run = 1; run <= 4; run++)
+        {
+            FrameLoop.Reset();
+            Restart();
+            StartAt("Title");
+            FrameLoop.Step();
+            // The third start wins achievement 15 (three plays) a frame before the user signs in.
+            Assert.Equal(run >= 3, JsonUtility.FromJson<PlayerData>(PlayerPrefs.GetString("PLAYER_DATA")).Achievements.Contains(CommonData.ACHIEVEMENT.ACHIEVEMENT_15));
+            Assert.Equal(run == 4, File.Exists(sent));
+            Run("wait 1");
+            Assert.Equal(run >= 3, File.Exists(sent));
+        }
+        Assert.Equal(new[] { "com.selvatec.minicar.achievement15 100" }, File.ReadAllLines(sent));
+    }
+
+    [Fact]
     public void TheShopAdRewardsFiveHundredThenWaitsItsTerm()
     {
         Shop();
@@ -192,19 +211,14 @@ public class ShopTests : GameTest
     {
         Shop();
         var sc = Get<ItemScroller>("ItemScroller");
-        sc.Init();
-        Transform panel = sc.selectedInventoryPanel;
-        string Drag(float dx)
+        Run("send ItemScroller Init");
+        string Drag(int dx)
         {
-            sc.OnBeginDrag(null);
-            panel.localPosition += new Vector3(dx, 0, 0);
-            sc.OnDrag(null);
-            sc.OnEndDrag(null);
-            Run("wait 2");
-            return (int)Math.Round(panel.localPosition.x) + (sc.leftGuid.activeSelf ? " <" : "") + (sc.rightGuid.activeSelf ? " >" : "");
+            Run("drag ItemScroller 890 960 " + (890 + dx) + " 960", "wait 2");
+            return (int)Math.Round(sc.selectedInventoryPanel.localPosition.x) + (sc.leftGuid.activeSelf ? " <" : "") + (sc.rightGuid.activeSelf ? " >" : "");
         }
         Assert.Equal(new[] { "0 >", "-610 < >", "-1220 <", "-1220 <", "-610 < >", "0 >" },
-            new[] { Drag(-150), Drag(-250), Drag(-250), Drag(-300), Drag(250), Drag(500) });
+            new[] { Drag(-150), Drag(-700), Drag(-250), Drag(-300), Drag(250), Drag(500) });
 
         var cover = Find("UIFrontView").transform.Find("LightCover").GetComponent<ShopLightCoverManager>();
         cover.Init();

@@ -1,5 +1,6 @@
 // The start and the title screen (issue: the start and the title screen), each job run from the start.
 using System;
+using System.Globalization;
 using System.IO;
 using SelvaTec.Common;
 using SelvaTec.Component;
@@ -25,11 +26,10 @@ public class TitleTests : GameTest
     static string Say(W w) => CommonLanguage.Instance.Message(w);
 
     /// <summary>A new run of the program: only the saved data is left of the last one.</summary>
-    static void NewRun(CommonData.Language lang = CommonData.Language.ENG)
+    static void NewRun()
     {
         FrameLoop.Reset();
         Restart();
-        CommonLanguage.Language = lang;
         StartAt("Title");
     }
 
@@ -44,18 +44,18 @@ public class TitleTests : GameTest
     [Fact]
     public void StartShowsTheTitleOfTheLanguagePlaysMusicAndCountsOnePlayPerRun()
     {
-        var langs = new[] { CommonData.Language.ENG, CommonData.Language.KOR, CommonData.Language.JPN };
-        for (int i = 0; i < 3; i++)
+        CultureInfo.CurrentUICulture = new CultureInfo("ko-KR"); // a device in Korean
+        for (int i = 1; i <= 2; i++)
         {
-            NewRun(langs[i]);
+            NewRun();
             Run("wait 3");
-            Assert.Contains("Title1 <Title1Lang" + i + ">", Screen);
-            Assert.Contains("Title2 <Title2Lang" + i + ">", Screen);
+            Assert.Contains("Title1 <Title1Lang1>", Screen);
+            Assert.Contains("Title2 <Title2Lang1>", Screen);
             Assert.Equal(1, Director.TitleAni.GetInteger("Nation"));
             Assert.True(Music);
-            Assert.Equal(i + 1, Saved.PlayCount);
+            Assert.Equal(i, Saved.PlayCount);
             Run("send TitleDirector OnReload", "wait 1");
-            Assert.Equal(i + 1, Saved.PlayCount);
+            Assert.Equal(i, Saved.PlayCount);
         }
     }
 
@@ -172,6 +172,8 @@ public class TitleTests : GameTest
     public void CheatButtonsChangeTheDataAsNamedAndSaveWhereTheySave()
     {
         StartAt("Title");
+        Assert.Null(Find("CheatPanel"));
+        Find("UIView").transform.Find("CheatPanel").gameObject.SetActive(true); // a developer build opens it
         void Cheat(string m) => Run("send CheatPanel " + m);
         Cheat("OnAddCoin 500"); Cheat("OnRemoveCoin 200"); Cheat("OnAddGold");
         Assert.Equal(1300, PlayerDataManager.Instance.Coin);

@@ -3,7 +3,7 @@ using UnityEngine.Advertisements;
 namespace SelvaTec.Advertie
 {
     /// <summary>
-    /// 배너 광고와 전면 광고. The banner's shown state is kept so repeated calls do nothing.
+    /// Banner and interstitial ads. The banner's shown state is kept so repeated calls do nothing.
     /// </summary>
     public class AdmobManager
     {

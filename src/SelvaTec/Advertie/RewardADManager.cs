@@ -3,7 +3,7 @@ using UnityEngine.Advertisements;
 namespace SelvaTec.Advertie
 {
     /// <summary>
-    /// 보상형 광고. Callers add a handler on every show, so the listeners are dropped when an ad
+    /// Rewarded ads. Callers add a handler on every show, so the listeners are dropped when an ad
     /// answers: each show is answered once, to the handlers added for it.
     /// </summary>
     public class RewardADManager

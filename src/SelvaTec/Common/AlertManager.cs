@@ -4,7 +4,7 @@ using SelvaTec.Component;
 namespace SelvaTec.Common
 {
 	/// <summary>
-	/// 알림창 (Common/AlertView): a confirm with OK and cancel, a message with OK, or a progress
+	/// Alert popup (Common/AlertView): a confirm with OK and cancel, a message with OK, or a progress
 	/// without buttons. The callback hears true for OK and false for cancel.
 	/// </summary>
 	public class AlertManager : MonoBehaviour
@@ -77,7 +77,7 @@ namespace SelvaTec.Common
 			gameObject.SetActive(false);
 		}
 
-		// 뒤로가기: a message has only OK, so it answers as OK; a progress closes only when cancelable.
+		// Back key: a message has only OK, so it answers as OK; a progress closes only when cancelable.
 		public void Cancel()
 		{
 			if (isMessage) OnOk();

@@ -16,7 +16,6 @@ namespace SelvaTec.Common
 
         const string SAVE_KEY = "STAGE_DATA";
         const int CHAPTER_SIZE = 20;
-        const CommonData.STAGE_TYPE TG = CommonData.STAGE_TYPE.TARGET, DS = CommonData.STAGE_TYPE.DISTANCE, IT = CommonData.STAGE_TYPE.ITEM;
 
         // 챕터 첫 스테이지를 여는 데 필요한 별 (StageLockManager.UnlockStarCount)
         public static readonly int[] ChapterUnlockStar = { 0, 40, 90, 150 };
@@ -40,7 +39,7 @@ namespace SelvaTec.Common
         List<Stage> stageList = new List<Stage>();
 
         // 씬 이름, 종류, 타임어택 별3/별2/별1 제한(초)
-        void R(string scene, CommonData.STAGE_TYPE type, int star3 = 0, int star2 = 0, int star1 = 0)
+        void AddStage(string scene, CommonData.STAGE_TYPE type, int star3 = 0, int star2 = 0, int star1 = 0)
         {
             int idx = stageList.Count, page = idx / CHAPTER_SIZE, n = idx % CHAPTER_SIZE + 1;
             string[] cn = chapterName[page];
@@ -54,89 +53,89 @@ namespace SelvaTec.Common
         CommonStage()
         {
             // DESK
-            R("Stage1", TG);
-            R("Stage2", TG);
-            R("Stage3", TG);
-            R("Stage4", DS);
-            R("Stage5", TG);
-            R("Stage6", IT);
-            R("Stage7", TG);
-            R("Stage8", TG, 15, 25, 40);
-            R("Stage9", DS);
-            R("Stage10", TG);
-            R("Stage11", IT);
-            R("Stage12", TG);
-            R("Stage13", DS);
-            R("Stage14", TG, 18, 28, 43);
-            R("Stage15", TG);
-            R("Stage16", IT);
-            R("Stage17", DS);
-            R("Stage18", TG);
-            R("Stage19", TG, 20, 30, 45);
-            R("Stage20", TG);
+            AddStage("Stage1", CommonData.STAGE_TYPE.TARGET);
+            AddStage("Stage2", CommonData.STAGE_TYPE.TARGET);
+            AddStage("Stage3", CommonData.STAGE_TYPE.TARGET);
+            AddStage("Stage4", CommonData.STAGE_TYPE.DISTANCE);
+            AddStage("Stage5", CommonData.STAGE_TYPE.TARGET);
+            AddStage("Stage6", CommonData.STAGE_TYPE.ITEM);
+            AddStage("Stage7", CommonData.STAGE_TYPE.TARGET);
+            AddStage("Stage8", CommonData.STAGE_TYPE.TARGET, 15, 25, 40);
+            AddStage("Stage9", CommonData.STAGE_TYPE.DISTANCE);
+            AddStage("Stage10", CommonData.STAGE_TYPE.TARGET);
+            AddStage("Stage11", CommonData.STAGE_TYPE.ITEM);
+            AddStage("Stage12", CommonData.STAGE_TYPE.TARGET);
+            AddStage("Stage13", CommonData.STAGE_TYPE.DISTANCE);
+            AddStage("Stage14", CommonData.STAGE_TYPE.TARGET, 18, 28, 43);
+            AddStage("Stage15", CommonData.STAGE_TYPE.TARGET);
+            AddStage("Stage16", CommonData.STAGE_TYPE.ITEM);
+            AddStage("Stage17", CommonData.STAGE_TYPE.DISTANCE);
+            AddStage("Stage18", CommonData.STAGE_TYPE.TARGET);
+            AddStage("Stage19", CommonData.STAGE_TYPE.TARGET, 20, 30, 45);
+            AddStage("Stage20", CommonData.STAGE_TYPE.TARGET);
             // KITCHEN
-            R("Stage21", TG);
-            R("Stage22", DS);
-            R("Stage23", TG);
-            R("Stage24", IT);
-            R("Stage25", TG, 20, 30, 45);
-            R("Stage26", TG);
-            R("Stage27", DS);
-            R("Stage28", IT);
-            R("Stage29", TG);
-            R("Stage30", TG);
-            R("Stage31", TG, 22, 32, 47);
-            R("Stage32", DS);
-            R("Stage33", IT);
-            R("Stage34", DS);
-            R("Stage35", TG);
-            R("Stage36", TG, 25, 35, 50);
-            R("Stage37", TG);
-            R("Stage38", IT);
-            R("Stage39", DS);
-            R("Stage40", TG);
+            AddStage("Stage21", CommonData.STAGE_TYPE.TARGET);
+            AddStage("Stage22", CommonData.STAGE_TYPE.DISTANCE);
+            AddStage("Stage23", CommonData.STAGE_TYPE.TARGET);
+            AddStage("Stage24", CommonData.STAGE_TYPE.ITEM);
+            AddStage("Stage25", CommonData.STAGE_TYPE.TARGET, 20, 30, 45);
+            AddStage("Stage26", CommonData.STAGE_TYPE.TARGET);
+            AddStage("Stage27", CommonData.STAGE_TYPE.DISTANCE);
+            AddStage("Stage28", CommonData.STAGE_TYPE.ITEM);
+            AddStage("Stage29", CommonData.STAGE_TYPE.TARGET);
+            AddStage("Stage30", CommonData.STAGE_TYPE.TARGET);
+            AddStage("Stage31", CommonData.STAGE_TYPE.TARGET, 22, 32, 47);
+            AddStage("Stage32", CommonData.STAGE_TYPE.DISTANCE);
+            AddStage("Stage33", CommonData.STAGE_TYPE.ITEM);
+            AddStage("Stage34", CommonData.STAGE_TYPE.DISTANCE);
+            AddStage("Stage35", CommonData.STAGE_TYPE.TARGET);
+            AddStage("Stage36", CommonData.STAGE_TYPE.TARGET, 25, 35, 50);
+            AddStage("Stage37", CommonData.STAGE_TYPE.TARGET);
+            AddStage("Stage38", CommonData.STAGE_TYPE.ITEM);
+            AddStage("Stage39", CommonData.STAGE_TYPE.DISTANCE);
+            AddStage("Stage40", CommonData.STAGE_TYPE.TARGET);
             // GROUND
-            R("Stage41", DS);
-            R("Stage42", TG);
-            R("Stage43", IT);
-            R("Stage44", TG);
-            R("Stage45", TG, 25, 35, 50);
-            R("Stage46", DS);
-            R("Stage47", TG);
-            R("Stage48", IT);
-            R("Stage49", DS);
-            R("Stage50", TG);
-            R("Stage51", TG, 28, 38, 53);
-            R("Stage52", IT);
-            R("Stage53", TG);
-            R("Stage54", DS);
-            R("Stage55", IT);
-            R("Stage56", TG);
-            R("Stage57", TG, 30, 40, 55);
-            R("Stage58", DS);
-            R("Stage59", IT);
-            R("Stage60", TG);
+            AddStage("Stage41", CommonData.STAGE_TYPE.DISTANCE);
+            AddStage("Stage42", CommonData.STAGE_TYPE.TARGET);
+            AddStage("Stage43", CommonData.STAGE_TYPE.ITEM);
+            AddStage("Stage44", CommonData.STAGE_TYPE.TARGET);
+            AddStage("Stage45", CommonData.STAGE_TYPE.TARGET, 25, 35, 50);
+            AddStage("Stage46", CommonData.STAGE_TYPE.DISTANCE);
+            AddStage("Stage47", CommonData.STAGE_TYPE.TARGET);
+            AddStage("Stage48", CommonData.STAGE_TYPE.ITEM);
+            AddStage("Stage49", CommonData.STAGE_TYPE.DISTANCE);
+            AddStage("Stage50", CommonData.STAGE_TYPE.TARGET);
+            AddStage("Stage51", CommonData.STAGE_TYPE.TARGET, 28, 38, 53);
+            AddStage("Stage52", CommonData.STAGE_TYPE.ITEM);
+            AddStage("Stage53", CommonData.STAGE_TYPE.TARGET);
+            AddStage("Stage54", CommonData.STAGE_TYPE.DISTANCE);
+            AddStage("Stage55", CommonData.STAGE_TYPE.ITEM);
+            AddStage("Stage56", CommonData.STAGE_TYPE.TARGET);
+            AddStage("Stage57", CommonData.STAGE_TYPE.TARGET, 30, 40, 55);
+            AddStage("Stage58", CommonData.STAGE_TYPE.DISTANCE);
+            AddStage("Stage59", CommonData.STAGE_TYPE.ITEM);
+            AddStage("Stage60", CommonData.STAGE_TYPE.TARGET);
             // BEACH
-            R("Stage61", TG);
-            R("Stage62", IT);
-            R("Stage63", DS);
-            R("Stage64", TG);
-            R("Stage65", TG, 30, 40, 55);
-            R("Stage66", TG);
-            R("Stage67", IT);
-            R("Stage68", DS);
-            R("Stage69", TG);
-            R("Stage70", IT);
-            R("Stage71", TG, 32, 42, 57);
-            R("Stage72", DS);
-            R("Stage73", TG);
-            R("Stage74", IT);
-            R("Stage75", TG);
-            R("Stage76", DS);
-            R("Stage77", TG, 35, 45, 60);
-            R("Stage78", IT);
-            R("Stage79", TG);
-            R("Stage80", TG);
+            AddStage("Stage61", CommonData.STAGE_TYPE.TARGET);
+            AddStage("Stage62", CommonData.STAGE_TYPE.ITEM);
+            AddStage("Stage63", CommonData.STAGE_TYPE.DISTANCE);
+            AddStage("Stage64", CommonData.STAGE_TYPE.TARGET);
+            AddStage("Stage65", CommonData.STAGE_TYPE.TARGET, 30, 40, 55);
+            AddStage("Stage66", CommonData.STAGE_TYPE.TARGET);
+            AddStage("Stage67", CommonData.STAGE_TYPE.ITEM);
+            AddStage("Stage68", CommonData.STAGE_TYPE.DISTANCE);
+            AddStage("Stage69", CommonData.STAGE_TYPE.TARGET);
+            AddStage("Stage70", CommonData.STAGE_TYPE.ITEM);
+            AddStage("Stage71", CommonData.STAGE_TYPE.TARGET, 32, 42, 57);
+            AddStage("Stage72", CommonData.STAGE_TYPE.DISTANCE);
+            AddStage("Stage73", CommonData.STAGE_TYPE.TARGET);
+            AddStage("Stage74", CommonData.STAGE_TYPE.ITEM);
+            AddStage("Stage75", CommonData.STAGE_TYPE.TARGET);
+            AddStage("Stage76", CommonData.STAGE_TYPE.DISTANCE);
+            AddStage("Stage77", CommonData.STAGE_TYPE.TARGET, 35, 45, 60);
+            AddStage("Stage78", CommonData.STAGE_TYPE.ITEM);
+            AddStage("Stage79", CommonData.STAGE_TYPE.TARGET);
+            AddStage("Stage80", CommonData.STAGE_TYPE.TARGET);
             stageList[0].IsUnlock = true;
             if (PlayerPrefs.HasKey(SAVE_KEY)) apply(PlayerPrefs.GetString(SAVE_KEY));
         }

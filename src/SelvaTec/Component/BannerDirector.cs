@@ -5,7 +5,7 @@ using SelvaTec.Common;
 namespace SelvaTec.Component
 {
 	/// <summary>
-	/// 홍보 배너: LoadBanner shows the banner CommonState.DisplayBanner picks; a tap runs the launch
+	/// Promotion banner: LoadBanner shows the banner CommonState.DisplayBanner picks; a tap runs the launch
 	/// callbacks and opens its page.
 	/// </summary>
 	public class BannerDirector : MonoBehaviour, IPointerClickHandler

@@ -5,7 +5,7 @@ using SelvaTec.Advertie;
 namespace SelvaTec.Component
 {
 	/// <summary>
-	/// 광고 보상 베이스: a tap plays a rewarded ad; a watched ad gives the reward and starts a wait of
+	/// Base of the ad rewards: a tap plays a rewarded ad; a watched ad gives the reward and starts a wait of
 	/// TermMinute minutes, kept across restarts under a PlayerPrefs key per subclass.
 	/// </summary>
 	public class BaseRewardManager : MonoBehaviour

@@ -4,7 +4,7 @@ using UnityEngine.UI;
 namespace SelvaTec.Component
 {
 	/// <summary>
-	/// 카운트 다운 3, 2, 1: one tick a second, then OnCompleteEvent and the counter hides.
+	/// Countdown 3, 2, 1: one tick a second, then OnCompleteEvent and the counter hides.
 	/// </summary>
 	public class CounterManager : MonoBehaviour
 	{

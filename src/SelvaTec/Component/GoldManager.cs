@@ -5,7 +5,7 @@ using SelvaTec.Player;
 namespace SelvaTec.Component
 {
 	/// <summary>
-	/// 골드 뷰: shows the player's coins; AddCoinPlay and PayCoin change them at once and count the
+	/// Gold view: shows the player's coins; AddCoinPlay and PayCoin change them at once and count the
 	/// display to the new amount over a number of frames.
 	/// </summary>
 	public class GoldManager : MonoBehaviour

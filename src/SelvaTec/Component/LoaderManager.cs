@@ -5,7 +5,7 @@ using SelvaTec.Common;
 namespace SelvaTec.Component
 {
 	/// <summary>
-	/// 씬 로더 (Common/Loader): each scene holds its own loader, so the one of the new scene raises
+	/// Scene loader (Common/Loader): each scene holds its own loader, so the one of the new scene raises
 	/// OnLoadCompleteEvent a frame after it starts.
 	/// </summary>
 	public class LoaderManager : MonoBehaviour

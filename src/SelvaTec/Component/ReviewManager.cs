@@ -2,7 +2,7 @@ using UnityEngine;
 namespace SelvaTec.Component
 {
 	/// <summary>
-	/// 리뷰 요청 팝업: opens on every ReviewTerm-th clear (the count is kept in PlayerPrefs).
+	/// Review request popup: opens on every ReviewTerm-th clear (the count is kept in PlayerPrefs).
 	/// </summary>
 	public class ReviewManager : MonoBehaviour
 	{

@@ -3,7 +3,7 @@ using UnityEngine.UI;
 namespace SelvaTec.Component
 {
 	/// <summary>
-	/// 스테이지 선택 시간 보상: a watched ad raises OnRewardEvent, a failed one OnRewardFailEvent.
+	/// Stage select time reward: a watched ad raises OnRewardEvent, a failed one OnRewardFailEvent.
 	/// </summary>
 	public class TimeRewardManager : BaseRewardManager
 	{

@@ -4,7 +4,7 @@ using SelvaTec.Common;
 namespace SelvaTec.Component
 {
 	/// <summary>
-	/// 타임어택 타이머: counts CommonState.TotalTime down while playing; shown on time-attack stages only.
+	/// Time attack timer: counts CommonState.TotalTime down while playing; shown on time-attack stages only.
 	/// </summary>
 	public class TimerManager : MonoBehaviour
 	{
@@ -92,7 +92,7 @@ namespace SelvaTec.Component
 			if (isTimeOver && OnTimeOverEvent != null) OnTimeOverEvent();
 		}
 
-		// 남은 시간 표시 (mm:ss, seconds rounded up)
+		// Shows the time left (mm:ss, seconds rounded up)
 		private void display()
 		{
 			int t = Mathf.CeilToInt(remain);

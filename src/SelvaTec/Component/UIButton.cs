@@ -3,7 +3,7 @@ using UnityEngine.EventSystems;
 namespace SelvaTec.Component
 {
 	/// <summary>
-	/// 터치 버튼: a tap raises OnClickEvent while the button is enabled.
+	/// Touch button: a tap raises OnClickEvent while the button is enabled.
 	/// </summary>
 	public class UIButton : MonoBehaviour, IPointerClickHandler
 	{

@@ -4,7 +4,7 @@ using UnityEngine.Store;
 namespace SelvaTec.IAP
 {
     /// <summary>
-    /// 인앱 결제: 구매 복원. The store answers later; the matching event is raised then.
+    /// In-app purchases: restoring purchases. The store answers later; the matching event is raised then.
     /// </summary>
     public class CommonIAP
     {

@@ -45,5 +45,6 @@ namespace SelvaTec.Player
         // 달성한 업적, 아직 팝업으로 알리지 않은 보상 업적
         public List<CommonData.ACHIEVEMENT> Achievements = new List<CommonData.ACHIEVEMENT>();
         public List<CommonData.ACHIEVEMENT> RewardAchievements = new List<CommonData.ACHIEVEMENT>();
+        public List<CommonData.ACHIEVEMENT> ReportedAchievements = new List<CommonData.ACHIEVEMENT>();
     }
 }

@@ -97,7 +97,7 @@ namespace SelvaTec.Player
             p.Type = type;
         }
 
-        // 보너스 차: 이미 가진 차면 코인으로 준다
+        // Bonus car: marks it owned (bought with coins) and saves; a car already owned gives no coins
         public void AddBonus(string car)
         {
             SetPurchase(car, CommonData.PurchaseType.GOLD);
@@ -211,20 +211,26 @@ namespace SelvaTec.Player
         }
 
         // 조건을 채운 업적을 한 번만 알리고, 보상 차를 주고 팝업 대기열에 넣는다
-        void Check()
+        public void Check()
         {
             foreach (Goal g in GOALS)
             {
                 CommonData.ACHIEVEMENT a = (CommonData.ACHIEVEMENT)g.Id;
                 if (data.Achievements.Contains(a) || Count(g.Kind) < g.Count) continue;
                 data.Achievements.Add(a);
-                GameServiceManager.Instance.UpdateAchievement(a);
                 if (g.Car != 0)
                 {
                     SetPurchase("Car" + g.Car, CommonData.PurchaseType.GOLD);
                     data.RewardAchievements.Add(a);
                 }
             }
+            // Once the user is signed in, reports each achievement done and not yet reported
+            foreach (CommonData.ACHIEVEMENT a in data.Achievements)
+                if (Social.localUser.authenticated && !data.ReportedAchievements.Contains(a))
+                {
+                    GameServiceManager.Instance.UpdateAchievement(a);
+                    data.ReportedAchievements.Add(a);
+                }
             Save();
         }
 

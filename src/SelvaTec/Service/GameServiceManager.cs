@@ -1,10 +1,11 @@
 using UnityEngine;
 using SelvaTec.Common;
+using SelvaTec.Player;
 
 namespace SelvaTec.Service
 {
     /// <summary>
-    /// 게임 서비스 매니저: signs the local user in and runs through the iOSService it creates,
+    /// Game service manager: signs the local user in and runs through the iOSService it creates,
     /// relaying the service's answers as its own events.
     /// </summary>
     public class GameServiceManager
@@ -62,6 +63,7 @@ namespace SelvaTec.Service
         {
             service.InitService();
             Social.localUser.Authenticate((success) => {
+                PlayerDataManager.Instance.Check();
                 if (OnSigninCompleteEvent != null) OnSigninCompleteEvent(success);
             });
         }

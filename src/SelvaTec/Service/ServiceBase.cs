@@ -4,7 +4,7 @@ using SelvaTec.Common;
 namespace SelvaTec.Service
 {
     /// <summary>
-    /// 플랫폼 게임 서비스의 기반. The platform's answers come back through the events below,
+    /// Base of the platform game services. The platform's answers come back through the events below,
     /// raised by the implementation with the protected methods.
     /// </summary>
     public abstract class ServiceBase
@@ -66,7 +66,7 @@ namespace SelvaTec.Service
         #endregion
 
         /// <summary>
-        /// 초대 알림: id2 is the inviter's name.
+        /// Invitation notice: id2 is the inviter's name.
         /// </summary>
         protected void inviteNoti(string id1, string id2) { if (OnInviteNotiEvent != null) OnInviteNotiEvent(id1, id2); }
     }

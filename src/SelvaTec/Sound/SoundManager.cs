@@ -4,7 +4,7 @@ using SelvaTec.Common;
 namespace SelvaTec.Sound
 {
     /// <summary>
-    /// 배경음 플레이어. 씬이 바뀌어도 하나만 남고(DontDestroyOnLoad), 다음 씬의 사본은 스스로 지운다.
+    /// Background music player. One stays across scenes (DontDestroyOnLoad); the next scene's copy removes itself.
     /// Plays only while CommonState.BGMState is on; a track already playing is not restarted.
     /// </summary>
     public class SoundManager : MonoBehaviour

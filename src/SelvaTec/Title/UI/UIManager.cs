@@ -4,7 +4,7 @@ using SelvaTec.Component;
 namespace SelvaTec.Title.UI
 {
     /// <summary>
-    /// 타이틀 UI: the menu buttons raise this manager's events; it opens and closes the "more"
+    /// Title UI: the menu buttons raise this manager's events; it opens and closes the "more"
     /// menu and the options panel (State) and shows or hides the web view frame.
     /// </summary>
     public class UIManager : MonoBehaviour

@@ -78,6 +78,7 @@ namespace SelvaTec.Game.UI.Popup
         {
             coin = c;
             gotCoin = c;
+            MagnifiView.gameObject.SetActive(false);
             displayCoin(coin);
         }
 
