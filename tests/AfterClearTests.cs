@@ -85,6 +85,7 @@ public class AfterClearTests : GameTest
 
         Replay();
         Assert.True(pop.RewardBtn.gameObject.activeSelf);
+        Assert.False(pop.MagnifiView.gameObject.activeSelf);
         CommonState.adRewardType = CommonData.ADRewardType.COINx2;
         Run("send clearPopupManager OnADReward", "wait 2");
         Assert.Equal(540, Coin);
