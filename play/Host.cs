@@ -63,13 +63,11 @@ namespace Play
             GameObject g = Find(name);
             if (g == null) return;
             var e = new PointerEventData { position = Input.mousePosition };
-            var down = g.GetComponents<IPointerDownHandler>();
-            var up = g.GetComponents<IPointerUpHandler>();
-            var click = g.GetComponents<IPointerClickHandler>();
-            if (down.Length + up.Length + click.Length == 0) Out.WriteLine("Nothing to tap on: " + name);
-            foreach (var h in down) FrameLoop.Guard(() => h.OnPointerDown(e));
-            foreach (var h in up) FrameLoop.Guard(() => h.OnPointerUp(e));
-            foreach (var h in click) FrameLoop.Guard(() => h.OnPointerClick(e));
+            if (g.GetComponents<IPointerDownHandler>().Length + g.GetComponents<IPointerUpHandler>().Length
+                + g.GetComponents<IPointerClickHandler>().Length == 0) Out.WriteLine("Nothing to tap on: " + name);
+            Each<IPointerDownHandler>(g, h => h.OnPointerDown(e));
+            Each<IPointerUpHandler>(g, h => h.OnPointerUp(e));
+            Each<IPointerClickHandler>(g, h => h.OnPointerClick(e));
         }
 
         public static void Send(string name, string method, string arg = null) => FrameLoop.Step(() => Bind(name, method, arg));
@@ -127,6 +125,7 @@ namespace Play
             FrameLoop.Step(() => Each<IEndDragHandler>(g, h => h.OnEndDrag(e)));
         }
 
+        // Each handler of the type on the object (none without an object), as the EventSystem calls them.
         static void Each<T>(GameObject g, Action<T> call)
         {
             if (g != null) foreach (T h in g.GetComponents<T>()) FrameLoop.Guard(() => call(h));

@@ -42,7 +42,7 @@ namespace SelvaTec.Player
         public int PlayCount, PullbackCount, RetryCount, ExtractCount, ThreeStarCount, AllTireCount;
         // 스테이지별 클리어 횟수 (스테이지 인덱스 0..79)
         public int[] StageClear = new int[80];
-        // 달성한 업적, 아직 팝업으로 알리지 않은 보상 업적
+        // 달성한 업적, 아직 팝업으로 알리지 않은 보상 업적, 게임 서비스에 알린 업적
         public List<CommonData.ACHIEVEMENT> Achievements = new List<CommonData.ACHIEVEMENT>();
         public List<CommonData.ACHIEVEMENT> RewardAchievements = new List<CommonData.ACHIEVEMENT>();
         public List<CommonData.ACHIEVEMENT> ReportedAchievements = new List<CommonData.ACHIEVEMENT>();

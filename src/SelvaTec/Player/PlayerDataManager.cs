@@ -97,7 +97,7 @@ namespace SelvaTec.Player
             p.Type = type;
         }
 
-        // Bonus car: marks it owned (bought with coins) and saves; a car already owned gives no coins
+        // 보너스 차: 골드로 산 차로 표시하고 저장한다 (이미 가진 차여도 코인은 주지 않는다)
         public void AddBonus(string car)
         {
             SetPurchase(car, CommonData.PurchaseType.GOLD);
@@ -224,13 +224,14 @@ namespace SelvaTec.Player
                     data.RewardAchievements.Add(a);
                 }
             }
-            // Once the user is signed in, reports each achievement done and not yet reported
-            foreach (CommonData.ACHIEVEMENT a in data.Achievements)
-                if (Social.localUser.authenticated && !data.ReportedAchievements.Contains(a))
-                {
-                    GameServiceManager.Instance.UpdateAchievement(a);
-                    data.ReportedAchievements.Add(a);
-                }
+            // 로그인했으면 달성하고 아직 알리지 않은 업적을 알린다 (로그인 전에 달성한 것도)
+            if (Social.localUser.authenticated)
+                foreach (CommonData.ACHIEVEMENT a in data.Achievements)
+                    if (!data.ReportedAchievements.Contains(a))
+                    {
+                        GameServiceManager.Instance.UpdateAchievement(a);
+                        data.ReportedAchievements.Add(a);
+                    }
             Save();
         }
 
