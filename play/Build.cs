@@ -12,9 +12,9 @@ namespace Play
     public static class Build
     {
         // Array lengths where the code indexes past the default of 3.
-        static readonly Dictionary<string, int> Lengths = new Dictionary<string, int> {
+        static readonly Dictionary<string, int> Lengths = new Dictionary<string, int>(StringComparer.OrdinalIgnoreCase) {
             { "StageBase", 4 }, { "StageAni", 4 }, { "ViewList", 4 }, { "DotList", 4 }, { "lockSprite", 4 }, { "unLockSprite", 4 },
-            { "numSprite", 10 }, { "NumSprite", 10 }, { "numberList", 4 }, { "numList", 5 }, { "NumList", 5 }, { "numbers", 4 },
+            { "numSprite", 10 }, { "numberList", 4 }, { "numList", 5 }, { "numbers", 4 },
             { "CarList", 12 }, { "BannerList", 2 }, { "SoundSprite", 2 }, { "backgroundEffect", 2 }, { "controller", 2 },
             { "slots", 4 }, { "avatars", 4 }, { "distances", 4 }, { "emotions", 4 }, { "disconnects", 4 }, { "meMarks", 4 }, { "items", 4 },
         };

@@ -14,7 +14,7 @@ namespace Play
 {
     public static class Host
     {
-        public static TextWriter Out = Console.Out;
+        static TextWriter Out => Console.Out;
 
         /// <summary>Registers the scenes and prefabs, loads the first scene and runs its first frame.</summary>
         public static void Start(string scene = "Title")
@@ -24,11 +24,11 @@ namespace Play
             FrameLoop.Step();
         }
 
-        /// <summary>Runs one command line; false once the game asked to quit.</summary>
-        public static bool Run(string line)
+        /// <summary>Runs one command line.</summary>
+        public static void Run(string line)
         {
             string[] a = line.Trim().Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
-            if (a.Length == 0 || a[0].StartsWith("#")) return !Application.QuitRequested;
+            if (a.Length == 0 || a[0].StartsWith("#")) return;
             float F(int i) => float.Parse(a[i], CultureInfo.InvariantCulture);
             try
             {
@@ -45,7 +45,6 @@ namespace Play
                 }
             }
             catch (FormatException) { Out.WriteLine("Bad number in: " + line.Trim()); }
-            return !Application.QuitRequested;
         }
 
         static GameObject Find(string name)

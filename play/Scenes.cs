@@ -1,6 +1,5 @@
 // The scenes and prefabs, built in code: roots and directors by hand, what the code finds by name or
 // structure, the clip events flows wait for; Build.Fill gives every other reference a blank placeholder.
-using System;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -22,6 +21,8 @@ namespace Play
 {
     public static class Scenes
     {
+        static bool registered;
+
         /// <summary>Registers every scene builder and prefab, once (FrameLoop.Reset keeps them).</summary>
         public static void Register()
         {
@@ -84,9 +85,7 @@ namespace Play
 
         static Transform Tr(Object o) { return o is GameObject g ? g.transform : ((Component)o).transform; }
 
-        static bool registered;
-
-        public class Frame { public Camera Cam; public Transform UI, Front; }
+        class Frame { public Camera Cam; public Transform UI, Front; }
 
         /// <summary>What every screen holds: the camera, the canvases, the screen fitter, music and the native bridge.</summary>
         static Frame Base(Transform root, bool services = true)

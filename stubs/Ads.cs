@@ -1,4 +1,4 @@
-// Stand-in for Unity's ads service (UnityEngine.Advertisements): always ready; a shown ad reports
+// Stand-in for Unity's ads service (UnityEngine.Advertisements): ready once initialized; a shown ad reports
 // Finished (watched to the end) on the next frame (Failed after a test's FailNextShow); the banner keeps
 // whether it is showing.
 using System;
@@ -14,7 +14,7 @@ namespace UnityEngine.Advertisements
 
     public static class Advertisement
     {
-        static bool isInitialized;
+        static bool isInitialized, failNext;
 
         public static void Initialize(string gameId) { isInitialized = true; }
         public static bool IsReady(string placementId) { return isInitialized; }
@@ -23,10 +23,7 @@ namespace UnityEngine.Advertisements
             ShowResult result = failNext ? ShowResult.Failed : ShowResult.Finished;
             failNext = false;
             Debug.Log("Ad shown: " + placementId);
-            FrameLoop.Later(() =>
-            {
-                if (showOptions != null && showOptions.resultCallback != null) showOptions.resultCallback(result);
-            });
+            FrameLoop.Later(() => showOptions?.resultCallback?.Invoke(result));
         }
 
         #region Tests
@@ -41,8 +38,6 @@ namespace UnityEngine.Advertisements
             public static void Hide(bool destroy = false) { IsShowing = false; }
             internal static void Reset() { IsShowing = false; }
         }
-
-        static bool failNext;
 
         internal static void Reset() { isInitialized = false; failNext = false; Banner.Reset(); }
     }

@@ -8,10 +8,10 @@ namespace UnityEngine
     {
         internal GameObject go;
         public GameObject gameObject { get { return go; } }
-        public Transform transform { get { return go == null ? null : go.transform; } }
-        public override string name { get { return go != null ? go.name : base.name; } set { if (go != null) go.name = value; else base.name = value; } }
+        public Transform transform { get { return go.transform; } }
+        public override string name { get { return go.name; } set { go.name = value; } }
         public string tag { get { return go.tag; } set { go.tag = value; } }
-        public bool CompareTag(string tag) { return go != null && go.tag == tag; }
+        public bool CompareTag(string tag) { return go.tag == tag; }
         public T GetComponent<T>() { return go.GetComponent<T>(); }
         public T[] GetComponents<T>() { return go.GetComponents<T>(); }
     }
@@ -29,7 +29,7 @@ namespace UnityEngine
                 if (value && awoken && go.activeInHierarchy) Enabled();
             }
         }
-        internal bool isActiveAndEnabled { get { return on && go != null && go.activeInHierarchy; } }
+        internal bool isActiveAndEnabled { get { return on && go.activeInHierarchy; } }
         // Engine hook: the component became active and enabled (the Animator enters its default state).
         internal virtual void Enabled() { }
     }

@@ -37,17 +37,13 @@ namespace UnityEngine
         public static bool Raycast(Ray ray, out RaycastHit hitInfo)
         {
             hitInfo = default(RaycastHit);
-            foreach (GameObject go in FrameLoop.objects.ToArray())
+            foreach (BoxCollider c in Object.FindObjectsOfType<BoxCollider>())
             {
-                if (!go.activeInHierarchy) continue;
-                foreach (BoxCollider c in go.GetComponents<BoxCollider>())
+                Vector3 p = c.transform.position;
+                if (c.enabled && Mathf.Abs(ray.origin.x - p.x) <= c.size.x / 2 && Mathf.Abs(ray.origin.y - p.y) <= c.size.y / 2)
                 {
-                    Vector3 p = go.transform.position;
-                    if (c.enabled && Mathf.Abs(ray.origin.x - p.x) <= c.size.x / 2 && Mathf.Abs(ray.origin.y - p.y) <= c.size.y / 2)
-                    {
-                        hitInfo = new RaycastHit { collider = c };
-                        return true;
-                    }
+                    hitInfo = new RaycastHit { collider = c };
+                    return true;
                 }
             }
             return false;
@@ -57,12 +53,10 @@ namespace UnityEngine
 
         internal static void Tick()
         {
-            var all = new List<Collider2D>();
-            foreach (GameObject go in FrameLoop.objects.ToArray())
-                if (go.activeInHierarchy) foreach (Collider2D c in go.GetComponents<Collider2D>()) if (c.enabled) all.Add(c);
+            Collider2D[] all = System.Array.FindAll(Object.FindObjectsOfType<Collider2D>(), c => c.enabled);
             var now = new HashSet<(Collider2D, Collider2D)>();
-            for (int i = 0; i < all.Count; i++)
-                for (int j = i + 1; j < all.Count; j++)
+            for (int i = 0; i < all.Length; i++)
+                for (int j = i + 1; j < all.Length; j++)
                     if (all[i].gameObject != all[j].gameObject && Overlap(all[i].Box, all[j].Box)) now.Add((all[i], all[j]));
             foreach (var pair in now) if (!touching.Contains(pair)) Send(pair, "OnTriggerEnter2D");
             foreach (var pair in touching) if (!now.Contains(pair)) Send(pair, "OnTriggerExit2D");

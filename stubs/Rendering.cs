@@ -1,7 +1,7 @@
 // Stand-in for the Unity engine's rendering side: Camera (orthographic screen <-> world), Screen,
 // Renderer, SpriteRenderer, Material, Sprite, Texture2D, Canvas and immediate-mode GUI. Nothing is drawn;
 // each keeps the state the scripts set.
-using System;
+using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -35,8 +35,7 @@ namespace UnityEngine
         {
             get
             {
-                foreach (GameObject go in FrameLoop.objects.ToArray())
-                    if (go.tag == "MainCamera" && go.activeInHierarchy) { Camera c = go.GetComponent<Camera>(); if (c != null && c.enabled) return c; }
+                foreach (Camera c in FindObjectsOfType<Camera>()) if (c.enabled && c.CompareTag("MainCamera")) return c;
                 return null;
             }
         }
@@ -70,7 +69,7 @@ namespace UnityEngine
 
     public sealed class Material : Object
     {
-        readonly System.Collections.Generic.Dictionary<string, Vector2> offsets = new System.Collections.Generic.Dictionary<string, Vector2>();
+        readonly Dictionary<string, Vector2> offsets = new Dictionary<string, Vector2>();
         public void SetTextureOffset(string name, Vector2 value) { offsets[name] = value; }
         public Vector2 GetTextureOffset(string name) { return offsets.TryGetValue(name, out Vector2 v) ? v : Vector2.zero; }
     }
@@ -96,7 +95,7 @@ namespace UnityEngine
     {
         public static Color color = Color.white;
         // HOST: what this frame's OnGUI drew (position, tint); cleared before each frame's OnGUI.
-        public static readonly System.Collections.Generic.List<(Rect position, Color color)> Drawn = new System.Collections.Generic.List<(Rect, Color)>();
+        public static readonly List<(Rect position, Color color)> Drawn = new List<(Rect, Color)>();
         public static void DrawTexture(Rect position, Texture image) { Drawn.Add((position, color)); }
     }
 }

@@ -19,7 +19,7 @@ namespace Spine
         public delegate void CompleteDelegate(AnimationState state, int trackIndex, int loopCount);
         public event CompleteDelegate Complete;
         readonly Dictionary<int, TrackEntry> tracks = new Dictionary<int, TrackEntry>();
-        internal SkeletonAnimationRef owner;
+        internal Spine.Unity.SkeletonAnimation owner;
         static readonly List<AnimationState> live = new List<AnimationState>();
 
         public TrackEntry SetAnimation(int trackIndex, string animationName, bool loop)
@@ -38,7 +38,7 @@ namespace Spine
         {
             foreach (AnimationState s in live.ToArray())
             {
-                if (s.owner != null && !s.owner.Playing) continue;
+                if (!s.owner || !s.owner.isActiveAndEnabled) continue;
                 foreach (TrackEntry e in new List<TrackEntry>(s.tracks.Values))
                     if (!e.Loop && !e.completed && Time.time + 1e-4 >= e.end)
                     {
@@ -49,14 +49,11 @@ namespace Spine
         }
         internal static void Reset() { live.Clear(); }
     }
-
-    // What the state needs of the component that plays it.
-    internal interface SkeletonAnimationRef { bool Playing { get; } }
 }
 
 namespace Spine.Unity
 {
-    public class SkeletonAnimation : MonoBehaviour, SkeletonAnimationRef
+    public class SkeletonAnimation : MonoBehaviour
     {
         [System.NonSerialized] AnimationState _state;
         public AnimationState state { get { if (_state == null) _state = new AnimationState { owner = this }; return _state; } }
@@ -64,6 +61,5 @@ namespace Spine.Unity
         {
             get { TrackEntry e = state.GetCurrent(0); return e == null ? null : e.AnimationName; }
         }
-        bool SkeletonAnimationRef.Playing { get { return this && isActiveAndEnabled; } }
     }
 }

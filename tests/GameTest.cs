@@ -6,7 +6,11 @@ using System.Globalization;
 using System.IO;
 using System.Reflection;
 using System.Runtime.CompilerServices;
+using SelvaTec.Common;
+using SelvaTec.Director;
+using SelvaTec.Player;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -28,25 +32,24 @@ public abstract class GameTest : IDisposable
         Directory.CreateDirectory(dataDir);
         Environment.SetEnvironmentVariable("GAME_DATA_DIR", dataDir);
         FrameLoop.Reset(true);
-        if (start == null) start = Statics(true);
+        if (start == null) start = Statics();
         Restart();
-        FrameLoop.Exceptions.Clear();
         Console.SetOut(Logged);
     }
 
-    /// <summary>As a new run of the program: the game's statics back to their start (saved data stays).</summary>
+    /// <summary>The game's statics back to their start, as the program starts (saved data stays).</summary>
     protected static void Restart()
     {
         foreach (var kv in start) kv.Key.SetValue(null, kv.Value);
         // The device's language, which the game reads at start.
-        SelvaTec.Common.CommonLanguage.Language = (SelvaTec.Common.CommonData.Language)typeof(SelvaTec.Common.CommonLanguage)
+        CommonLanguage.Language = (CommonData.Language)typeof(CommonLanguage)
             .GetMethod("DeviceLanguage", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, null);
     }
 
-    static Dictionary<FieldInfo, object> Statics(bool init)
+    static Dictionary<FieldInfo, object> Statics()
     {
         var d = new Dictionary<FieldInfo, object>();
-        foreach (Type t in typeof(SelvaTec.Common.CommonState).Assembly.GetTypes())
+        foreach (Type t in typeof(CommonState).Assembly.GetTypes())
         {
             if (t.ContainsGenericParameters) continue;
             RuntimeHelpers.RunClassConstructor(t.TypeHandle);
@@ -59,6 +62,14 @@ public abstract class GameTest : IDisposable
     /// <summary>Starts the program at a scene, as `dotnet run --project play scene` does.</summary>
     protected static void StartAt(string scene) => Play.Host.Start(scene);
 
+    /// <summary>A new run of the program at a scene: only the saved data is left of the last one.</summary>
+    protected static void NewRun(string scene)
+    {
+        FrameLoop.Reset();
+        Restart();
+        StartAt(scene);
+    }
+
     protected static void Run(params string[] commands)
     {
         foreach (string c in commands) Play.Host.Run(c);
@@ -68,11 +79,25 @@ public abstract class GameTest : IDisposable
 
     protected static T Get<T>(string path) where T : Component => GameObject.Find(path).GetComponent<T>();
 
+    protected static string Scene => SceneManager.GetActiveScene().name;
+
+    protected static GameDirector D => UnityEngine.Object.FindObjectOfType<GameDirector>();
+
+    protected static CommonData.GAME_STATE State => CommonState.PlayState;
+
+    protected static string Say(CommonLanguage.WORD w) => CommonLanguage.Instance.Message(w);
+
+    /// <summary>The player data as saved.</summary>
+    protected static PlayerData Saved => JsonUtility.FromJson<PlayerData>(PlayerPrefs.GetString("PLAYER_DATA"));
+
+    /// <summary>A file in the data folder (the cloud plug-in's records).</summary>
+    protected string DataFile(string name) => Path.Combine(dataDir, name);
+
     public void Dispose()
     {
         Console.SetOut(console);
         CultureInfo.CurrentUICulture = culture;
-        Assert.Empty(FrameLoop.Exceptions);
         try { Directory.Delete(dataDir, true); } catch (IOException) { }
+        Assert.Empty(FrameLoop.Exceptions);
     }
 }

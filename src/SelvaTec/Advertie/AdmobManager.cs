@@ -3,7 +3,7 @@ using UnityEngine.Advertisements;
 namespace SelvaTec.Advertie
 {
     /// <summary>
-    /// Banner and interstitial ads. The banner's shown state is kept so repeated calls do nothing.
+    /// Banner and interstitial ads.
     /// </summary>
     public class AdmobManager
     {
@@ -19,8 +19,6 @@ namespace SelvaTec.Advertie
             }
         }
 
-        bool isBannerShow;
-
         AdmobManager()
         {
             Advertisement.Initialize(GAME_ID);
@@ -29,15 +27,11 @@ namespace SelvaTec.Advertie
         #region 배너
         public void ShowBanner()
         {
-            if (isBannerShow) return;
-            isBannerShow = true;
             Advertisement.Banner.Show(BANNER);
         }
 
         public void HideBanner()
         {
-            if (!isBannerShow) return;
-            isBannerShow = false;
             Advertisement.Banner.Hide();
         }
         #endregion

@@ -44,7 +44,7 @@ namespace SelvaTec.Common
             int idx = stageList.Count, page = idx / CHAPTER_SIZE, n = idx % CHAPTER_SIZE + 1;
             string[] cn = chapterName[page];
             stageList.Add(new Stage {
-                Name = scene, Index = idx, PageIndex = page, StageIndex = n - 1, Style = (CommonData.STAGE_STYLE)(page + 1), Type = type,
+                Name = scene, Index = idx, PageIndex = page, Style = (CommonData.STAGE_STYLE)(page + 1), Type = type,
                 DisplayName = new string[] { cn[0] + " " + n, cn[1] + " " + n, cn[2] + " " + n },
                 Star3Limit = star3, Star2Limit = star2, Star1Limit = star1
             });
@@ -60,36 +60,36 @@ namespace SelvaTec.Common
             AddStage("Stage5", CommonData.STAGE_TYPE.TARGET);
             AddStage("Stage6", CommonData.STAGE_TYPE.ITEM);
             AddStage("Stage7", CommonData.STAGE_TYPE.TARGET);
-            AddStage("Stage8", CommonData.STAGE_TYPE.TARGET, 15, 25, 40);
+            AddStage("Stage8", CommonData.STAGE_TYPE.TIMEATTACK, 15, 25, 40);
             AddStage("Stage9", CommonData.STAGE_TYPE.DISTANCE);
             AddStage("Stage10", CommonData.STAGE_TYPE.TARGET);
             AddStage("Stage11", CommonData.STAGE_TYPE.ITEM);
             AddStage("Stage12", CommonData.STAGE_TYPE.TARGET);
             AddStage("Stage13", CommonData.STAGE_TYPE.DISTANCE);
-            AddStage("Stage14", CommonData.STAGE_TYPE.TARGET, 18, 28, 43);
+            AddStage("Stage14", CommonData.STAGE_TYPE.TIMEATTACK, 18, 28, 43);
             AddStage("Stage15", CommonData.STAGE_TYPE.TARGET);
             AddStage("Stage16", CommonData.STAGE_TYPE.ITEM);
             AddStage("Stage17", CommonData.STAGE_TYPE.DISTANCE);
             AddStage("Stage18", CommonData.STAGE_TYPE.TARGET);
-            AddStage("Stage19", CommonData.STAGE_TYPE.TARGET, 20, 30, 45);
+            AddStage("Stage19", CommonData.STAGE_TYPE.TIMEATTACK, 20, 30, 45);
             AddStage("Stage20", CommonData.STAGE_TYPE.TARGET);
             // KITCHEN
             AddStage("Stage21", CommonData.STAGE_TYPE.TARGET);
             AddStage("Stage22", CommonData.STAGE_TYPE.DISTANCE);
             AddStage("Stage23", CommonData.STAGE_TYPE.TARGET);
             AddStage("Stage24", CommonData.STAGE_TYPE.ITEM);
-            AddStage("Stage25", CommonData.STAGE_TYPE.TARGET, 20, 30, 45);
+            AddStage("Stage25", CommonData.STAGE_TYPE.TIMEATTACK, 20, 30, 45);
             AddStage("Stage26", CommonData.STAGE_TYPE.TARGET);
             AddStage("Stage27", CommonData.STAGE_TYPE.DISTANCE);
             AddStage("Stage28", CommonData.STAGE_TYPE.ITEM);
             AddStage("Stage29", CommonData.STAGE_TYPE.TARGET);
             AddStage("Stage30", CommonData.STAGE_TYPE.TARGET);
-            AddStage("Stage31", CommonData.STAGE_TYPE.TARGET, 22, 32, 47);
+            AddStage("Stage31", CommonData.STAGE_TYPE.TIMEATTACK, 22, 32, 47);
             AddStage("Stage32", CommonData.STAGE_TYPE.DISTANCE);
             AddStage("Stage33", CommonData.STAGE_TYPE.ITEM);
             AddStage("Stage34", CommonData.STAGE_TYPE.DISTANCE);
             AddStage("Stage35", CommonData.STAGE_TYPE.TARGET);
-            AddStage("Stage36", CommonData.STAGE_TYPE.TARGET, 25, 35, 50);
+            AddStage("Stage36", CommonData.STAGE_TYPE.TIMEATTACK, 25, 35, 50);
             AddStage("Stage37", CommonData.STAGE_TYPE.TARGET);
             AddStage("Stage38", CommonData.STAGE_TYPE.ITEM);
             AddStage("Stage39", CommonData.STAGE_TYPE.DISTANCE);
@@ -99,19 +99,19 @@ namespace SelvaTec.Common
             AddStage("Stage42", CommonData.STAGE_TYPE.TARGET);
             AddStage("Stage43", CommonData.STAGE_TYPE.ITEM);
             AddStage("Stage44", CommonData.STAGE_TYPE.TARGET);
-            AddStage("Stage45", CommonData.STAGE_TYPE.TARGET, 25, 35, 50);
+            AddStage("Stage45", CommonData.STAGE_TYPE.TIMEATTACK, 25, 35, 50);
             AddStage("Stage46", CommonData.STAGE_TYPE.DISTANCE);
             AddStage("Stage47", CommonData.STAGE_TYPE.TARGET);
             AddStage("Stage48", CommonData.STAGE_TYPE.ITEM);
             AddStage("Stage49", CommonData.STAGE_TYPE.DISTANCE);
             AddStage("Stage50", CommonData.STAGE_TYPE.TARGET);
-            AddStage("Stage51", CommonData.STAGE_TYPE.TARGET, 28, 38, 53);
+            AddStage("Stage51", CommonData.STAGE_TYPE.TIMEATTACK, 28, 38, 53);
             AddStage("Stage52", CommonData.STAGE_TYPE.ITEM);
             AddStage("Stage53", CommonData.STAGE_TYPE.TARGET);
             AddStage("Stage54", CommonData.STAGE_TYPE.DISTANCE);
             AddStage("Stage55", CommonData.STAGE_TYPE.ITEM);
             AddStage("Stage56", CommonData.STAGE_TYPE.TARGET);
-            AddStage("Stage57", CommonData.STAGE_TYPE.TARGET, 30, 40, 55);
+            AddStage("Stage57", CommonData.STAGE_TYPE.TIMEATTACK, 30, 40, 55);
             AddStage("Stage58", CommonData.STAGE_TYPE.DISTANCE);
             AddStage("Stage59", CommonData.STAGE_TYPE.ITEM);
             AddStage("Stage60", CommonData.STAGE_TYPE.TARGET);
@@ -120,19 +120,19 @@ namespace SelvaTec.Common
             AddStage("Stage62", CommonData.STAGE_TYPE.ITEM);
             AddStage("Stage63", CommonData.STAGE_TYPE.DISTANCE);
             AddStage("Stage64", CommonData.STAGE_TYPE.TARGET);
-            AddStage("Stage65", CommonData.STAGE_TYPE.TARGET, 30, 40, 55);
+            AddStage("Stage65", CommonData.STAGE_TYPE.TIMEATTACK, 30, 40, 55);
             AddStage("Stage66", CommonData.STAGE_TYPE.TARGET);
             AddStage("Stage67", CommonData.STAGE_TYPE.ITEM);
             AddStage("Stage68", CommonData.STAGE_TYPE.DISTANCE);
             AddStage("Stage69", CommonData.STAGE_TYPE.TARGET);
             AddStage("Stage70", CommonData.STAGE_TYPE.ITEM);
-            AddStage("Stage71", CommonData.STAGE_TYPE.TARGET, 32, 42, 57);
+            AddStage("Stage71", CommonData.STAGE_TYPE.TIMEATTACK, 32, 42, 57);
             AddStage("Stage72", CommonData.STAGE_TYPE.DISTANCE);
             AddStage("Stage73", CommonData.STAGE_TYPE.TARGET);
             AddStage("Stage74", CommonData.STAGE_TYPE.ITEM);
             AddStage("Stage75", CommonData.STAGE_TYPE.TARGET);
             AddStage("Stage76", CommonData.STAGE_TYPE.DISTANCE);
-            AddStage("Stage77", CommonData.STAGE_TYPE.TARGET, 35, 45, 60);
+            AddStage("Stage77", CommonData.STAGE_TYPE.TIMEATTACK, 35, 45, 60);
             AddStage("Stage78", CommonData.STAGE_TYPE.ITEM);
             AddStage("Stage79", CommonData.STAGE_TYPE.TARGET);
             AddStage("Stage80", CommonData.STAGE_TYPE.TARGET);
@@ -186,9 +186,7 @@ namespace SelvaTec.Common
         public string StageTip(string scene)
         {
             Stage s = GetSingleStageByName(scene);
-            if (s == null) return string.Empty;
-            int t = s.Star1Limit > 0 ? (int)CommonData.STAGE_TYPE.TIMEATTACK : (int)s.Type;
-            return tips[t][(int)CommonLanguage.Language];
+            return s == null ? string.Empty : tips[(int)s.Type][(int)CommonLanguage.Language];
         }
         #endregion
 
@@ -233,9 +231,9 @@ namespace SelvaTec.Common
         void apply(string json)
         {
             SaveData d = JsonUtility.FromJson<SaveData>(json);
-            for (int i = 0; i < stageList.Count && i < d.Level.Length; i++)
+            for (int i = 0; i < stageList.Count; i++)
             {
-                stageList[i].IsUnlock = d.Unlock[i] || i == 0;
+                stageList[i].IsUnlock = d.Unlock[i];
                 stageList[i].ClearLevel = d.Level[i];
                 stageList[i].PerfectClear = d.Perfect[i];
             }

@@ -18,7 +18,6 @@ namespace SelvaTec.Component
 		private float remain;
 		private bool isPlay;
 		private bool isPause;
-		private bool isTimeOver;
 
 		#region 초기화
 		public void Init()
@@ -32,7 +31,6 @@ namespace SelvaTec.Component
 			remain = CommonState.TotalTime;
 			isPlay = false;
 			isPause = false;
-			isTimeOver = false;
 			display();
 		}
 		#endregion
@@ -71,7 +69,7 @@ namespace SelvaTec.Component
 		{
 			get
 			{
-				if (isTimeOver) return CommonData.SCORE.SCORE_0;
+				if (remain <= 0f) return CommonData.SCORE.SCORE_0;
 				if (remain >= CommonState.Star3TimeLimit) return CommonData.SCORE.SCORE_100;
 				if (remain >= CommonState.Star2TimeLimit) return CommonData.SCORE.SCORE_80;
 				return CommonData.SCORE.SCORE_60;
@@ -86,10 +84,9 @@ namespace SelvaTec.Component
 			{
 				remain = 0f;
 				isPlay = false;
-				isTimeOver = true;
 			}
 			display();
-			if (isTimeOver && OnTimeOverEvent != null) OnTimeOverEvent();
+			if (remain == 0f && OnTimeOverEvent != null) OnTimeOverEvent();
 		}
 
 		// Shows the time left (mm:ss, seconds rounded up)

@@ -12,17 +12,11 @@ namespace SelvaTec.Component
 		public event UIButtonDelegate OnClickEvent;
 		#endregion
 
-		private bool isEnabled = true;
-
-		public bool IsEnabled
-		{
-			get { return isEnabled; }
-			set { isEnabled = value; }
-		}
+		public bool IsEnabled { get; set; } = true;
 
 		public void OnPointerClick(PointerEventData eventData)
 		{
-			if (isEnabled && OnClickEvent != null) OnClickEvent();
+			if (IsEnabled && OnClickEvent != null) OnClickEvent();
 		}
 
 		public void Show()

@@ -19,7 +19,6 @@ namespace SelvaTec.Player
         }
 
         // 박스에서 나온 것: 자동차 또는 코인
-        [Serializable]
         public class Bonus
         {
             public CommonData.BONUS_TYPE BonusType;

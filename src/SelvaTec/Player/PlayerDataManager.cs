@@ -210,7 +210,7 @@ namespace SelvaTec.Player
             return CommonStage.Instance.PowerCount;
         }
 
-        // 조건을 채운 업적을 한 번만 알리고, 보상 차를 주고 팝업 대기열에 넣는다
+        // 조건을 채운 업적을 달성으로 표시하고, 보상 차를 주고 팝업 대기열에 넣는다
         public void Check()
         {
             foreach (Goal g in GOALS)

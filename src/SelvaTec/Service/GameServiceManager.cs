@@ -18,17 +18,14 @@ namespace SelvaTec.Service
             }
         }
 
-        public delegate void GameServiceDelegate();
         public delegate void GameServiceSigninDelegate(bool isSignin);
-        public delegate void GameServiceLoadDelegate(byte[] data);
-        public delegate void GameServiceInviteDelegate(string id1, string id2);
 
-        public event GameServiceInviteDelegate OnInviteNotiEvent;
+        public event ServiceBase.ServiceInviteDelegate OnInviteNotiEvent;
         public event GameServiceSigninDelegate OnSigninCompleteEvent;
-        public event GameServiceDelegate OnSaveCompleteEvent;
-        public event GameServiceDelegate OnSaveErrorEvent;
-        public event GameServiceLoadDelegate OnLoadCompleteEvent;
-        public event GameServiceDelegate OnLoadErrorEvent;
+        public event ServiceBase.ServiceDelegate OnSaveCompleteEvent;
+        public event ServiceBase.ServiceDelegate OnSaveErrorEvent;
+        public event ServiceBase.ServiceLoadDelegate OnLoadCompleteEvent;
+        public event ServiceBase.ServiceDelegate OnLoadErrorEvent;
 
         ServiceBase service;
 

@@ -89,7 +89,6 @@ namespace SelvaTec.MultiPlay.UI
             rankCount++;
             item.rank.text = rankCount.ToString();
             item.SetData(rd);
-            item.gameObject.SetActive(true);
         }
 
         public void UpdateRPRank(List<RPResultData> list)

@@ -45,7 +45,10 @@ namespace SelvaTec.Title.UI
         public event UIManagerDelegate OnHeroCEvent;
         public event UIManagerDelegate OnRestoreEvent;
 
-        public UIState State { get; private set; }
+        public UIState State
+        {
+            get { return optionManager.gameObject.activeSelf ? UIState.OPTION : moreView.activeSelf ? UIState.MORE : UIState.NONE; }
+        }
 
         public void Init()
         {
@@ -68,7 +71,6 @@ namespace SelvaTec.Title.UI
             moreView.SetActive(false);
             optionManager.Hide();
             SetWebView(false);
-            State = UIState.NONE;
         }
 
         public void ButtonVisible(bool isShow)
@@ -83,13 +85,11 @@ namespace SelvaTec.Title.UI
         void OpenMore()
         {
             moreView.SetActive(true);
-            State = UIState.MORE;
         }
 
         public void CloseMore()
         {
             moreView.SetActive(false);
-            State = UIState.NONE;
         }
         #endregion
 
@@ -98,13 +98,11 @@ namespace SelvaTec.Title.UI
         {
             moreView.SetActive(false);
             optionManager.Show();
-            State = UIState.OPTION;
         }
 
         public void CloseOption()
         {
             optionManager.Hide();
-            State = UIState.NONE;
         }
         #endregion
 
