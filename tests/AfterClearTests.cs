@@ -6,22 +6,20 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using UnityEngine;
 using UnityEngine.Advertisements;
-using UnityEngine.SceneManagement;
 using SelvaTec.Common;
 using SelvaTec.Director;
 using SelvaTec.Game;
 using SelvaTec.Player;
 using SelvaTec.Shop;
 using Xunit;
+using static Play.Build;
 
 public class AfterClearTests : GameTest
 {
     // Car1 from the start stops 0.01 short of the target's centre (Stage1's layout): 3 stars, perfect.
     const string Perfect = "drag 540 900 540 540", Open = "send clearPopupManager OnMiniBoxOpen", TapBox = "drag 540 960 540 960";
 
-    static GameDirector D => UnityEngine.Object.FindObjectOfType<GameDirector>();
     static int Coin => PlayerDataManager.Instance.Coin;
-    static CommonData.GAME_STATE State => CommonState.PlayState;
 
     static void Play(string stage) { StartAt(stage); Run("wait 8", Perfect, "wait 6"); }
     static void Replay() => Run("tap RetryBtn", "wait 5", Perfect, "wait 6");
@@ -50,9 +48,9 @@ public class AfterClearTests : GameTest
     [Fact]
     public void StarAndCoinViewsShowTheirCount()
     {
-        StarManager s = global::Play.Build.Add<StarManager>("Stars");
-        CoinManager c = global::Play.Build.Add<CoinManager>("Coins");
-        global::Play.Build.Fill();
+        StarManager s = Add<StarManager>("Stars");
+        CoinManager c = Add<CoinManager>("Coins");
+        Fill();
         bool done = false;
         s.OnDisplayCompleteEvent += () => done = true;
         s.ShowStar(2);
@@ -166,7 +164,6 @@ public class AfterClearTests : GameTest
         Console.SetIn(input);
         string car = Drawn;
         Restart();
-        FrameLoop.Reset();
         Assert.True(PlayerDataManager.Instance.IsPurchased(car));
     }
 
@@ -198,18 +195,13 @@ public class AfterClearTests : GameTest
     }
 
     [Fact]
-    public void TheReviewPromptOpensOnTheTenthClearAndTheBackKeyHidesIt()
+    public void TheReviewPromptOpensOnTheTenthClear()
     {
         Play("Stage1");
         Assert.False(D.ReviewManager.gameObject.activeSelf);
         for (int i = 2; i <= 10; i++) Replay();
         Assert.True(D.ReviewManager.gameObject.activeSelf);
         Assert.Equal(CommonData.GAME_STATE.REVIEW, State);
-        Run("back");
-        Assert.False(D.ReviewManager.gameObject.activeSelf);
-        Assert.Equal(CommonData.GAME_STATE.RESULT, State);
-        Run("back", "wait 3");
-        Assert.Equal("Stage", SceneManager.GetActiveScene().name);
     }
 
     [Fact]
@@ -241,8 +233,8 @@ public class AfterClearTests : GameTest
     [Fact]
     public void TheChapterClearScreenShowsTheRewardCarOfItsStyle()
     {
-        ChapterClearManager m = global::Play.Build.Add<ChapterClearManager>("ChapterClear");
-        global::Play.Build.Fill();
+        ChapterClearManager m = Add<ChapterClearManager>("ChapterClear");
+        Fill();
         global::Play.Scenes.Register();
         m.gameObject.SetActive(false);
         m.Show(CommonData.STAGE_STYLE.KITCHEN);

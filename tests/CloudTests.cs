@@ -14,8 +14,6 @@ public class CloudTests : GameTest
 {
     const BindingFlags Hidden = BindingFlags.NonPublic | BindingFlags.Instance;
 
-    static string Saved(string file) => Path.Combine(Environment.GetEnvironmentVariable("GAME_DATA_DIR"), file);
-
     // The service the game runs through (GameServiceManager keeps it to itself).
     static ServiceBase Service => (ServiceBase)typeof(GameServiceManager).GetField("service", Hidden).GetValue(GameServiceManager.Instance);
 
@@ -67,9 +65,8 @@ public class CloudTests : GameTest
         Assert.Equal(300, PlayerDataManager.Instance.Coin);
         PlayerDataManager.Instance.AddCoin(200);
         PlayerDataManager.Instance.Save();
-        FrameLoop.Reset();
-        Restart();
-        Title();
+        NewRun("Title");
+        Run("wait 1");
         Assert.Equal(500, PlayerDataManager.Instance.Coin);
     }
 
@@ -83,12 +80,12 @@ public class CloudTests : GameTest
         PlayerDataManager.Instance.AddCoin(300);
         SaveCloud();
         Assert.Equal((1, 0), (done, failed));
-        CloudData cloud = JsonUtility.FromJson<CloudData>(File.ReadAllText(Saved("cloud-data.txt")));
+        CloudData cloud = JsonUtility.FromJson<CloudData>(File.ReadAllText(DataFile("cloud-data.txt")));
         Assert.Equal(PlayerDataManager.Instance.GetSaveJson(), cloud.PlayerData);
         Assert.Equal(CommonStage.Instance.GetSaveJson(), cloud.StageData);
 
-        File.Delete(Saved("cloud-data.txt"));
-        Directory.CreateDirectory(Saved("cloud-data.txt"));
+        File.Delete(DataFile("cloud-data.txt"));
+        Directory.CreateDirectory(DataFile("cloud-data.txt"));
         SaveCloud();
         Assert.Equal((1, 1), (done, failed));
     }
@@ -106,6 +103,7 @@ public class CloudTests : GameTest
         Assert.InRange(saved, DateTime.Now.AddMinutes(-1), DateTime.Now);
     }
 
+    // Three stars on Stage1 but not perfect (a 362-pixel pull): the first three-star clear's achievement only.
     static void ClearStage1(string from)
     {
         Run(from, "wait 8", "drag 540 1200 540 838", "wait 5");
@@ -114,19 +112,30 @@ public class CloudTests : GameTest
     [Fact]
     public void AchievementsWonInPlayAreReportedOnceWhileSignedIn()
     {
-        StartAt("Stage1");
-        ClearStage1("wait 0");
-        Assert.False(File.Exists(Saved("achievements.txt")));
-
-        FrameLoop.Reset(true);
-        Restart();
         Title();
         Run("send TitleDirector OnStart", "wait 3");
         ClearStage1("tap Stage1");
         ClearStage1("tap RetryBtn");
-        string[] reported = File.ReadAllLines(Saved("achievements.txt"));
+        string[] reported = File.ReadAllLines(DataFile("achievements.txt"));
         Assert.Single(reported);
         Assert.EndsWith(".achievement10 100", reported[0]);
+    }
+
+    [Fact]
+    public void APlayAchievementWonBeforeSignInIsReportedOnceSignedIn()
+    {
+        string sent = DataFile("achievements.txt");
+        for (int run = 1; run <= 4; run++)
+        {
+            NewRun("Title");
+            FrameLoop.Step();
+            // The third start wins achievement 15 (three plays) a frame before the user signs in.
+            Assert.Equal(run >= 3, Saved.Achievements.Contains(CommonData.ACHIEVEMENT.ACHIEVEMENT_15));
+            Assert.Equal(run == 4, File.Exists(sent));
+            Run("wait 1");
+            Assert.Equal(run >= 3, File.Exists(sent));
+        }
+        Assert.Equal(new[] { "com.selvatec.minicar.achievement15 100" }, File.ReadAllLines(sent));
     }
 
     [Fact]

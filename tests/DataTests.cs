@@ -1,4 +1,4 @@
-// The data every screen rests on: texts, coins, cars (issue: the whole game compiles).
+// The data every screen rests on: texts, coins, cars (issue 2).
 using SelvaTec.Common;
 using SelvaTec.Player;
 using Xunit;

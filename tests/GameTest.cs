@@ -37,7 +37,7 @@ public abstract class GameTest : IDisposable
         Console.SetOut(Logged);
     }
 
-    /// <summary>The game's statics back to their start, as the program starts (saved data stays).</summary>
+    /// <summary>The game's statics back to what they were at the program's start (saved data stays).</summary>
     protected static void Restart()
     {
         foreach (var kv in start) kv.Key.SetValue(null, kv.Value);

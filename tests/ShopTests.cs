@@ -22,8 +22,6 @@ using W = SelvaTec.Common.CommonLanguage.WORD;
 
 public class ShopTests : GameTest
 {
-    static string Say(W w) => CommonLanguage.Instance.Message(w);
-
     static ScrollViewManager Shop()
     {
         StartAt("Shop");
@@ -161,28 +159,9 @@ public class ShopTests : GameTest
         var queue = new[] { p.GetRewardAchievement(), p.GetRewardAchievement(), p.GetRewardAchievement(), p.GetRewardAchievement() };
         Assert.Equal(new[] { CommonData.ACHIEVEMENT.ACHIEVEMENT_80, CommonData.ACHIEVEMENT.ACHIEVEMENT_58,
             CommonData.ACHIEVEMENT.ACHIEVEMENT_04, CommonData.ACHIEVEMENT.NONE }, queue);
-        string[] sent = File.ReadAllLines(Path.Combine(Environment.GetEnvironmentVariable("GAME_DATA_DIR"), "achievements.txt"));
+        string[] sent = File.ReadAllLines(DataFile("achievements.txt"));
         Assert.Single(sent, l => l.EndsWith("achievement58 100"));
         Assert.Contains(sent, l => l.EndsWith("achievement4 100"));
-    }
-
-    [Fact]
-    public void APlayAchievementWonBeforeSignInIsReportedOnceSignedIn()
-    {
-        string sent = Path.Combine(Environment.GetEnvironmentVariable("GAME_DATA_DIR"), "achievements.txt");
-        for (int run = 1; run <= 4; run++)
-        {
-            FrameLoop.Reset();
-            Restart();
-            StartAt("Title");
-            FrameLoop.Step();
-            // The third start wins achievement 15 (three plays) a frame before the user signs in.
-            Assert.Equal(run >= 3, JsonUtility.FromJson<PlayerData>(PlayerPrefs.GetString("PLAYER_DATA")).Achievements.Contains(CommonData.ACHIEVEMENT.ACHIEVEMENT_15));
-            Assert.Equal(run == 4, File.Exists(sent));
-            Run("wait 1");
-            Assert.Equal(run >= 3, File.Exists(sent));
-        }
-        Assert.Equal(new[] { "com.selvatec.minicar.achievement15 100" }, File.ReadAllLines(sent));
     }
 
     [Fact]

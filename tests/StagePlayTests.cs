@@ -1,31 +1,24 @@
 // Playing a stage (issue 5): the start, the pull and the run, the popups, retry and tips, the next stage,
 // the map item, time attack, tires and pits, the back key, the control tower and the test helpers.
 using System;
-using System.IO;
 using SelvaTec.Common;
-using SelvaTec.Director;
 using SelvaTec.Game;
 using SelvaTec.Game.UI;
 using SelvaTec.Player;
 using SelvaTec.Sound;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 using S = SelvaTec.Common.CommonData.GAME_STATE;
 
 public class StagePlayTests : GameTest
 {
-    static GameDirector D => UnityEngine.Object.FindObjectOfType<GameDirector>();
     static UIManager UI => D.uiManager;
-    static S State => CommonState.PlayState;
     static CarManager CarM => UnityEngine.Object.FindObjectOfType<CarManager>();
     static Vector3 Car => CarM.transform.position;
     static Vector3 Cam => D.mainCam.transform.position;
-    static string Scene => SceneManager.GetActiveScene().name;
     static string Tip => UI.TipView.activeSelf ? UI.TipText.text : null;
     static PlayerData Data => JsonUtility.FromJson<PlayerData>(PlayerDataManager.Instance.GetSaveJson());
-    static string Msg(CommonLanguage.WORD w) => CommonLanguage.Instance.Message(w);
 
     // Chooses stage n on the stage select and runs until its scene is there.
     static void Play(int n)
@@ -201,7 +194,7 @@ public class StagePlayTests : GameTest
             Run("tap retryBtn");
             Assert.Null(Tip);
             Until(S.READY);
-            Assert.Equal(i == 5 ? Msg(CommonLanguage.WORD.GAME_RETRY_TIP) : tip, Tip);
+            Assert.Equal(i == 5 ? Say(CommonLanguage.WORD.GAME_RETRY_TIP) : tip, Tip);
         }
         Assert.Equal(5, Data.RetryCount);
     }
@@ -221,7 +214,7 @@ public class StagePlayTests : GameTest
         Until(S.READY);
         Shoot(360);
         Run("tap NextBtn");
-        Assert.Equal(Msg(CommonLanguage.WORD.ALL_CLEAR), AlertManager.Instance.messageText.text);
+        Assert.Equal(Say(CommonLanguage.WORD.ALL_CLEAR), AlertManager.Instance.messageText.text);
         Run("tap okBtn", "wait 3");
         Assert.Equal("Stage", Scene);
     }
@@ -287,7 +280,7 @@ public class StagePlayTests : GameTest
     }
 
     [Fact]
-    public void TiresLightTheCounterAndGiveTheStarsWhenParkedAndAStopInAPitReArmsTheCar()
+    public void OnAnItemStageTiresLightTheCounterAndOnlyAStopInTheZoneWithTiresClearsWithAStarATire()
     {
         PlayerDataManager.Instance.CarModel = "Car25"; // a car that doubles coins
         Play(6);
@@ -300,8 +293,24 @@ public class StagePlayTests : GameTest
         Assert.Equal(S.RESULT, State);
         Assert.Equal("result_star3", D.starSpineAni.AnimationName);
         Assert.Equal(40, UI.clearPopupManager.GotCoin);
+        Run("tap RetryBtn");
+        Until(S.READY);
+        Shoot(145);
+        Assert.Equal("Image/Stage/item_tire_ui2", UI.tireManager.TireImage[1].sprite.name);
+        Assert.Equal("result_star1", D.starSpineAni.AnimationName);
+        Run("tap RetryBtn");
+        Until(S.READY);
+        Shoot(480);
+        Assert.Equal(S.RETIRE, State);
+        Run("tap retryBtn");
+        Until(S.READY);
+        Shoot(50);
+        Assert.Equal(S.RETIRE, State);
+    }
 
-        PlayerDataManager.Instance.CarModel = "Car1";
+    [Fact]
+    public void AStopInAPitReArmsTheCar()
+    {
         Play(1);
         Until(S.READY);
         Run("send controllerManager OnRightDown", "drag 540 900 540 600", "wait 0.5", "send controllerManager OnRightUp", "wait 4");
@@ -440,23 +449,5 @@ public class StagePlayTests : GameTest
         Assert.Equal(91, times.Length);
         Assert.Equal("Time > 0", times[0]);
         Assert.Equal(1.5f, float.Parse(times[90].Substring(7), System.Globalization.CultureInfo.InvariantCulture), 3);
-    }
-
-    [Fact]
-    public void OnAnItemStageOnlyAStopInTheZoneWithTiresClearsAndTheStarsCountTheTires()
-    {
-        Play(6);
-        Until(S.READY);
-        Shoot(50);
-        Assert.Equal(S.RETIRE, State);
-        Run("tap retryBtn");
-        Until(S.READY);
-        Shoot(145);
-        Assert.Equal("Image/Stage/item_tire_ui2", UI.tireManager.TireImage[1].sprite.name);
-        Assert.Equal("result_star1", D.starSpineAni.AnimationName);
-        Run("tap RetryBtn");
-        Until(S.READY);
-        Shoot(480);
-        Assert.Equal(S.RETIRE, State);
     }
 }

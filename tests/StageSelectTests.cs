@@ -6,7 +6,6 @@ using SelvaTec.Component;
 using SelvaTec.Player;
 using SelvaTec.Stage.UI;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
@@ -14,7 +13,7 @@ public class StageSelectTests : GameTest
 {
     static void Open() { StartAt("Stage"); Run("wait 0.1"); }
 
-    static void Reopen() { FrameLoop.Reset(); Restart(); Open(); }
+    static void Reopen() { NewRun("Stage"); Run("wait 0.1"); }
 
     static StageUIManager UI => Get<StageUIManager>("StageUIManager");
 
@@ -26,8 +25,6 @@ public class StageSelectTests : GameTest
     static string Text(string path) => Get<Text>(path).text;
 
     static bool[] Pages() => Array.ConvertAll(UI.ViewList, v => v.gameObject.activeSelf);
-
-    static string Scene() => SceneManager.GetActiveScene().name;
 
     [Fact]
     public void TheListShowsProgressAndOpensTheNewestUnlockedPageOrTheLastPlayedOne()
@@ -104,11 +101,11 @@ public class StageSelectTests : GameTest
         Open();
         Run("tap Stage2", "wait 2");
         Assert.True(EffectSoundManager.Instance.buttonMissSound.isPlaying);
-        Assert.Equal("Stage", Scene());
+        Assert.Equal("Stage", Scene);
         Assert.Null(CommonState.LoadStage);
 
         Run("tap Stage1", "wait 3");
-        Assert.Equal("Stage1", Scene());
+        Assert.Equal("Stage1", Scene);
         Assert.Equal("Stage1", CommonState.LoadStage.Name);
         Assert.Equal(CommonData.GAME.GAME, CommonState.Game);
     }
@@ -133,15 +130,16 @@ public class StageSelectTests : GameTest
     }
 
     [Fact]
-    public void TheTimedRewardPaysFiveHundredCoinsThenCountsDownUntilItReturns()
+    public void TheTimedRewardPaysFiveHundredCoinsThenCountsDownThroughARestartUntilItReturns()
     {
         Open();
         Run("tap rewardBtn", "wait 1.1");
         Assert.Equal("29:59", Text("rewardManager/timer"));
         Assert.False(UI.rewardManager.rewardView.activeSelf);
         Assert.Equal("500", Text("goldManager/goldText"));
-        Restart();
+        Reopen();
         Assert.Equal(500, PlayerDataManager.Instance.Coin);
+        Assert.StartsWith("29:", Text("rewardManager/timer"));
 
         Run("tap rewardBtn", "wait 1800");
         Assert.Equal(500, PlayerDataManager.Instance.Coin);
@@ -152,30 +150,19 @@ public class StageSelectTests : GameTest
     }
 
     [Fact]
-    public void TheRewardWaitGoesOnAfterARestart()
-    {
-        Open();
-        Run("tap rewardBtn", "wait 1");
-        Reopen();
-        Assert.StartsWith("29:", Text("rewardManager/timer"));
-        Run("tap rewardBtn", "wait 0.1");
-        Assert.Equal(500, PlayerDataManager.Instance.Coin);
-    }
-
-    [Fact]
     public void MainAndBackGoToTheTitleShopToTheShopAndTheTopWidgetsFollowTheRemoveAdState()
     {
         Open();
         Assert.Equal(new Vector2(-517.5f, 630f), UI.GoldRect.offsetMin);
         Assert.Equal(new Vector2(50f, -641f), UI.NaviRect.offsetMax);
         Run("tap ShopBtn", "wait 3");
-        Assert.Equal("Shop", Scene());
+        Assert.Equal("Shop", Scene);
         Open();
         Run("tap MainBtn", "wait 3");
-        Assert.Equal("Title", Scene());
+        Assert.Equal("Title", Scene);
         Open();
         Run("back", "wait 3");
-        Assert.Equal("Title", Scene());
+        Assert.Equal("Title", Scene);
 
         PlayerDataManager.Instance.IsRemoveAD = true;
         PlayerDataManager.Instance.Save();

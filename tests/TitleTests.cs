@@ -1,16 +1,12 @@
-// The start and the title screen (issue: the start and the title screen), each job run from the start.
-using System;
+// The start and the title screen (issue 3), each job run from the start.
 using System.Globalization;
-using System.IO;
 using SelvaTec.Common;
 using SelvaTec.Component;
 using SelvaTec.Director;
 using SelvaTec.Player;
 using SelvaTec.Sound;
 using SelvaTec.Title.Ani;
-using SelvaTec.Title.UI;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using UnityEngine.Store;
 using Xunit;
 using W = SelvaTec.Common.CommonLanguage.WORD;
@@ -20,18 +16,7 @@ public class TitleTests : GameTest
 {
     static TitleDirector Director => UnityEngine.Object.FindObjectOfType<TitleDirector>();
     static string Screen => Play.Host.Show();
-    static string Scene => SceneManager.GetActiveScene().name;
     static bool Music => SoundManager.Instance.lobbyBGM.isPlaying;
-    static PlayerData Saved => JsonUtility.FromJson<PlayerData>(PlayerPrefs.GetString("PLAYER_DATA"));
-    static string Say(W w) => CommonLanguage.Instance.Message(w);
-
-    /// <summary>A new run of the program: only the saved data is left of the last one.</summary>
-    static void NewRun()
-    {
-        FrameLoop.Reset();
-        Restart();
-        StartAt("Title");
-    }
 
     /// <summary>What the game logged while the commands ran.</summary>
     string Log(params string[] commands)
@@ -47,7 +32,7 @@ public class TitleTests : GameTest
         CultureInfo.CurrentUICulture = new CultureInfo("ko-KR"); // a device in Korean
         for (int i = 1; i <= 2; i++)
         {
-            NewRun();
+            NewRun("Title");
             Run("wait 3");
             Assert.Contains("Title1 <Title1Lang1>", Screen);
             Assert.Contains("Title2 <Title2Lang1>", Screen);
@@ -73,7 +58,7 @@ public class TitleTests : GameTest
         Run("tap okBtn");
         Assert.DoesNotContain("optionManager", Screen);
         Assert.Equal(S.NONE, Director.uiManager.State);
-        NewRun();
+        NewRun("Title");
         Assert.False(Music);
         Assert.False(CommonState.EFFECTState);
         Run("tap optionBtn");
@@ -227,8 +212,8 @@ public class TitleTests : GameTest
         CommonState.UpdateEffectState();
         StartAt("Title");
         Run("wait 3");
-        GameObject ani = Find("TitleAni");
-        AudioSource[] sounds() => new[] { ani.GetComponent<SelvaTec.Title.TitleAniManager>().carEffectSound, ani.GetComponent<SelvaTec.Title.TitleAniManager>().titlePopupSound,
+        var ani = Get<SelvaTec.Title.TitleAniManager>("TitleAni");
+        AudioSource[] sounds() => new[] { ani.carEffectSound, ani.titlePopupSound,
             ani.GetComponent<TitleAniManager>().BoxSound, EffectSoundManager.Instance.buttonPopupSound, Get<CarAniManager>("Cars").sound };
         Assert.All(sounds(), s => Assert.False(s.isPlaying));
         Assert.Contains("bannerImage <BannerList" + CommonState.DisplayBanner + ">", Screen);
@@ -236,7 +221,7 @@ public class TitleTests : GameTest
 
         CommonState.UpdateEffectState();
         Run("send TitleDirector OnReload", "wait 3");
-        ani = Find("TitleAni");
+        ani = Get<SelvaTec.Title.TitleAniManager>("TitleAni");
         Assert.All(sounds(), s => Assert.True(s.isPlaying));
         CarAniManager cars = Get<CarAniManager>("Cars");
         Assert.All(new[] { cars.Car11, cars.Car40, cars.Car29, cars.Car47 }, c => Assert.Equal("running", c.AnimationName));
