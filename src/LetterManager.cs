@@ -25,6 +25,7 @@ public class LetterManager : MonoBehaviour
         {
             _blank = new Texture2D(1, 1);
             _blank.SetPixel(0, 0, Color.white);
+            _blank.Apply();
             _blank.hideFlags = HideFlags.HideAndDontSave;
         }
         // Uses the main camera's pixel size, so a scene without a MainCamera-tagged camera fails

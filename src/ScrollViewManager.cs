@@ -270,8 +270,12 @@ public class ScrollViewManager : MonoBehaviour
 
 	private void inputRelease(Vector3 p)
 	{
+		// A drag cut off by disabling the scroll ends here, so it does not go on after the release.
 		if(!isEnabled)
+		{
+			isPushed = false;
 			return;
+		}
 
 		if (isPushed)
 		{

@@ -20,7 +20,7 @@ public class TestManager : MonoBehaviour {
         float c = Time.time;
         float p = c - time;
         System.TimeSpan t0 = System.TimeSpan.FromMilliseconds(p * 1000);
-        t.text = string.Format("Current : {0}, Play : {1}\r\n{2:00} : {3:00}.{4:00}",c,p, t0.Minutes, t0.Seconds, t0.Milliseconds);
+        t.text = string.Format("Current : {0}, Play : {1}\r\n{2:00} : {3:00}.{4:000}",c,p, t0.Minutes, t0.Seconds, t0.Milliseconds);
         // Resets the baseline, so each call measures the interval since the previous call.
         time = c;
     }

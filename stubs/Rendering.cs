@@ -59,6 +59,8 @@ namespace UnityEngine
         readonly Color[] pixels;
         public Texture2D(int width, int height) { this.width = width; this.height = height; pixels = new Color[width * height]; }
         public void SetPixel(int x, int y, Color color) { pixels[y * width + x] = color; }
+        // Uploads to the GPU in the engine; nothing to upload in this stand-in.
+        public void Apply() { }
     }
 
     public sealed class Sprite : Object

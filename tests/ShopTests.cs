@@ -284,6 +284,7 @@ public class ShopTests : GameTest
         Assert.False(rm.friendView.activeSelf || rm.items[3].gameObject.activeSelf || ui.GameView.activeSelf);
         ui.SetRank(new ResultData { Index = 2, NickName = "Bee", Distance = 3.5f, PlayTime = 75.25f });
         ui.SetRank(new ResultData { Index = 0, NickName = "Ann", Distance = 1, Disconnected = true });
+        ui.SetRank(new ResultData { Index = 1, NickName = "Cy", Distance = 2, PlayTime = 75.03125f });
         ui.UpdateRPRank(new List<RPResultData> { new RPResultData { Index = 2, RankPoint = 12 }, new RPResultData { Index = 0, RankPoint = 3 } });
         var r = rm.items[0];
         Assert.Equal(new[] { "1", "Bee", "3.500m", "TIME 01:15.250", "+12" }, new[] { r.rank.text, r.nick.text, r.distance.text, r.playTime.text, r.rankPoint.text });
@@ -292,6 +293,7 @@ public class ShopTests : GameTest
         Assert.Equal(new[] { "2", "-" }, new[] { r.rank.text, r.distance.text });
         Assert.True(r.disconnectView.activeSelf && !r.playTimeView.activeSelf);
         Assert.Equal("+3", r.rankPoint.text);
+        Assert.Equal("TIME 01:15.031", rm.items[2].playTime.text);
 
         ui.InitResult(true, CommonNetData.GAME.FRIENDLY, 4, 2);
         Assert.True(rm.friendView.activeSelf && rm.rematchBtn.activeSelf);

@@ -237,11 +237,10 @@ namespace SelvaTec.Director {
         #region 카메라 배경색 변경
         private void setCameraBackColor(float r, float g, float b) {
             if (mainCam != null) {
-                // Components are divided by 254, not 255, so 255 gives slightly above 1.0. For
-                // example, 204 / 254 ≈ 0.803.
-                float red = r / 254f;
-                float green = g / 254f;
-                float blue = b / 254f;
+                // Components are divided by 255, so 204 gives 0.8.
+                float red = r / 255f;
+                float green = g / 255f;
+                float blue = b / 255f;
                 mainCam.backgroundColor = new Color(red, green, blue);
             }
         }
@@ -337,7 +336,7 @@ namespace SelvaTec.Director {
             // Camera.main works with the real ratio.
             Camera.main.aspect = (float)Screen.width / Screen.height;
 
-            // Released in LoadScene. BackwardScene does not release it.
+            // Released in LoadScene and BackwardScene.
             GameServiceManager.Instance.OnInviteNotiEvent += Instance_OnInviteNotiEvent;
 
             // Every scene starts with the banner hidden. Subclasses call ShowAd when they want it.
@@ -453,6 +452,7 @@ namespace SelvaTec.Director {
             // leaving.
             if (CommonState.OldScene != null && !string.Empty.Equals(CommonState.OldScene)) {
                 PlayerDataManager.Instance.Save();
+                GameServiceManager.Instance.ReleaseInviteNotiEvent();
                 Release();
                 if (loaderManager != null) {
                     if (UseLoader) {

@@ -53,6 +53,7 @@ namespace SelvaTec.Stage.UI
 		public void Lock () {
             hideNumber();
             starObj.SetActive (false);
+            PerfectObj.SetActive (false);
             GetComponent<Image>().sprite = lockSprite[groupIndex];
 
             // Locked reward stages show the car to advertise the reward.
@@ -77,10 +78,14 @@ namespace SelvaTec.Stage.UI
 				starObj.SetActive (true);
 			}
 
-            // PerfectObj is only turned on here, never off.
+            // The perfect mark shows only for a perfect clear; a reused cell drops an earlier one.
             if (s.PerfectClear)
             {
                 PerfectObj.SetActive(true);
+            }
+            else
+            {
+                PerfectObj.SetActive(false);
             }
 
             drawStageIdx(s.StageIndex + 1);
