@@ -1,5 +1,5 @@
 // After a clear: coins, stars and the perfect mark, ad rewards, the mini box, the chapter reward,
-// the review prompt and the ads (issue 6).
+// the review prompt and the ads.
 using System;
 using System.IO;
 using System.Linq;

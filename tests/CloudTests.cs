@@ -1,4 +1,4 @@
-// Cloud save and load, achievements and the invitation notice through the iOS service (issue 8).
+// Cloud save and load, achievements and the invitation notice through the iOS service.
 using System;
 using System.Globalization;
 using System.IO;

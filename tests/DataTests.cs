@@ -1,4 +1,4 @@
-// The data every screen rests on: texts, coins, cars (issue 2).
+// The data every screen rests on: texts, coins, cars.
 using SelvaTec.Common;
 using SelvaTec.Player;
 using Xunit;

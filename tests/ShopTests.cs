@@ -1,4 +1,4 @@
-// The shop's components, achievements and the online-match result screen (issue 7). They have no
+// The shop's components, achievements and the online-match result screen. They have no
 // director: the tests make the calls a director would, in the Shop scene or a small match screen.
 using System;
 using System.Collections.Generic;

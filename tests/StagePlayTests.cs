@@ -1,4 +1,4 @@
-// Playing a stage (issue 5): the start, the pull and the run, the popups, retry and tips, the next stage,
+// Playing a stage: the start, the pull and the run, the popups, retry and tips, the next stage,
 // the map item, time attack, tires and pits, the back key, the control tower and the test helpers.
 using System;
 using SelvaTec.Common;

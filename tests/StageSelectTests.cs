@@ -1,4 +1,4 @@
-// The stage-select screen (issue 4): the list, paging, choosing, chapter locks, the timed reward, the
+// The stage-select screen: the list, paging, choosing, chapter locks, the timed reward, the
 // buttons and top widgets, digit images, fitting to the screen.
 using System;
 using SelvaTec.Common;

@@ -1,4 +1,4 @@
-// The start and the title screen (issue 3), each job run from the start.
+// The start and the title screen, each run from the start.
 using System.Globalization;
 using SelvaTec.Common;
 using SelvaTec.Component;
