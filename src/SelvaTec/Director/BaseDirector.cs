@@ -276,12 +276,12 @@ namespace SelvaTec.Director {
             // The hidden effects show again, still transparent.
             SetBackgroundEffectVisible(true);
 
-            float count = 0f;
-            while (count < 0.9f) {
-                count = Mathf.Lerp(count, 1f, 0.5f);
+            float alpha = 0f;
+            while (alpha < 0.9f) {
+                alpha = Mathf.Lerp(alpha, 1f, 0.5f);
 
                 for (int i = 0, c = backgroundEffect.Length; i < c; i++) {
-                    backgroundEffect[i].color = new Color(1f, 1f, 1f, count);
+                    backgroundEffect[i].color = new Color(1f, 1f, 1f, alpha);
                 }
 
                 yield return new WaitForSeconds(0.1f);
@@ -310,11 +310,11 @@ namespace SelvaTec.Director {
                 // Half the screen width minus 2.39 gives each effect's x offset from centre. For
                 // example, size 10 with aspect 0.6667 gives width 13.33 and an offset of 4.28. The
                 // left effect goes at minus that value and the right at plus.
-                float effectPosY = (width / 2) - 2.39f;
+                float effectPosX = (width / 2) - 2.39f;
 
 
-                backgroundEffect[0].transform.localPosition = new Vector3(-effectPosY, backgroundEffect[0].transform.localPosition.y, backgroundEffect[0].transform.localPosition.z);
-                backgroundEffect[1].transform.localPosition = new Vector3(effectPosY, backgroundEffect[1].transform.localPosition.y, backgroundEffect[1].transform.localPosition.z);
+                backgroundEffect[0].transform.localPosition = new Vector3(-effectPosX, backgroundEffect[0].transform.localPosition.y, backgroundEffect[0].transform.localPosition.z);
+                backgroundEffect[1].transform.localPosition = new Vector3(effectPosX, backgroundEffect[1].transform.localPosition.y, backgroundEffect[1].transform.localPosition.z);
             }
 
             // Effects are placed and then hidden until shown again.
@@ -344,10 +344,10 @@ namespace SelvaTec.Director {
             Init();
         }
 
-        private void Instance_OnInviteNotiEvent(string id1, string id2) {
-            // Posts a local notification naming the inviter, id2, then lets the subclass react.
-            LocalNotification.SendNotification(1, 0, "미니스톱!", id2 + "님이 함께 달리고 싶어하십니다.", new Color32(0xff, 0x44, 0x44, 255), true, true, true, "", LocalNotification.NotificationExecuteMode.Inexact);
-            InviteAlarm(id2);
+        private void Instance_OnInviteNotiEvent(string id1, string inviterName) {
+            // Posts a local notification naming the inviter, then lets the subclass react.
+            LocalNotification.SendNotification(1, 0, "미니스톱!", inviterName + "님이 함께 달리고 싶어하십니다.", new Color32(0xff, 0x44, 0x44, 255), true, true, true, "", LocalNotification.NotificationExecuteMode.Inexact);
+            InviteAlarm(inviterName);
         }
         #endregion
 
@@ -359,23 +359,21 @@ namespace SelvaTec.Director {
         private IEnumerator ShakeProc() {
 
             // The original position is kept so the shake always returns to it.
-            Vector3 p = mainCam.transform.localPosition;
-            bool isRight = true;
+            Vector3 originPos = mainCam.transform.localPosition;
+            bool isLeft = true;
             // Five steps of ±0.1 on x, 0.02 s apart, about 0.1 s in total.
             for (int i = 0; i < 5; i++) {
-                if (isRight) {
-                    Vector3 temp = new Vector3(p.x - 0.1f, p.y, p.z);
-                    mainCam.transform.localPosition = temp;
+                if (isLeft) {
+                    mainCam.transform.localPosition = new Vector3(originPos.x - 0.1f, originPos.y, originPos.z);
                 } else {
-                    Vector3 temp = new Vector3(p.x + 0.1f, p.y, p.z);
-                    mainCam.transform.localPosition = temp;
+                    mainCam.transform.localPosition = new Vector3(originPos.x + 0.1f, originPos.y, originPos.z);
                 }
 
-                isRight = !isRight;
+                isLeft = !isLeft;
                 yield return new WaitForSeconds(0.02f);
             }
 
-            mainCam.transform.localPosition = p;
+            mainCam.transform.localPosition = originPos;
         }
 
         protected virtual void InviteAlarm(string userName) {

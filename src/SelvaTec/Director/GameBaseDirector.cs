@@ -49,11 +49,11 @@ namespace SelvaTec.Director {
             startObj = GameObject.Find("Start");
             targetObj = GameObject.Find("Target");
             ParkZone = parkZone = GameObject.Find("ParkZone");
-            List<float[]> list = new List<float[]>();
-            for (GameObject a; (a = GameObject.Find("CamAnchor" + (list.Count + 1))) != null;) {
-                list.Add(new float[] { a.transform.position.x, a.transform.position.y });
+            List<float[]> anchorList = new List<float[]>();
+            for (GameObject a; (a = GameObject.Find("CamAnchor" + (anchorList.Count + 1))) != null;) {
+                anchorList.Add(new float[] { a.transform.position.x, a.transform.position.y });
             }
-            anchors = list.Count == 0 ? null : list.ToArray();
+            anchors = anchorList.Count == 0 ? null : anchorList.ToArray();
             GameObject[] tires = GameObject.FindGameObjectsWithTag("Tire");
             COMPLETE_TIRE = tires.Length;
             PitCount = GameObject.FindGameObjectsWithTag("Pit").Length;

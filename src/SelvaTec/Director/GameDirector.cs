@@ -647,11 +647,11 @@ namespace SelvaTec.Director
                 }
                 PlayerDataManager.Instance.StarChecker();
 
-                float fromCurrent = CurrentDistance(carManager.transform.localPosition);
+                float distance = CurrentDistance(carManager.transform.localPosition);
                 // A perfect clear needs both three stars and a rounded distance of exactly 0, as
                 // computed by CurrentDistance. Any other clear is logged under its plain star
                 // count instead.
-                if (star == 3 && fromCurrent == 0)
+                if (star == 3 && distance == 0)
                 {
                     stage.PerfectClear = true;
                     GameCompleteLog(CommonData.LogClearResult.PERFECT);
@@ -725,7 +725,7 @@ namespace SelvaTec.Director
             // tire collected.
             if (score == CommonData.SCORE.SCORE_IN || (score == CommonData.SCORE.SCORE_100 && haveTire == COMPLETE_TIRE))
             {
-                playPerfactEffect();
+                playPerfectEffect();
             }
 
             bool isClear = true;
@@ -804,7 +804,7 @@ namespace SelvaTec.Director
         private void StarManager_OnDisplayCompleteEvent()
         {
         }
-        private void playPerfactEffect()
+        private void playPerfectEffect()
         {
 
             // Each particle is stopped first so a repeat play starts fresh. It plays again only
@@ -967,8 +967,8 @@ namespace SelvaTec.Director
                             // On time-attack stages, the timer's score replaces the landing score
                             // when the stage is cleared. A timer score of SCORE_0 always means
                             // time-over, whatever the landing was.
-                            CommonData.SCORE t = Timer.Score;
-                            if (t == CommonData.SCORE.SCORE_0)
+                            CommonData.SCORE timerScore = Timer.Score;
+                            if (timerScore == CommonData.SCORE.SCORE_0)
                             {
                                 TimeoverShow();
                             }
@@ -980,7 +980,7 @@ namespace SelvaTec.Director
                                 }
                                 else
                                 {
-                                    score = t;
+                                    score = timerScore;
                                     ClearShow();
                                 }
                             }
@@ -1144,8 +1144,7 @@ namespace SelvaTec.Director
 
             // The first child is the reward car created in UiManager_OnLightCompleteEvent. It is
             // destroyed when the chapter view closes.
-            Transform p = CarContainer.transform.GetChild(0);
-            Destroy(p.gameObject);
+            Destroy(CarContainer.transform.GetChild(0).gameObject);
             CommonState.PlayState = CommonData.GAME_STATE.RESULT;
 
 
@@ -1186,7 +1185,7 @@ namespace SelvaTec.Director
                 Debug.Log("보상 차 : " + carFile);
                 GameObject carFab = (GameObject)Resources.Load(carFile);
 
-                GameObject carMain = (GameObject)Instantiate(carFab);
+                GameObject carMain = Instantiate(carFab);
                 carMain.transform.SetParent(CarContainer.transform, false);
                 // The scale is reset to 1 after parenting, so the car shows at its prefab size in
                 // the clear view.
@@ -1389,8 +1388,7 @@ namespace SelvaTec.Director
 
         private void UpdateDistance(Vector3 p)
         {
-            float d = setDistance(p);
-            uiManager.DisplayDistance(d);
+            uiManager.DisplayDistance(setDistance(p));
         }
 
         private float CurrentDistance(Vector3 p)

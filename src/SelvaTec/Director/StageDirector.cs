@@ -55,18 +55,17 @@ namespace SelvaTec.Director
 		private void FindStageItem(){
 			// Ends as the last page holding an unlocked stage, so the newest unlocked group opens
 			// when there is no last played stage.
-			int idx = 0;
+			int lastUnlockedPage = 0;
 			stageItemList = new List<StageItem>();
 			for (int i = 0, m = StageBase.Length; i < m; i++) {
-				GameObject c = StageBase [i].transform.Find ("Contents").gameObject;
-				GameObject o = c.transform.Find ("StageGroup").gameObject;
+				GameObject contents = StageBase [i].transform.Find ("Contents").gameObject;
+				GameObject stageGroup = contents.transform.Find ("StageGroup").gameObject;
 				// Assumes at most 20 items per page. A page with more children would overlap the
 				// next page's indices.
-				int sIdx = i * 20;
-				for (int j = 0, n = o.transform.childCount; j < n; j++) {
-					int stageIdx = sIdx + j;
-					GameObject go = o.transform.GetChild (j).gameObject;
-					StageItem sItem = go.GetComponent<StageItem> ();
+				int firstStageIdx = i * 20;
+				for (int j = 0, n = stageGroup.transform.childCount; j < n; j++) {
+					int stageIdx = firstStageIdx + j;
+					StageItem sItem = stageGroup.transform.GetChild (j).gameObject.GetComponent<StageItem> ();
 					if (sItem != null) {
 						sItem.SetGroupIndex (i);
 						stageItemList.Add (sItem);
@@ -78,7 +77,7 @@ namespace SelvaTec.Director
 							// label restarts at 1 on each page.
 							stage.StageIndex = j;
 							sItem.UnLock (stage);
-							idx = i;
+							lastUnlockedPage = i;
                         } else {
 							sItem.Lock ();
 						}
@@ -89,7 +88,7 @@ namespace SelvaTec.Director
 			// -1 means no stage has been played yet, and only then is the latest unlocked page
 			// used.
 			if (CommonState.LastPlayStage == -1) {
-				uiManager.SetStage(idx);
+				uiManager.SetStage(lastUnlockedPage);
 			} else {
 				uiManager.SetStage(CommonState.LastPlayStage);
 			}
@@ -111,16 +110,16 @@ namespace SelvaTec.Director
 		/// <summary>
 		/// Only unlocked stages load. A locked stage just plays the miss sound.
 		/// </summary>
-		private void GameStart(string s){
-			SelvaTec.Common.Data.Stage cs = CommonStage.Instance.GetSingleStageByName (s);
-			if (cs.IsUnlock) {
+		private void GameStart(string stageName){
+			SelvaTec.Common.Data.Stage stage = CommonStage.Instance.GetSingleStageByName (stageName);
+			if (stage.IsUnlock) {
 				if (CommonState.StageAdvertie ()) {
 					ShowFrontAd ();
 				}
 				EffectSoundManager.Instance.PlayButtonNormalSound ();
 				CommonState.Game = CommonData.GAME.GAME;
-				CommonState.LoadStage = cs;
-				LoadScene (cs.Name, true);
+				CommonState.LoadStage = stage;
+				LoadScene (stage.Name, true);
 			} else {
 				EffectSoundManager.Instance.PlayButtonMissSound ();
 			}

@@ -237,7 +237,7 @@ namespace SelvaTec.Director
             GameServiceManager.Instance.InitService();
         }
 
-        private void Instance_OnSigninCompleteEvent(bool b)
+        private void Instance_OnSigninCompleteEvent(bool success)
         {
             Debug.Log("로그인됨..");
             CommonState.FirstRunCheck();

@@ -22,8 +22,7 @@ namespace SelvaTec.Game
 
             //Not using the number of
             for( int i = 1; i < numList.Length; i++ ) {
-                GameObject target = numList[i].gameObject;
-                target.SetActive( false );
+                numList[i].gameObject.SetActive( false );
             }
 
             //0 Is already passed at the start of the number
@@ -31,21 +30,19 @@ namespace SelvaTec.Game
         }
 
         public void UpdateCoin( int coinValue ) {
-            string num = coinValue.ToString();
+            string digits = coinValue.ToString();
             // Slot 0 takes the leftmost digit: 305 sets slots 0-2 to 3, 0, 5. A negative value
             // gives '-', which int.Parse rejects.
-            for( int i = 0; i < num.Length; i++ ) {
-                var iNum = int.Parse( num[i].ToString() );
-                numList[i].sprite = numSprite[iNum];
+            for( int i = 0; i < digits.Length; i++ ) {
+                var digit = int.Parse( digits[i].ToString() );
+                numList[i].sprite = numSprite[digit];
 
-                GameObject target = numList[i].gameObject;
-                target.SetActive( true );
+                numList[i].gameObject.SetActive( true );
             }
 
             //Not using the number of
-            for( int i = num.Length; i < numList.Length; i++ ) {
-                GameObject target = numList[i].gameObject;
-                target.SetActive( false );
+            for( int i = digits.Length; i < numList.Length; i++ ) {
+                numList[i].gameObject.SetActive( false );
             }
 
         }

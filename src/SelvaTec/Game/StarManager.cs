@@ -31,27 +31,25 @@ namespace SelvaTec.Game
         }
 
         /// <summary>
-        /// Hides every star, then reveals the first s one by one. For s = 3 the event fires after 1
-        /// + 3 × 0.5 = 2.5 seconds.
+        /// Hides every star, then reveals the first count one by one. For count = 3 the event fires
+        /// after 1 + 3 × 0.5 = 2.5 seconds.
         /// </summary>
-        IEnumerator displayStar(int s)
+        IEnumerator displayStar(int count)
         {
             Debug.Log("스타보자");
             for (int i = 0; i < stars.Length; i++)
             {
-                GameObject star = stars[i];
-                star.SetActive(false);
+                stars[i].SetActive(false);
             }
             
 
             yield return new WaitForSeconds(1f);
 
-            // s must not exceed stars.Length or stars[i] throws. With s of 0 the event still fires
-            // after one second.
-            for (int i = 0; i < s; i++)
+            // count must not exceed stars.Length or stars[i] throws. With count of 0 the event still
+            // fires after one second.
+            for (int i = 0; i < count; i++)
             {
-                GameObject _star = stars[i];
-                _star.SetActive(true);
+                stars[i].SetActive(true);
 
                 yield return new WaitForSeconds(0.5f);
             }

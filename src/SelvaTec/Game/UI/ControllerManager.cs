@@ -97,8 +97,7 @@ namespace SelvaTec.Game.UI
 
             for (int i = 0; i < controller.Length; i++)
             {
-                GameObject go = controller[i];
-                go.SetActive(visible);
+                controller[i].SetActive(visible);
             }
         }
 

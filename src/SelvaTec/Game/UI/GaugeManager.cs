@@ -11,13 +11,13 @@ namespace SelvaTec.Game.UI
         public static float DECELERATION_ZONE;
 
         public RectTransform gauge;
-        float gaugeMax;
+        float emptyOffsetY;
 
         void Awake()
         {
             // The bar is full when offsetMin.y reaches 0, so the starting bottom offset is taken
             // as the empty position and must be negative.
-            gaugeMax = gauge.offsetMin.y;
+            emptyOffsetY = gauge.offsetMin.y;
 
             MAX_GAUGE = Mathf.Abs(gauge.offsetMin.y);
             // Half the full height, so 100 when MAX_GAUGE is 200.
@@ -30,17 +30,17 @@ namespace SelvaTec.Game.UI
         {
             // Gauge counts up from the empty offset; with offsetMin.y at -200, a Gauge of 50 gives
             // -150.
-            float temp = gaugeMax + CommonState.Gauge;
+            float offsetY = emptyOffsetY + CommonState.Gauge;
 
             // Clamps at full: the bar stops at 0 and Gauge is reset to MAX_GAUGE so it never grows
             // past the bar height.
-            if (temp > 0)
+            if (offsetY > 0)
             {
-                temp = 0;
+                offsetY = 0;
                 CommonState.Gauge = MAX_GAUGE;
             }
 
-            gauge.offsetMin = new Vector2(gauge.offsetMin.x, temp);
+            gauge.offsetMin = new Vector2(gauge.offsetMin.x, offsetY);
             gauge.offsetMax = new Vector2(gauge.offsetMax.x, gauge.offsetMax.y);
             
         }

@@ -71,13 +71,13 @@ namespace SelvaTec.Game.UI
                     imageName = "Image/Stage/item_tire_ui1";
                     // For idx 0 this gives "Image/Common/tire_star_11", and the off state gives
                     // "Image/Common/tire_star_12".
-                    starImageName = "Image/Common/tire_star_" + (idx + 1) + "" + "1";
+                    starImageName = "Image/Common/tire_star_" + (idx + 1) + "1";
                     starAni = "TireStarPop";
                 }
                 else
                 {
                     imageName = "Image/Stage/item_tire_ui2";
-                    starImageName = "Image/Common/tire_star_" + (idx + 1) + "" + "2";
+                    starImageName = "Image/Common/tire_star_" + (idx + 1) + "2";
                     starAni = "TireStarDefault";
                 }
 

@@ -467,9 +467,9 @@ namespace SelvaTec.Game.UI
             }
         }
 
-        public void ShowTitle(string t)
+        public void ShowTitle(string title)
         {
-            titleManager.Show(t);
+            titleManager.Show(title);
         }
 
         public void HideTitle()
@@ -678,11 +678,11 @@ namespace SelvaTec.Game.UI
 
         #region DISTANCE
 
-        public void DisplayDistance(float dis)
+        public void DisplayDistance(float distance)
         {            
             // One decimal place with an "m" suffix: 12.345 becomes "12.3m". The decimal separator
             // follows the current culture, so some locales show "12,3m".
-            distanceDisplay.text = System.String.Format("{0:F1}m", dis);
+            distanceDisplay.text = System.String.Format("{0:F1}m", distance);
         }
         #endregion
 
@@ -692,9 +692,9 @@ namespace SelvaTec.Game.UI
         /// Zero turns the tire display off for this stage. Any other value, negative included,
         /// turns it on and resets it. The count itself is not passed on.
         /// </summary>
-        public void SetTotalTire(int c)
+        public void SetTotalTire(int totalTire)
         {
-            if (c == 0)
+            if (totalTire == 0)
             {
                 useTire = false;
             }
@@ -715,7 +715,7 @@ namespace SelvaTec.Game.UI
         /// Both counts are ignored. Each call registers one hit, and only while the tire display is
         /// visible.
         /// </summary>
-        public void AddTireCount(int ht, int tt)
+        public void AddTireCount(int haveTire, int totalTire)
         {
             if (tireManager.IsVisible)
             {
@@ -781,9 +781,9 @@ namespace SelvaTec.Game.UI
             }
         }
 
-        public void AddCoin(int c)
+        public void AddCoin(int coin)
         {
-            goldManager.AddCoinPlay(c);
+            goldManager.AddCoinPlay(coin);
         }
 
         /// <summary>
@@ -812,7 +812,6 @@ namespace SelvaTec.Game.UI
         {
             clearPopupManager.SetReward(false);
             clearPopupManager.SetDoubleCoin(times);
-            var gotCoin = clearPopupManager.GotCoin;
             var addCoin = 0;
             switch (times)
             {

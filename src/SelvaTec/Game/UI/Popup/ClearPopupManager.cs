@@ -115,20 +115,17 @@ namespace SelvaTec.Game.UI.Popup
             {
                 Image numImage = numberList[i];
 
-                int num = int.Parse(displayString[i].ToString());
-                numImage.sprite = numSprite[num];
+                numImage.sprite = numSprite[int.Parse(displayString[i].ToString())];
                 numImage.SetNativeSize();
 
-                GameObject go = numImage.gameObject;
-                go.SetActive(true);
+                numImage.gameObject.SetActive(true);
             }
 
 
             // Hides digit images left over from a longer earlier value.
             for (int i = displayString.Length, size = numberList.Length; i < size; i++)
             {
-                GameObject go = numberList[i].gameObject;
-                go.SetActive(false);
+                numberList[i].gameObject.SetActive(false);
             }
         }
 
@@ -219,15 +216,15 @@ namespace SelvaTec.Game.UI.Popup
         };
 
         /// <summary>
-        /// Adds a fixed bonus rather than multiplying: x2 adds 100, x4 adds 400. Any other t gives
+        /// Adds a fixed bonus rather than multiplying: x2 adds 100, x4 adds 400. Any other value gives
         /// endCoin 0, so the loop does not run.
         /// </summary>
-        IEnumerator upCoinAni(int t)
+        IEnumerator upCoinAni(int times)
         {
             int startCoin = coin;
             int endCoin = 0;
 
-            switch (t)
+            switch (times)
             {
                 case 2:
                     endCoin = coin + 100;

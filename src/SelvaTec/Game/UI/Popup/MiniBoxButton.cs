@@ -12,11 +12,11 @@ namespace SelvaTec.Game.UI.Popup
         public RectTransform boxView;
 
         /// <summary>
-        /// Button offset pairs (min, max). Pos2 sits 155 units lower and is used once the ad reward
-        /// has been taken.
+        /// Button offset pairs (min, max). offsetsAfterAD sits 155 units lower and is used once the
+        /// ad reward has been taken.
         /// </summary>
-        Vector2[] Pos1 = { new Vector2(-968.5f, -484.5f), new Vector2(968.5f, -339.5f) };
-        Vector2[] Pos2 = { new Vector2(-968.5f, -639.5f), new Vector2(968.5f, -494.5f) };
+        Vector2[] offsetsBeforeAD = { new Vector2(-968.5f, -484.5f), new Vector2(968.5f, -339.5f) };
+        Vector2[] offsetsAfterAD = { new Vector2(-968.5f, -639.5f), new Vector2(968.5f, -494.5f) };
 
         public void SetLanguage()
         {
@@ -47,13 +47,13 @@ namespace SelvaTec.Game.UI.Popup
 
             if (usedADReward == false)
             {
-                rect.offsetMin = Pos1[0];
-                rect.offsetMax = Pos1[1];
+                rect.offsetMin = offsetsBeforeAD[0];
+                rect.offsetMax = offsetsBeforeAD[1];
             }
             else
             {
-                rect.offsetMin = Pos2[0];
-                rect.offsetMax = Pos2[1];
+                rect.offsetMin = offsetsAfterAD[0];
+                rect.offsetMax = offsetsAfterAD[1];
             }
         }
 
@@ -67,13 +67,13 @@ namespace SelvaTec.Game.UI.Popup
         {
             // Centres the icon 60 units right of the text's half width. For text 400 wide and an
             // icon 148 wide, x runs from 186 to 334.
-            float boxIconWidth = boxView.rect.width / 2f;
-            float messageWidth = LayoutUtility.GetPreferredWidth(MessageTextRect) / 2f;
+            float halfIconWidth = boxView.rect.width / 2f;
+            float halfMessageWidth = LayoutUtility.GetPreferredWidth(MessageTextRect) / 2f;
 
-            float adjustCenter = messageWidth + 60f;
+            float adjustCenter = halfMessageWidth + 60f;
 
-            boxView.offsetMin = new Vector2(adjustCenter - boxIconWidth, boxView.offsetMin.y);
-            boxView.offsetMax = new Vector2(adjustCenter + boxIconWidth, boxView.offsetMax.y);
+            boxView.offsetMin = new Vector2(adjustCenter - halfIconWidth, boxView.offsetMin.y);
+            boxView.offsetMax = new Vector2(adjustCenter + halfIconWidth, boxView.offsetMax.y);
         }
 
         public void Hide()

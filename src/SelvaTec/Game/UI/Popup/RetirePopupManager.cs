@@ -28,9 +28,8 @@ namespace SelvaTec.Game.UI.Popup
 
         protected override void ShowEvent()
         {
-            int bannerIdx = CommonState.DisplayBanner;
             // DisplayBanner must be a valid index into BannerList.
-            BannerImage.sprite = BannerList[bannerIdx];
+            BannerImage.sprite = BannerList[CommonState.DisplayBanner];
         }
 
         public void OnGoApp()

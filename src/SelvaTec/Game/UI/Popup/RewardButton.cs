@@ -118,8 +118,8 @@ namespace SelvaTec.Game.UI.Popup
         {
             if (RefRect != null)
             {
-                float rectWidth = 0;
-                float adWidth = ADTransform.rect.width * 0.5f;
+                float adCenterX = 0;
+                float adHalfWidth = ADTransform.rect.width * 0.5f;
 
                 Vector2 vMin = Vector2.zero;
                 Vector2 vMax = Vector2.zero;
@@ -130,11 +130,11 @@ namespace SelvaTec.Game.UI.Popup
                         // For COINx2 the icon follows the text width. Text 300 wide and an icon
                         // 109 wide put the centre at 150 + 70 = 220, so x runs from 165.5 to
                         // 274.5.
-                        rectWidth = LayoutUtility.GetPreferredWidth(RefRect) * 0.5f;
-                        rectWidth += 70f;
+                        adCenterX = LayoutUtility.GetPreferredWidth(RefRect) * 0.5f;
+                        adCenterX += 70f;
 
-                        vMin = new Vector2(rectWidth - adWidth, ADTransform.offsetMin.y);
-                        vMax = new Vector2(rectWidth + adWidth, ADTransform.offsetMax.y);
+                        vMin = new Vector2(adCenterX - adHalfWidth, ADTransform.offsetMin.y);
+                        vMax = new Vector2(adCenterX + adHalfWidth, ADTransform.offsetMax.y);
                         break;
                     case CommonData.ADRewardType.COINx4:
                     case CommonData.ADRewardType.BOX:

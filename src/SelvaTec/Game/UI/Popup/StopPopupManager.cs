@@ -59,8 +59,7 @@ namespace SelvaTec.Game.UI.Popup
 
             // DisplayBanner indexes BannerList directly and must lie between 0 and
             // BannerList.Length - 1.
-            int num = CommonState.DisplayBanner;
-            BannerImage.sprite = BannerList[num];
+            BannerImage.sprite = BannerList[CommonState.DisplayBanner];
 
             // Icons are re-read from CommonState on each show so they match changes made outside
             // this popup.
