@@ -47,11 +47,10 @@ namespace SelvaTec.Component{
                 this.maxValue = rt.offsetMax.x;
                 this.drawGauge();
             }
-            public void SetGauge(float tv)
+            public void SetGauge(float ratio)
             {
-                // tv is a 0..1 ratio; values above 1 draw past the original width. Example: max
-                // 300, tv 0.5 gives a target of 150.
-                float ratio = tv;
+                // ratio is 0..1; values above 1 draw past the original width. Example: max
+                // 300, ratio 0.5 gives a target of 150.
                 this.lastValue = this.drawValue;
                 this.targetValue = this.maxValue * ratio;
                 // Start and target are swapped when shrinking so lastValue always climbs toward
@@ -163,8 +162,7 @@ namespace SelvaTec.Component{
             }
         }
 
-        void updateCarName(string n){
-            string carName = n;
+        void updateCarName(string carName){
 
             // Strips the "(Clone)" suffix Unity adds to instantiated object names.
             if(carName.IndexOf("Clone") != -1){

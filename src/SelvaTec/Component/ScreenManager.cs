@@ -14,40 +14,40 @@ namespace SelvaTec.Component
 			{
 				float letterWeight = 0;
 				float camSize = 9.6f;
-				float current = Camera.main.pixelWidth;
+				float width = Camera.main.pixelWidth;
 				float height = Camera.main.pixelHeight;
 				// Height over width rounded to two places, so a 1080x1920 screen gives 1.78 and
 				// the defaults apply.
-				float rotio = height / current;
-				rotio = (float)System.Math.Round((double)rotio,2);
-				Debug.Log(">>"+ current + " / " + height + " / " + rotio);
+				float ratio = height / width;
+				ratio = (float)System.Math.Round(ratio,2);
+				Debug.Log(">>"+ width + " / " + height + " / " + ratio);
 				float refWidth = 1080;
 				float refHeight = 1920;
 				Common.CommonState.LETTER_BOX = false;
 				// Exact float matches on the rounded ratio; any ratio not listed keeps the
 				// 1080x1920 reference and size 9.6.
-				if(rotio == 1.6f)
+				if(ratio == 1.6f)
 				{
 					refWidth = 1200f;	
 					// A match of 1 scales the canvas by height instead of width.
 					letterWeight = 1f;
 				}
-				else if(rotio == 2.17f)
+				else if(ratio == 2.17f)
 				{
 					camSize = 11.4f;
 				}
-				else if(rotio == 1.33f)
+				else if(ratio == 1.33f)
 				{
 					refWidth = 1536.0f;
 					refHeight = 2048.0f;
 					camSize = 10.2f;					
 					letterWeight = 1f;
 				}
-				else if(rotio == 1.5f)
+				else if(ratio == 1.5f)
 				{
 					letterWeight = 1f;
 				}
-				Debug.Log("Size > " + rotio + " / " + camSize + " / " + current + " / " + height );
+				Debug.Log("Size > " + ratio + " / " + camSize + " / " + width + " / " + height );
 				for(int i = 0, nLen = UIBases.Count; i < nLen; i++)
 				{
 					Canvas canvas = UIBases[i];
@@ -73,8 +73,7 @@ namespace SelvaTec.Component
 			float size = CamSize;
 			for(int i = 0, nLen = Cams.Count; i < nLen; i++)
 			{				
-				Camera c = Cams[i];
-				c.orthographicSize = size;
+				Cams[i].orthographicSize = size;
 			}
 		}
 	}

@@ -5,13 +5,13 @@ namespace SelvaTec.Component
 	public class StageLoaderManager : MonoBehaviour
 	{
 		public Animator ani;
-		private string LoadScene;
+		private string loadSceneName;
 		
 		public void Load(string scene)
 		{
 			Debug.Log("로딩.. : " + scene);
 			this.gameObject.SetActive(true);
-			LoadScene = scene;
+			loadSceneName = scene;
 			// The animation is expected to call OnFadeInComplete, which loads the scene stored
 			// here.
 			ani.Play("LoadCarFadeIn");
@@ -24,7 +24,7 @@ namespace SelvaTec.Component
 		public void OnFadeInComplete()
 		{
 			// Uses the scene name saved by the last Load call.
-			SceneManager.LoadScene(LoadScene);
+			SceneManager.LoadScene(loadSceneName);
 		}
 		public void OnFadeOutComplete()
 		{

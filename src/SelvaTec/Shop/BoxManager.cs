@@ -39,7 +39,7 @@ namespace SelvaTec.Shop
 
         public AudioSource ClapSound;
 
-        CommonData.MINIBOX_TYPE bt;
+        CommonData.MINIBOX_TYPE currentBoxType;
 
         /// <summary>
         /// X position of the coin view, indexed by the digit count minus one. For example, 1250 has
@@ -73,8 +73,7 @@ namespace SelvaTec.Shop
             // car still counts as a child until then.
             if (carContainer.transform.childCount != 0)
             {
-                GameObject pre = carContainer.transform.GetChild(0).gameObject;
-                Destroy(pre);
+                Destroy(carContainer.transform.GetChild(0).gameObject);
             }
 
             // A null bonus means a car chosen by CommonCarManager.CarExtract.
@@ -124,16 +123,16 @@ namespace SelvaTec.Shop
             // A prefab must exist at Resources/Car/<carModel> with a CarManager on it. Otherwise
             // Load returns null and Instantiate throws.
             GameObject car = Resources.Load<GameObject>("Car/" + carModel);
-            GameObject instance = (GameObject)Instantiate(car);
+            GameObject instance = Instantiate(car);
             instance.transform.SetParent(carContainer.transform);
             // SetParent keeps the world position by default, so the local position and scale are
             // reset afterwards.
             instance.transform.localPosition = Vector3.zero;
             instance.transform.localScale = new Vector3(1, 1, 1);
 
-            CarManager cm = instance.GetComponent<CarManager>();
-            cm.Init();
-			cm.SetAnimation (CarManager.CAR_ANI.RUNNING);
+            CarManager carManager = instance.GetComponent<CarManager>();
+            carManager.Init();
+			carManager.SetAnimation (CarManager.CAR_ANI.RUNNING);
 
             carView.SetActive(true);
             carContainer.SetActive(true);
@@ -146,16 +145,16 @@ namespace SelvaTec.Shop
 
             if (OnExtractTitleEvent != null)
             {
-                string carName = cm.CAR_NAME_ENG;
+                string carName = carManager.CAR_NAME_ENG;
                 // English is the fallback for any language other than KOR or JPN.
                 switch (CommonLanguage.Language)
                 {
                     case CommonData.Language.KOR:
-                        carName = cm.CAR_NAME_KOR;
+                        carName = carManager.CAR_NAME_KOR;
                         break;
 
                     case CommonData.Language.JPN:
-                        carName = cm.CAR_NAME_JPN;
+                        carName = carManager.CAR_NAME_JPN;
                         break;
                 }
 
@@ -177,7 +176,7 @@ namespace SelvaTec.Shop
             BackEffect.SetActive(true);
 
             string strCoin = coin.ToString();
-            int strSize = strCoin.Length;
+            int digitCount = strCoin.Length;
 
             if (coinView != null)
             {
@@ -185,7 +184,7 @@ namespace SelvaTec.Shop
 
                 // The coin amount must have 1 to 5 digits and no sign. Six or more digits index
                 // past CoinViewPosition, and a minus sign makes int.Parse throw.
-                float viewPosition = CoinViewPosition[strSize - 1];
+                float viewPosition = CoinViewPosition[digitCount - 1];
                 coinView.transform.position = new Vector3(viewPosition, coinView.transform.position.y, coinView.transform.position.z);
             }
 
@@ -193,7 +192,7 @@ namespace SelvaTec.Shop
             // to 9. For example, 1250 shows sprites 1, 2, 5 and 0 and hides the remaining slots.
             for (int i = 0, n = NumList.Length; i < n; i++)
             {
-                if (i < strSize)
+                if (i < digitCount)
                 {
                     int selectIndex = int.Parse(strCoin[i].ToString());
                     NumList[i].sprite = NumSprite[selectIndex];
@@ -233,7 +232,7 @@ namespace SelvaTec.Shop
             EffectSoundManager.Instance.PlayPopupSound();
             boxView.Show();
 
-            bt = boxType;
+            currentBoxType = boxType;
             SetPayCoinVisible(false);
         }
 
@@ -284,7 +283,7 @@ namespace SelvaTec.Shop
 
         public CommonData.MINIBOX_TYPE BoxType
         {
-            get { return bt; }
+            get { return currentBoxType; }
         }
 
         public void SetPayCoinVisible(bool isShow)

@@ -63,8 +63,8 @@ namespace SelvaTec.Shop.UI
             // Returns NONE when there is nothing to announce; the popup then stays closed.
             CommonData.ACHIEVEMENT achievement = PlayerDataManager.Instance.GetRewardAchievement();
             Sprite sprite = null;
-            CommonLanguage.WORD widx1 = CommonLanguage.WORD.NONE;
-            CommonLanguage.WORD widx2 = CommonLanguage.WORD.NONE;
+            CommonLanguage.WORD achievementWord = CommonLanguage.WORD.NONE;
+            CommonLanguage.WORD carWord = CommonLanguage.WORD.NONE;
             // Sprite slots do not follow achievement order: ACHIEVEMENT_14 uses CarList[3] and
             // ACHIEVEMENT_80 uses CarList[2]. CarList needs at least 12 entries, or
             // ACHIEVEMENT_107 reads past the end.
@@ -72,70 +72,70 @@ namespace SelvaTec.Shop.UI
             {
                 case CommonData.ACHIEVEMENT.ACHIEVEMENT_04:
                     sprite = CarList[0];
-                    widx1 = CommonLanguage.WORD.ACHIEVEMENET_04;
-                    widx2 = CommonLanguage.WORD.CAR_04;
+                    achievementWord = CommonLanguage.WORD.ACHIEVEMENET_04;
+                    carWord = CommonLanguage.WORD.CAR_04;
                     break;
 
                 case CommonData.ACHIEVEMENT.ACHIEVEMENT_09:
                     sprite = CarList[1];
-                    widx1 = CommonLanguage.WORD.ACHIEVEMENET_09;
-                    widx2 = CommonLanguage.WORD.CAR_09;
+                    achievementWord = CommonLanguage.WORD.ACHIEVEMENET_09;
+                    carWord = CommonLanguage.WORD.CAR_09;
                     break;
 
                 case CommonData.ACHIEVEMENT.ACHIEVEMENT_14:
                     sprite = CarList[3];
-                    widx1 = CommonLanguage.WORD.ACHIEVEMENET_14;
-                    widx2 = CommonLanguage.WORD.CAR_14;
+                    achievementWord = CommonLanguage.WORD.ACHIEVEMENET_14;
+                    carWord = CommonLanguage.WORD.CAR_14;
                     break;
 
                 case CommonData.ACHIEVEMENT.ACHIEVEMENT_58:
                     sprite = CarList[4];
-                    widx1 = CommonLanguage.WORD.ACHIEVEMENET_58;
-                    widx2 = CommonLanguage.WORD.CAR_58;
+                    achievementWord = CommonLanguage.WORD.ACHIEVEMENET_58;
+                    carWord = CommonLanguage.WORD.CAR_58;
                     break;
 
                 case CommonData.ACHIEVEMENT.ACHIEVEMENT_80:
                     sprite = CarList[2];
-                    widx1 = CommonLanguage.WORD.ACHIEVEMENET_80;
-                    widx2 = CommonLanguage.WORD.CAR_80;
+                    achievementWord = CommonLanguage.WORD.ACHIEVEMENET_80;
+                    carWord = CommonLanguage.WORD.CAR_80;
                     break;
 
                 case CommonData.ACHIEVEMENT.ACHIEVEMENT_85:
                     sprite = CarList[5];
-                    widx1 = CommonLanguage.WORD.ACHIEVEMENET_85;
-                    widx2 = CommonLanguage.WORD.CAR_85;
+                    achievementWord = CommonLanguage.WORD.ACHIEVEMENET_85;
+                    carWord = CommonLanguage.WORD.CAR_85;
                     break;
 
                 case CommonData.ACHIEVEMENT.ACHIEVEMENT_87:
                     sprite = CarList[6];
-                    widx1 = CommonLanguage.WORD.ACHIEVEMENET_87;
-                    widx2 = CommonLanguage.WORD.CAR_87;
+                    achievementWord = CommonLanguage.WORD.ACHIEVEMENET_87;
+                    carWord = CommonLanguage.WORD.CAR_87;
                     break;
                 // 차량 추가 
                 case CommonData.ACHIEVEMENT.ACHIEVEMENT_103:
                     sprite = CarList[7];
-                    widx1 = CommonLanguage.WORD.ACHIEVEMENT_103;
-                    widx2 = CommonLanguage.WORD.CAR_103;
+                    achievementWord = CommonLanguage.WORD.ACHIEVEMENT_103;
+                    carWord = CommonLanguage.WORD.CAR_103;
                     break;
                 case CommonData.ACHIEVEMENT.ACHIEVEMENT_104:
                     sprite = CarList[8];
-                    widx1 = CommonLanguage.WORD.ACHIEVEMENT_104;
-                    widx2 = CommonLanguage.WORD.CAR_104;
+                    achievementWord = CommonLanguage.WORD.ACHIEVEMENT_104;
+                    carWord = CommonLanguage.WORD.CAR_104;
                     break;
                 case CommonData.ACHIEVEMENT.ACHIEVEMENT_105:
                     sprite = CarList[9];
-                    widx1 = CommonLanguage.WORD.ACHIEVEMENT_105;
-                    widx2 = CommonLanguage.WORD.CAR_105;
+                    achievementWord = CommonLanguage.WORD.ACHIEVEMENT_105;
+                    carWord = CommonLanguage.WORD.CAR_105;
                     break;
                 case CommonData.ACHIEVEMENT.ACHIEVEMENT_106:
                     sprite = CarList[10];
-                    widx1 = CommonLanguage.WORD.ACHIEVEMENT_106;
-                    widx2 = CommonLanguage.WORD.CAR_106;
+                    achievementWord = CommonLanguage.WORD.ACHIEVEMENT_106;
+                    carWord = CommonLanguage.WORD.CAR_106;
                     break;
                 case CommonData.ACHIEVEMENT.ACHIEVEMENT_107:
                     sprite = CarList[11];
-                    widx1 = CommonLanguage.WORD.ACHIEVEMENT_107;
-                    widx2 = CommonLanguage.WORD.CAR_107;
+                    achievementWord = CommonLanguage.WORD.ACHIEVEMENT_107;
+                    carWord = CommonLanguage.WORD.CAR_107;
                     break;
             }
 
@@ -151,8 +151,8 @@ namespace SelvaTec.Shop.UI
                     // in size.
                     CarView.SetNativeSize();
                 }
-                CommonLanguage.Instance.SetText(AchievementMessage, widx1);
-                CommonLanguage.Instance.SetText(CarMessage, widx2);
+                CommonLanguage.Instance.SetText(AchievementMessage, achievementWord);
+                CommonLanguage.Instance.SetText(CarMessage, carWord);
                 // Activated before OnOpenEvent, so IsOpen is already true for its listeners.
                 gameObject.SetActive(true);
                 if (OnOpenEvent != null)

@@ -34,7 +34,7 @@ namespace SelvaTec.Stage.UI
         /// X offset of the first digit for 1, 2 and 3 digit numbers, which keeps the number
         /// centred.
         /// </summary>
-        float[] pos = { (0f), (-18.5f), (-42.3f) };
+        float[] firstDigitX = { 0f, -18.5f, -42.3f };
 
         int groupIndex;
 
@@ -73,8 +73,7 @@ namespace SelvaTec.Stage.UI
 			if (s.ClearLevel == 0) {
 				starObj.SetActive (false);
 			} else {
-				Image i = starObj.GetComponent<Image> ();
-				i.sprite = Resources.Load<Sprite> ("Image/Stage/stage_star_" + s.ClearLevel);
+				starObj.GetComponent<Image> ().sprite = Resources.Load<Sprite> ("Image/Stage/stage_star_" + s.ClearLevel);
 				starObj.SetActive (true);
 			}
 
@@ -97,32 +96,29 @@ namespace SelvaTec.Stage.UI
 
         /// <summary>
         /// Supports up to 3 digits, and numbers must hold at least that many digit objects. For 12:
-        /// p = -18.5, and the sprites are stage_num_1 and stage_num_2.
+        /// the first digit sits at x -18.5, and the sprites are stage_num_1 and stage_num_2.
         /// </summary>
-        private void drawStageIdx(int idx) {
-            string s = idx.ToString();
-            float p = pos[s.Length-1];
-            numbers[0].transform.localPosition = new Vector3(p, 0f, 0f);
+        private void drawStageIdx(int stageNumber) {
+            string digits = stageNumber.ToString();
+            numbers[0].transform.localPosition = new Vector3(firstDigitX[digits.Length-1], 0f, 0f);
 
-            for (int i = 0, iMax = s.Length; i < iMax; i++) {
+            for (int i = 0, iMax = digits.Length; i < iMax; i++) {
                 GameObject obj = numbers[i];
                 Image img = obj.GetComponent<Image>();
-                img.sprite = Resources.Load<Sprite>("Image/Number/stage_num_" + s[i]);
+                img.sprite = Resources.Load<Sprite>("Image/Number/stage_num_" + digits[i]);
                 img.SetNativeSize();
                 obj.SetActive(true);
             }
 
-            for (int i = s.Length, iMax = numbers.Length; i < iMax; i++) {
-                GameObject obj = numbers[i];
-                obj.SetActive(false);
+            for (int i = digits.Length, iMax = numbers.Length; i < iMax; i++) {
+                numbers[i].SetActive(false);
             }
         }
 
 
         private void hideNumber() {
             for (int i = 0, iMax = numbers.Length; i < iMax; i++) {
-                GameObject obj = numbers[i];
-                obj.SetActive(false);
+                numbers[i].SetActive(false);
             }
         }
 

@@ -127,13 +127,13 @@ namespace SelvaTec.Stage.UI
 		/// The outgoing page is also shown so its fade-out animation can play. It is hidden later
 		/// through the StageView hide-complete event.
 		/// </summary>
-		private void SetPage(int cp, int np) {
+		private void SetPage(int currentPage, int nextPage) {
 			if (CommonState.EFFECTState) sound.Play();
 
-			StageFadeIn (np);
-			StageFadeOut (cp);
+			StageFadeIn (nextPage);
+			StageFadeOut (currentPage);
 
-			currentIndex = np;
+			currentIndex = nextPage;
 			SetArrow ();
 			SetDot ();
 		}
@@ -141,16 +141,14 @@ namespace SelvaTec.Stage.UI
 		private void StageFadeIn (int idx) {
 			// Only the upper bound is checked, and callers keep the index non-negative.
 			if (idx < StageBase.Length) {
-				RectTransform rt = StageBase [idx];
-				SetShow (rt, true);
+				SetShow (StageBase [idx], true);
 				StageAni [idx].Play("StageFadeIn");
 			}
 		}
 
 		private void StageFadeOut (int idx) {
 			if (idx < StageBase.Length) {
-				RectTransform rt = StageBase [idx];
-				SetShow (rt, true);
+				SetShow (StageBase [idx], true);
 				StageAni [idx].Play("StageFadeOut");
 			}
 		}
@@ -183,8 +181,7 @@ namespace SelvaTec.Stage.UI
         /// </summary>
         public void SetStage(int idx) {
             for (int i = 0, max = StageBase.Length; i < max; i++) {
-                RectTransform rt = StageBase[i];
-                SetShow(rt, (i == idx));
+                SetShow(StageBase[i], (i == idx));
                 DotList[i].SetActive((i == idx));
             }
             currentIndex = idx;

@@ -37,8 +37,7 @@ namespace SelvaTec.Title.UI
 
             // Checked only once in Start, so a later language change does not show or hide this
             // section.
-            CommonData.Language commonLanguage = CommonLanguage.Language;
-            switch (commonLanguage)
+            switch (CommonLanguage.Language)
             {
                 case Common.CommonData.Language.JPN:
                     transView.SetActive(true);
@@ -72,11 +71,11 @@ namespace SelvaTec.Title.UI
             CommonState.UpdateEffectState();
             if (CommonState.EFFECTState)
             {
-                setBGMButton(effectIcon,true);
+                setSoundButton(effectIcon,true);
             }
             else
             {
-                setBGMButton(effectIcon, false);
+                setSoundButton(effectIcon, false);
             }
             
         }
@@ -88,12 +87,12 @@ namespace SelvaTec.Title.UI
             if (CommonState.BGMState)
             {
                 SoundManager.Instance.PlayLobbyBGM();
-                setBGMButton(bgmIcon, true);
+                setSoundButton(bgmIcon, true);
             }
             else
             {
                 SoundManager.Instance.StopBGM();
-                setBGMButton(bgmIcon, false);
+                setSoundButton(bgmIcon, false);
 
             }
             
@@ -103,7 +102,7 @@ namespace SelvaTec.Title.UI
         /// Shared by both the music and effect buttons. true loads the "on" sprite, false the "off"
         /// one.
         /// </summary>
-        private void setBGMButton(Image icon,bool isActive)
+        private void setSoundButton(Image icon,bool isActive)
         {
             string path = "Image/Button/BT_soundon";
             if (!isActive)
@@ -120,8 +119,8 @@ namespace SelvaTec.Title.UI
         {
             // Icons are rebuilt from CommonState each time the panel opens, so they match the
             // stored settings even if these changed while it was hidden.
-            setBGMButton(bgmIcon, CommonState.BGMState);
-            setBGMButton(effectIcon, CommonState.EFFECTState);
+            setSoundButton(bgmIcon, CommonState.BGMState);
+            setSoundButton(effectIcon, CommonState.EFFECTState);
             VersionText.text = CommonState.VERSION;
             this.gameObject.SetActive(true);
         }
