@@ -33,10 +33,9 @@ public class GameControlTower : MonoBehaviour {
     void Start() {
         if (Act)
         {
-            GameObject camera = GameObject.Find("Main Camera");
-            Destroy(camera);
+            Destroy(GameObject.Find("Main Camera"));
             // Default controller, kept if CommonState.Game matches none of the cases.
-            string name = "GameController/GameControl";
+            string controllerPath = "GameController/GameControl";
             // In non-release builds the inspector test mode overrides the game mode. NONE keeps
             // whatever mode is already set.
             if (!CommonState.IsRelease)
@@ -54,16 +53,16 @@ public class GameControlTower : MonoBehaviour {
             switch (CommonState.Game)
             {
                 case CommonData.GAME.PRACTICE:
-                    name = "GameController/PracticeGameControl";
+                    controllerPath = "GameController/PracticeGameControl";
                     break;
                 case CommonData.GAME.GAME:
-                    name = "GameController/GameControl";
+                    controllerPath = "GameController/GameControl";
                     break;
                 case CommonData.GAME.MULTI:
-                    name = "GameController/MultiGameControl";
+                    controllerPath = "GameController/MultiGameControl";
                     break;
             }
-            if (!name.Equals(string.Empty))
+            if (!controllerPath.Equals(string.Empty))
             {
                 if (!CommonState.IsRelease)
                 {
@@ -119,8 +118,7 @@ public class GameControlTower : MonoBehaviour {
                     CommonState.TotalTime = Star1Limit;
                 }
 
-                GameObject go = (GameObject)Resources.Load(name);
-                Instantiate(go);
+                Instantiate((GameObject)Resources.Load(controllerPath));
             }
         }
     }

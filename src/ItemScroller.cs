@@ -20,8 +20,8 @@ public class ItemScroller : MonoBehaviour, IDragHandler, IEndDragHandler, IBegin
     List<Vector3> scrollPositions;  // 스크롤될 때 정렬빙법을 설정하는 position값들
 
     ScrollRect scrollRect;  // 해당오브젝트의 스크롤을 관리하는 클래스
-    Vector3 verticalLerpTarget;
-    bool isLerpingVertical;
+    Vector3 lerpTarget;
+    bool isLerping;
     float scrollWidth;
     RectTransform childRect;
 
@@ -40,19 +40,19 @@ public class ItemScroller : MonoBehaviour, IDragHandler, IEndDragHandler, IBegin
         scrollRect = gameObject.GetComponent<ScrollRect>();
         
         scrollRect.inertia = false;
-        isLerpingVertical = false;
+        isLerping = false;
         scrollPositions = new List<Vector3>();
         CalculateChildren();
         
         childRect = (transform.GetChild(0).transform as RectTransform);
-        ((selectedInventoryPanel as RectTransform).transform as RectTransform).position.Set(0, 0, 0);
+        (selectedInventoryPanel as RectTransform).position.Set(0, 0, 0);
         
-        setGuid();
+        setGuide();
 
         isInit = true;
     }
 
-    void setGuid(){
+    void setGuide(){
 
         int index = FindCurrentPageIndex();
         
@@ -94,25 +94,25 @@ public class ItemScroller : MonoBehaviour, IDragHandler, IEndDragHandler, IBegin
     void Update()
     {
         if(isInit){
-            if (isLerpingVertical)
+            if (isLerping)
             {
                 // Frame-rate independent easing toward the chosen page; it stops within 0.1 units.
-                selectedInventoryPanel.localPosition = Vector3.Lerp(selectedInventoryPanel.localPosition, verticalLerpTarget, 7f * Time.deltaTime);
-                if (Vector3.Distance(selectedInventoryPanel.localPosition, verticalLerpTarget) < 0.1f)
+                selectedInventoryPanel.localPosition = Vector3.Lerp(selectedInventoryPanel.localPosition, lerpTarget, 7f * Time.deltaTime);
+                if (Vector3.Distance(selectedInventoryPanel.localPosition, lerpTarget) < 0.1f)
                 {
-                    isLerpingVertical = false;
+                    isLerping = false;
                 }
             }
 
-            setGuid();
+            setGuide();
         }
     }
 
-    public void ShowPage(int pi){
+    public void ShowPage(int pageIndex){
         // Negative indexes are not checked here.
-        if(pi < scrollPositions.Count){
-            selectedInventoryPanel.localPosition = scrollPositions[pi];
-            setGuid();
+        if(pageIndex < scrollPositions.Count){
+            selectedInventoryPanel.localPosition = scrollPositions[pageIndex];
+            setGuide();
         }
     }
 
@@ -177,8 +177,8 @@ public class ItemScroller : MonoBehaviour, IDragHandler, IEndDragHandler, IBegin
 
     public void OnDrag(PointerEventData data)
     {
-        isLerpingVertical = false;
-        setGuid();
+        isLerping = false;
+        setGuide();
     }
 
     public void OnEndDrag(PointerEventData data)
@@ -215,8 +215,8 @@ public class ItemScroller : MonoBehaviour, IDragHandler, IEndDragHandler, IBegin
             
             // Needs at least one page; with no children the list is empty and this index is out of
             // range.
-            verticalLerpTarget = scrollPositions[pageIndex];
-            isLerpingVertical = true;
+            lerpTarget = scrollPositions[pageIndex];
+            isLerping = true;
         }
     }
 }

@@ -50,12 +50,11 @@ public class ScrollViewManager : MonoBehaviour
 			// Requires a child named "Contents" holding the car items.
 			contentView = transform.Find("Contents").gameObject;
 			
-			int len = contentView.transform.childCount;
 			itemList = new List<ShopCarItem>();
 			itemPos = new List<Vector3>();
 			float offset = 0;
 
-			for (int i = 0, nLen = len; i < nLen; i++)
+			for (int i = 0, nLen = contentView.transform.childCount; i < nLen; i++)
 			{
 				GameObject slideItem = contentView.transform.GetChild(i).gameObject;
 				ShopCarItem item = slideItem.GetComponent<ShopCarItem>();
@@ -86,9 +85,7 @@ public class ScrollViewManager : MonoBehaviour
 			// With fewer than two items the spacing stays -1.
 			if(contentDistance == -1 && itemPos.Count >= 2)
 			{
-				Vector3 first = itemPos[0];
-				Vector3 second = itemPos[1];
-				contentDistance = Vector3.Distance(first, second);
+				contentDistance = Vector3.Distance(itemPos[0], itemPos[1]);
 			}
 			isInit = true;
 		}
@@ -122,12 +119,12 @@ public class ScrollViewManager : MonoBehaviour
 		contentView.transform.localPosition = scrollTarget;
 		// Only cars within four places of the target are shown, to limit how many are visible at
 		// once.
-		int cur = itemIndex - 4;
+		int first = itemIndex - 4;
 		int last = itemIndex + 4;
 		for(int i = 0, nLen = itemList.Count; i < nLen; i++)
 		{
 			ShopCarItem item = itemList[i];
-			if(cur <= i && i <= last)
+			if(first <= i && i <= last)
 			{
 				item.SetCarVisible(true);
 			}
@@ -223,11 +220,11 @@ public class ScrollViewManager : MonoBehaviour
 
 		Vector3 sp = Camera.main.ScreenToWorldPoint(startPos);
 		Vector3 lp = Camera.main.ScreenToWorldPoint(p);
-		Vector3 _v = sp - lp;
+		Vector3 dragVector = sp - lp;
         Vector3 unitV;
-        float dist = _v.magnitude;
+        float dist = dragVector.magnitude;
 
-        unitV = Vector3.Normalize(_v);
+        unitV = Vector3.Normalize(dragVector);
 
 		float nextPos = downContentPos.x + (-unitV.x) * dist;
 		// Positions run from 0 down to the last item's negative offset, so drags beyond either end
@@ -256,11 +253,11 @@ public class ScrollViewManager : MonoBehaviour
 		lastMoveTime = Time.time;
 
 		
-		Vector3 _cmp = p - lastMovePoint;
-		float _cmpDist = _cmp.magnitude;
-		Vector3 _cmpUnitV;
-		_cmpUnitV = Vector3.Normalize(_cmp); 
-		if(_cmpUnitV.x < 0)
+		Vector3 moveDelta = p - lastMovePoint;
+		float moveDeltaLength = moveDelta.magnitude;
+		Vector3 moveDir;
+		moveDir = Vector3.Normalize(moveDelta); 
+		if(moveDir.x < 0)
 		{
 			inertialVelocity = -inertialVelocity;
 		}
@@ -279,7 +276,7 @@ public class ScrollViewManager : MonoBehaviour
 
 		if (isPushed)
 		{
-			int itemSize = itemPos.Count - 1;
+			int lastIndex = itemPos.Count - 1;
 			scrollTime = Time.time - scrollTime;
 
 			// A pause over 0.2 seconds before release cancels the fling.
@@ -301,20 +298,20 @@ public class ScrollViewManager : MonoBehaviour
 				scrollTarget = new Vector3(0, 0, 0);
 				scroll = true;
 			}
-			else if(nextPos < itemPos[itemSize].x)//마지막 콘텐츠 시작 위치 보다 같거나 아래 있을 경우
+			else if(nextPos < itemPos[lastIndex].x)//마지막 콘텐츠 시작 위치 보다 같거나 아래 있을 경우
 			{				
-				itemIndex = itemSize;
-				scrollTarget = new Vector3(itemPos[itemSize].x, 0, 0);
+				itemIndex = lastIndex;
+				scrollTarget = new Vector3(itemPos[lastIndex].x, 0, 0);
 				scroll = true;
 			}
 			else
 			{
 				Vector3 sp = Camera.main.ScreenToWorldPoint(startPos);
 				Vector3 lp = Camera.main.ScreenToWorldPoint(p);
-				Vector3 _v = sp - lp;
+				Vector3 dragVector = sp - lp;
 				Vector3 unitV;
-				float dist = _v.magnitude;
-				unitV = Vector3.Normalize(_v);
+				float dist = dragVector.magnitude;
+				unitV = Vector3.Normalize(dragVector);
 				// Otherwise snaps to the item nearest the flung position.
 				int idx = FindCurrentItemIndex(nextPos);
 				itemIndex = idx;

@@ -17,11 +17,11 @@ public class TestManager : MonoBehaviour {
     }
 
     public void OnTimer () {
-        float c = Time.time;
-        float p = c - time;
-        System.TimeSpan t0 = System.TimeSpan.FromMilliseconds(p * 1000);
-        t.text = string.Format("Current : {0}, Play : {1}\r\n{2:00} : {3:00}.{4:000}",c,p, t0.Minutes, t0.Seconds, t0.Milliseconds);
+        float now = Time.time;
+        float elapsed = now - time;
+        System.TimeSpan span = System.TimeSpan.FromMilliseconds(elapsed * 1000);
+        t.text = string.Format("Current : {0}, Play : {1}\r\n{2:00} : {3:00}.{4:000}",now,elapsed, span.Minutes, span.Seconds, span.Milliseconds);
         // Resets the baseline, so each call measures the interval since the previous call.
-        time = c;
+        time = now;
     }
 }
