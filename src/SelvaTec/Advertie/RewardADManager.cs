@@ -47,9 +47,9 @@ namespace SelvaTec.Advertie
 
         void result(ADState.STATE state)
         {
-            ADManagerDelegate e = OnAdResultEvent;
+            ADManagerDelegate handlers = OnAdResultEvent;
             OnAdResultEvent = null;
-            if (e != null) e(state);
+            if (handlers != null) handlers(state);
         }
     }
 }

@@ -96,9 +96,9 @@ namespace SelvaTec.Common
 
 		private void answer(bool isOk)
 		{
-			AlertManagerDelegate c = callback;
+			AlertManagerDelegate handler = callback;
 			Close();
-			if (c != null) c(isOk);
+			if (handler != null) handler(isOk);
 		}
 		#endregion
 	}

@@ -32,7 +32,7 @@ namespace SelvaTec.Service
         GameServiceManager()
         {
             service = new iOSService();
-            service.OnInviteNotiEvent += (id1, id2) => { if (OnInviteNotiEvent != null) OnInviteNotiEvent(id1, id2); };
+            service.OnInviteNotiEvent += (id1, inviterName) => { if (OnInviteNotiEvent != null) OnInviteNotiEvent(id1, inviterName); };
             service.OnSaveCompleteEvent += () => { if (OnSaveCompleteEvent != null) OnSaveCompleteEvent(); };
             service.OnSaveErrorEvent += () => { if (OnSaveErrorEvent != null) OnSaveErrorEvent(); };
             service.OnLoadCompleteEvent += (data) => { if (OnLoadCompleteEvent != null) OnLoadCompleteEvent(data); };

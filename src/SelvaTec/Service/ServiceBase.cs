@@ -12,7 +12,7 @@ namespace SelvaTec.Service
         public delegate void ServiceDelegate();
         public delegate void ServiceLoadDelegate(byte[] data);
         public delegate void ServiceStringDelegate(string data);
-        public delegate void ServiceInviteDelegate(string id1, string id2);
+        public delegate void ServiceInviteDelegate(string id1, string inviterName);
 
         public event ServiceDelegate OnSaveCompleteEvent;
         public event ServiceDelegate OnSaveErrorEvent;
@@ -66,8 +66,8 @@ namespace SelvaTec.Service
         #endregion
 
         /// <summary>
-        /// Invitation notice: id2 is the inviter's name.
+        /// Invitation notice.
         /// </summary>
-        protected void inviteNoti(string id1, string id2) { if (OnInviteNotiEvent != null) OnInviteNotiEvent(id1, id2); }
+        protected void inviteNoti(string id1, string inviterName) { if (OnInviteNotiEvent != null) OnInviteNotiEvent(id1, inviterName); }
     }
 }

@@ -65,12 +65,12 @@ namespace SelvaTec.MultiPlay.UI
             ShowFriend(false, msg);
         }
 
-        private void ShowFriend(bool isHost, string msg)
+        private void ShowFriend(bool canRematch, string msg)
         {
             Show();
             rankView.SetActive(false);
             friendView.SetActive(true);
-            rematchBtn.SetActive(isHost);
+            rematchBtn.SetActive(canRematch);
             setMessage(msg);
         }
 

@@ -403,8 +403,7 @@ namespace SelvaTec.MultiPlay.UI
         {
             // Attaches the avatar picture for this player's index before the result row is built,
             // since ResultItem reads rd.Sprite.
-            Sprite sp = CommonState.GetPicture(rd.Index);
-            rd.Sprite = sp;
+            rd.Sprite = CommonState.GetPicture(rd.Index);
             resultManager.SetRank(rd);
         }
 

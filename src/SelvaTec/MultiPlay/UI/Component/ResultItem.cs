@@ -104,8 +104,7 @@ namespace SelvaTec.MultiPlay.UI.Component
             // Seconds become a TimeSpan, so 75.25 s shows as minutes 1, seconds 15 and 250 ms; the
             // milliseconds always take three digits.
             System.TimeSpan t = System.TimeSpan.FromMilliseconds(p * 1000);
-            string answer = string.Format("TIME {0:00}:{1:00}.{2:000}", t.Minutes, t.Seconds, t.Milliseconds);
-            playTime.text = answer;
+            playTime.text = string.Format("TIME {0:00}:{1:00}.{2:000}", t.Minutes, t.Seconds, t.Milliseconds);
             SetPlayTime(true);
         }
 
