@@ -56,82 +56,82 @@ public class CheatManager : MonoBehaviour {
 		EffectSoundManager.Instance.PlayButtonNormalSound ();
 		CommonStage.Instance.AllClearDesk ();
 		PlayerDataManager.Instance.StarChecker ();
-        PlayerDataManager.Instance.PerfactChecker();
+        PlayerDataManager.Instance.PerfectChecker();
     }
 
 	public void OnDeskStar1Clear () {
 		EffectSoundManager.Instance.PlayButtonNormalSound ();
 		CommonStage.Instance.Star1ClearDesk ();
 		PlayerDataManager.Instance.StarChecker ();
-        PlayerDataManager.Instance.PerfactChecker();
+        PlayerDataManager.Instance.PerfectChecker();
     }
 
 	public void OnDeskRewardClear () {
 		EffectSoundManager.Instance.PlayButtonNormalSound ();
 		CommonStage.Instance.ClearDesk ();
 		PlayerDataManager.Instance.StarChecker ();
-        PlayerDataManager.Instance.PerfactChecker();
+        PlayerDataManager.Instance.PerfectChecker();
     }
 
 	public void OnTableFullClear () {
 		EffectSoundManager.Instance.PlayButtonNormalSound ();
 		CommonStage.Instance.AllClearTable ();
 		PlayerDataManager.Instance.StarChecker ();
-        PlayerDataManager.Instance.PerfactChecker();
+        PlayerDataManager.Instance.PerfectChecker();
     }
 
 	public void OnTableStar1Clear () {
 		EffectSoundManager.Instance.PlayButtonNormalSound ();
 		CommonStage.Instance.Star1ClearTable ();
 		PlayerDataManager.Instance.StarChecker ();
-        PlayerDataManager.Instance.PerfactChecker();
+        PlayerDataManager.Instance.PerfectChecker();
     }
 
 	public void OnTableRewardClear () {
 		EffectSoundManager.Instance.PlayButtonNormalSound ();
 		CommonStage.Instance.ClearTable ();
 		PlayerDataManager.Instance.StarChecker ();
-        PlayerDataManager.Instance.PerfactChecker();
+        PlayerDataManager.Instance.PerfectChecker();
     }
 
 	public void OnGroundFullClear () {
 		EffectSoundManager.Instance.PlayButtonNormalSound ();
 		CommonStage.Instance.AllClearGround ();
 		PlayerDataManager.Instance.StarChecker ();
-        PlayerDataManager.Instance.PerfactChecker();
+        PlayerDataManager.Instance.PerfectChecker();
     }
 
 	public void OnGroundStar1Clear () {
 		EffectSoundManager.Instance.PlayButtonNormalSound ();
 		CommonStage.Instance.Star1ClearGround ();
 		PlayerDataManager.Instance.StarChecker ();
-        PlayerDataManager.Instance.PerfactChecker();
+        PlayerDataManager.Instance.PerfectChecker();
     }
 
 	public void OnGroundRewardClear () {
 		EffectSoundManager.Instance.PlayButtonNormalSound ();
 		CommonStage.Instance.ClearGround ();
 		PlayerDataManager.Instance.StarChecker ();
-        PlayerDataManager.Instance.PerfactChecker();
+        PlayerDataManager.Instance.PerfectChecker();
     }
 
 	public void OnBeachFullClear () {
 		EffectSoundManager.Instance.PlayButtonNormalSound ();
 		CommonStage.Instance.AllClearBeach ();
 		PlayerDataManager.Instance.StarChecker ();
-        PlayerDataManager.Instance.PerfactChecker();
+        PlayerDataManager.Instance.PerfectChecker();
     }
 	public void OnBeachStar1Clear () {
 		EffectSoundManager.Instance.PlayButtonNormalSound ();
 		CommonStage.Instance.Star1ClearBeach ();
 		PlayerDataManager.Instance.StarChecker ();
-        PlayerDataManager.Instance.PerfactChecker();
+        PlayerDataManager.Instance.PerfectChecker();
     }
 	public void OnBeachRewardClear () {
 		EffectSoundManager.Instance.PlayButtonNormalSound ();
 		CommonStage.Instance.ClearBeach ();
 		PlayerDataManager.Instance.StarChecker ();
-        PlayerDataManager.Instance.PerfactChecker();
+        PlayerDataManager.Instance.PerfectChecker();
     }
 
 

@@ -18,7 +18,7 @@ namespace SelvaTec.Component
 		public Image bannerImage;
 		public Sprite[] BannerList;
 
-		public void AddBannerLaunchEventEvent(BannerDirectorDelegate callback)
+		public void AddBannerLaunchEvent(BannerDirectorDelegate callback)
 		{
 			OnBannerLaunchEvent += callback;
 		}

@@ -212,7 +212,7 @@ namespace SelvaTec.Director {
         /// <summary>
         /// p 에서 목표 (없으면 주차 구역) 까지의 거리.
         /// </summary>
-        protected float setDistance(Vector3 p) {
+        protected float DistanceToGoal(Vector3 p) {
             return Vector2.Distance(p, goal().transform.position);
         }
 
@@ -303,7 +303,7 @@ namespace SelvaTec.Director {
             CommonState.Gauge = Mathf.Max(0, CommonState.Gauge - GaugeManager.MAX_GAUGE / (FUEL_TIME * (1 + carManager.GetFuelPer())) * dt);
             UpdateGauge();
             if (CommonState.Gauge <= 0) {
-                LastGuage();
+                LastGauge();
             }
             Vector3 c = Vector3.Lerp(mainCam.transform.position, t.position, 0.2f);
             setCameraPosition(c.x, c.y);
@@ -395,7 +395,7 @@ namespace SelvaTec.Director {
         protected virtual void BirdViewing() { }
         protected virtual void BirdViewEnd() { }
         protected virtual void HoleEnter() { }
-        protected virtual void LastGuage() { }
+        protected virtual void LastGauge() { }
         #endregion
     }
 }

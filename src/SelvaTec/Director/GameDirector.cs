@@ -401,7 +401,7 @@ namespace SelvaTec.Director
         }
         protected override void UpdateGauge()
         {
-            uiManager.UpdateGaugge();
+            uiManager.UpdateGauge();
         }
 
 
@@ -655,7 +655,7 @@ namespace SelvaTec.Director
                 {
                     stage.PerfectClear = true;
                     GameCompleteLog(CommonData.LogClearResult.PERFECT);
-                    PlayerDataManager.Instance.PerfactChecker();
+                    PlayerDataManager.Instance.PerfectChecker();
                 }
                 else
                 {
@@ -917,7 +917,7 @@ namespace SelvaTec.Director
                 ParkZone = carManager.GetPitZone();
 
                 DisplayPullBack(true);
-                carManager.RunReay();
+                carManager.RunReady();
                 if (CommonState.EFFECTState)
                 {
                     runZoneSound.Play();
@@ -1320,7 +1320,7 @@ namespace SelvaTec.Director
             }
         }
 
-        protected override void LastGuage()
+        protected override void LastGauge()
         {
             Timer.Stop();
             uiManager.SetPauseVisible(false);
@@ -1388,12 +1388,12 @@ namespace SelvaTec.Director
 
         private void UpdateDistance(Vector3 p)
         {
-            uiManager.DisplayDistance(setDistance(p));
+            uiManager.DisplayDistance(DistanceToGoal(p));
         }
 
         private float CurrentDistance(Vector3 p)
         {
-            float d = setDistance(p);
+            float d = DistanceToGoal(p);
             // The distance is rounded to one decimal and then rounded up to a whole unit, so only
             // a raw distance that rounds to 0.0 gives 0. For example, 0.04 becomes "0.0", then 0,
             // which counts as perfect. 0.06 becomes "0.1", then ceils to 1, which does not count

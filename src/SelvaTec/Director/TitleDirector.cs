@@ -59,7 +59,7 @@ namespace SelvaTec.Director
 
             initGameService();
 
-            BDirector.AddBannerLaunchEventEvent(() => {
+            BDirector.AddBannerLaunchEvent(() => {
                 CommonState.RunBanner = true;
             });
 

@@ -86,7 +86,7 @@ namespace SelvaTec.Game
         /// <summary>
         /// 구덩이에서 다시 당길 수 있게 한다 (READY).
         /// </summary>
-        public void RunReay()
+        public void RunReady()
         {
             SetAnimation(CAR_ANI.IDLE);
             CommonState.PlayState = CommonData.GAME_STATE.READY;

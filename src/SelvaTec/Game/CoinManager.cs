@@ -20,12 +20,12 @@ namespace SelvaTec.Game
         /// </summary>
         public void Init() {
 
-            //Not using the number of
+            //unused digits hide
             for( int i = 1; i < numList.Length; i++ ) {
                 numList[i].gameObject.SetActive( false );
             }
 
-            //0 Is already passed at the start of the number
+            //slot 0 starts at 0
             numList[0].sprite = numSprite[0];
         }
 
@@ -40,7 +40,7 @@ namespace SelvaTec.Game
                 numList[i].gameObject.SetActive( true );
             }
 
-            //Not using the number of
+            //unused digits hide
             for( int i = digits.Length; i < numList.Length; i++ ) {
                 numList[i].gameObject.SetActive( false );
             }

@@ -167,7 +167,7 @@ namespace SelvaTec.Player
         public void AddClearAllTireCount() { data.AllTireCount++; Check(); }
         public void PlayCountCheck() { Check(); }
         public void StarChecker() { Check(); }
-        public void PerfactChecker() { Check(); }
+        public void PerfectChecker() { Check(); }
         #endregion
 
         #region 업적

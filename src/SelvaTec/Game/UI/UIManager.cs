@@ -533,7 +533,7 @@ namespace SelvaTec.Game.UI
             if (OnControllerDownEvent != null) OnControllerDownEvent(r);
         }
 
-        public void UpdateGaugge()
+        public void UpdateGauge()
         {
             gaugeManager.UpdateGauge();
         }

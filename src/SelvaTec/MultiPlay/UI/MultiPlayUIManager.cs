@@ -167,7 +167,7 @@ namespace SelvaTec.MultiPlay.UI
         /// Moves gold, avatar and timer vertically while keeping each one's current height, using
         /// one set of bottom offsets with ads and a higher set without.
         /// </summary>
-        private void AdjumentIU()
+        private void AdjustUI()
         {
             RectTransform rectGoldTr = goldManager.GetComponent<RectTransform>();
             // Height of the rect, kept so the top offset can be rebuilt from the new bottom.

@@ -14,9 +14,9 @@ namespace SelvaTec.Stage.UI
 	/// </summary>
 	public class StageUIManager : MonoBehaviour {
 
-		public delegate void StageUIDelegage();
-		public event StageUIDelegage OnGoMainEvent;
-		public event StageUIDelegage OnGoShopEvent;
+		public delegate void StageUIDelegate();
+		public event StageUIDelegate OnGoMainEvent;
+		public event StageUIDelegate OnGoShopEvent;
 
 		public UIButton MainBtn;
 		public UIButton ShopBtn;

@@ -253,7 +253,7 @@ namespace SelvaTec.Game.UI.Popup
                 //number display
                 displayCoin(i);
 
-                //position position
+                //coin view position
                 if (aniCount == aniCountLimit)
                 {
                     string displayString = i.ToString();
@@ -277,7 +277,7 @@ namespace SelvaTec.Game.UI.Popup
                     aniCount++;
                 }
 
-                //coin sound paly
+                //coin sound play
                 soundIdx = playCoinSound(soundIdx);
 
                 yield return new WaitForSeconds(0.02f);

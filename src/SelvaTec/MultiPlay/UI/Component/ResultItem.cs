@@ -51,21 +51,21 @@ namespace SelvaTec.MultiPlay.UI.Component
                 {
                     //연결이 끊김
                     IsDisconnected(true);
-                    IsRetried(false);
+                    IsRetired(false);
                     SetPlayTime(false);
                 }
                 else if (rd.Retired)
                 {
                     //탈퇴
                     IsDisconnected(false);
-                    IsRetried(true);
+                    IsRetired(true);
                     SetPlayTime(false);
                 }
                 else
                 {
                     // 정상
                     IsDisconnected(false);
-                    IsRetried(false);
+                    IsRetired(false);
                     SetPlayTime(rd.PlayTime);
                 }
             }
@@ -122,7 +122,7 @@ namespace SelvaTec.MultiPlay.UI.Component
         }
 
         // 리타이어(탈퇴)
-        public void IsRetried(bool isRetire)
+        public void IsRetired(bool isRetire)
         {
             retireView.SetActive(isRetire);
         }
