@@ -44,7 +44,7 @@ public class ItemScroller : MonoBehaviour, IDragHandler, IEndDragHandler, IBegin
         scrollPositions = new List<Vector3>();
         CalculateChildren();
         
-        childRect = (transform.GetChild(0).transform as RectTransform);
+        childRect = transform.GetChild(0) as RectTransform;
         (selectedInventoryPanel as RectTransform).position.Set(0, 0, 0);
         
         setGuide();

@@ -15,7 +15,7 @@ namespace SelvaTec.Common
         public static CommonStage Instance { get { if (instance == null) instance = new CommonStage(); return instance; } }
 
         const string SAVE_KEY = "STAGE_DATA";
-        const int CHAPTER_SIZE = 20;
+        public const int CHAPTER_SIZE = 20;
 
         // 챕터 첫 스테이지를 여는 데 필요한 별 (StageLockManager.UnlockStarCount)
         public static readonly int[] ChapterUnlockStar = { 0, 40, 90, 150 };

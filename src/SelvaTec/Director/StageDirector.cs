@@ -62,7 +62,7 @@ namespace SelvaTec.Director
 				GameObject stageGroup = contents.transform.Find ("StageGroup").gameObject;
 				// Assumes at most 20 items per page. A page with more children would overlap the
 				// next page's indices.
-				int firstStageIdx = i * 20;
+				int firstStageIdx = i * CommonStage.CHAPTER_SIZE;
 				for (int j = 0, n = stageGroup.transform.childCount; j < n; j++) {
 					int stageIdx = firstStageIdx + j;
 					StageItem sItem = stageGroup.transform.GetChild (j).gameObject.GetComponent<StageItem> ();

@@ -309,7 +309,7 @@ namespace SelvaTec.Director
 
         public void OnSave()
         {
-            string s = PlayerDataManager.Instance.GetSaveJson();
+            PlayerDataManager.Instance.GetSaveJson();
         }
 
         public void OnLoad()

@@ -148,9 +148,9 @@ namespace SelvaTec.Player
         public string AddStageClear(int idx)
         {
             string car = string.Empty;
-            if (data.StageClear[idx]++ == 0 && idx % 20 == 19)
+            if (data.StageClear[idx]++ == 0 && idx % CommonStage.CHAPTER_SIZE == CommonStage.CHAPTER_SIZE - 1)
             {
-                car = CHAPTER_CAR[idx / 20];
+                car = CHAPTER_CAR[idx / CommonStage.CHAPTER_SIZE];
                 SetPurchase(car, CommonData.PurchaseType.GOLD);
             }
             Save();
