@@ -20,7 +20,7 @@ namespace SelvaTec.Game
         /// </summary>
         public void Init() {
 
-            //unused digits hide
+            //hide the unused digits
             for( int i = 1; i < numList.Length; i++ ) {
                 numList[i].gameObject.SetActive( false );
             }
@@ -40,7 +40,7 @@ namespace SelvaTec.Game
                 numList[i].gameObject.SetActive( true );
             }
 
-            //unused digits hide
+            //hide the unused digits
             for( int i = digits.Length; i < numList.Length; i++ ) {
                 numList[i].gameObject.SetActive( false );
             }

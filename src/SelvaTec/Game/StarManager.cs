@@ -31,8 +31,8 @@ namespace SelvaTec.Game
         }
 
         /// <summary>
-        /// Hides every star, then reveals the first count one by one. For count = 3 the event fires
-        /// after 1 + 3 × 0.5 = 2.5 seconds.
+        /// Hides every star, then reveals the first count stars one by one. For count = 3 the event
+        /// fires after 1 + 3 × 0.5 = 2.5 seconds.
         /// </summary>
         IEnumerator displayStar(int count)
         {
